@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+/// <summary>
+/// 熵减光环
+/// </summary>
+public class EntropicAura : Ability
+{
+    public override void Executive()
+    {
+        Gemstone model = ReleaseUnit as Gemstone;
+        // Uses the gem's own attack range unscaled, unlike the auras that scale Params by 0.02.
+        int attackRange = model.AttackRange;
+        float deceleration = Convert.ToSingle(Params[0]);
+        foreach (var item in model.gc.enemySet)
+        {
+            if (Vector3.Distance(item.transform.position, model.transform.position) <= attackRange)
+            {
+                DecelerateBuff candlelightBuff = new DecelerateBuff();//减速buff
+                candlelightBuff.buffCategory = BuffCategory.减速;
+                candlelightBuff.value = (float)(deceleration);
+                candlelightBuff.EndTime = Time.time + 0.5f;
+                candlelightBuff.ParentUnit = model;
+                candlelightBuff.HurtUnit = item;
+                candlelightBuff.Ability = this;
+                item.GetComponent<Enemy>().addBuff(candlelightBuff);
+            }
+        }
+    }
+}

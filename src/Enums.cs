@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty holder class.
+/// </summary>
+public class Enums {
+	
+}

@@ -1,0 +1,16 @@
+using RangerGame;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Gem   : Unit
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}

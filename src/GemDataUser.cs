@@ -1,0 +1,69 @@
+using RangerGame;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Scene singleton for currency changes. The last instance to Awake becomes gemDataUser.
+/// </summary>
+public class GemDataUser : MonoBehaviour
+{
+    public GemstoneController gc;
+    public UIController uic;
+    public UIMainController umc;
+    public static GemDataUser gemDataUser;
+
+    void Awake()
+    {
+        gemDataUser = this;
+    }
+
+    //绿宝石数量显示
+    public void DiamondsCoinDisPlay(int num)
+    {
+        UserData userData = GlobalManager.getUserData();
+        //绿宝石
+        if (userData != null)
+        {
+            gc.diamondsCoin = userData.CurrencyGem;
+        }
+        gc.diamondsCoin += num;
+
+        if (uic.dianNumber != null)
+        {
+            uic.dianNumber.text = gc.diamondsCoin.ToString();
+        }
+        if (umc.sp.gemsNumber != null)
+        {
+            umc.sp.gemsNumber.text = gc.diamondsCoin.ToString();
+        }
+        // userData is used here without the null check applied above.
+        userData.DiamondsConsumption(gc.diamondsCoin);
+        GlobalManager.saveUserData(userData);
+        // Only a real change (num not 0) triggers a cloud upload of the whole user data.
+        if (num != 0)
+        {
+            StartCoroutine("Upload");
+        }
+    }
+    //金箔显示
+    public void GreenLeafCoinDisPlay(int num)
+    {
+        UserData userData = GlobalManager.getUserData();
+        userData.CurrencyBone = userData.CurrencyBone + num;
+        GlobalManager.saveUserData(userData);
+        if (num != 0)
+        {
+            StartCoroutine("Upload");
+        }
+    }
+    IEnumerator Upload()
+    {
+        UserData userData = GlobalManager.getUserData();
+        string temp = GameData.transformationData<UserData>(userData);
+        if (temp != "")
+        {
+            ApiManager.UploadUserData(userData.UserId, temp);
+        }
+        yield return null;
+    }
+}

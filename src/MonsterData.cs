@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses all UnitData fields as they are, so monsters share units' cloning and stats.
+/// </summary>
+public class MonsterData : UnitData
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 跳转场景类，跳转到指定的场景.
+/// </summary>
+public class Navigate
+{
+}

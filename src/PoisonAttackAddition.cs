@@ -1,0 +1,6 @@
+/// <summary>
+/// 剧毒攻击提升
+/// </summary>
+public class PoisonAttackAddition : PoisonAttack
+{
+}
