@@ -2,12 +2,13 @@ using Communication;
 using LitJson;
 using WelleVik.Communication.Request;
 using WelleVik.Communication.Response;
+using RangerCommonAPI.Communication.Response;
 using System;
 using System.Collections.Generic;
 
 public class ApiManager
 {
-    private static string HOST = "https://service.example/gateway/api/";
+    private static string HOST = Environment.GetEnvironmentVariable("GAME_API_HOST") ?? "https://service.example/gateway/api/";
 
     /// <summary>
     /// 創建新帳戶

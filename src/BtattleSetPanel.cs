@@ -586,7 +586,7 @@ public class BtattleSetPanel : MonoBehaviour
                 break;
             //安卓平台
             case RuntimePlatform.Android:
-                wcs.OnShareButtonClickAndroid(global::WeChatShare.ShareType.ImageLocal);
+                wcs.OnShareButtonClickAndroid(2);
                 break;
             //电脑测试，不分享
             case RuntimePlatform.WindowsEditor:

@@ -50,7 +50,7 @@ public class EditingController : MonoBehaviour {
         {
             // Rejection path: groundCurrent is dereferenced without a null check, so this branch
             // expects a selected tile that was marked during selection.
-            groundCurrent.StateChange((int)Floor.FloorCategory.Body);
+            groundCurrent.StateChange((int)Floor.FloorCategory.Nothing);
             cui.DisplayTips(GameData.getText("56"));
             DeleteGroundSelection();
         }
@@ -64,8 +64,8 @@ public class EditingController : MonoBehaviour {
         foreach (GameObject i in stoneAggregates)
         {
             // Each stone is parented to its Floor, so the parent tells which tile goes back to
-            // Body.
-            i.transform.parent.GetComponent<Floor>().StateChange((int)Floor.FloorCategory.Body);
+            // Nothing.
+            i.transform.parent.GetComponent<Floor>().StateChange((int)Floor.FloorCategory.Nothing);
             Destroy(i.gameObject);
         }
         stoneAggregates.Clear();
@@ -82,7 +82,7 @@ public class EditingController : MonoBehaviour {
             GameObject selelction = Instantiate(gridSelection, groundCurrent.transform.position, Quaternion.identity);
             groundSelections.Add(selelction);
             selelction.transform.SetParent(groundCurrent.transform);
-            if (groundCurrent.elementCategory == Floor.FloorCategory.Body)
+            if (groundCurrent.elementCategory == Floor.FloorCategory.Nothing)
             {
                 // Only an empty tile is marked as selected; a stone tile keeps its Stone state so
                 // DeleteStones can still recognise it.
@@ -115,7 +115,7 @@ public class EditingController : MonoBehaviour {
             stoneAggregates.Remove(groundCurrent.gem.gameObject);
             Destroy(groundCurrent.gem.gameObject);
             groundCurrent.gem = null;
-            groundCurrent.StateChange((int)Floor.FloorCategory.Body);
+            groundCurrent.StateChange((int)Floor.FloorCategory.Nothing);
             groundCurrent = null;
             DeleteGroundSelection();
             // Path is recomputed after removal so floorRoutes reflects the freed tile.

@@ -6,8 +6,9 @@ public class Floor : MonoBehaviour
     /// </summary>
     public enum FloorCategory
     {
-        Nothing, Stone, Gem, Body, Turning
+        Nothing, Stone, Gem, Body, Turning, Empty = Nothing, Obstacle = Stone, Grape = Body
     }
+    public static class FloorState { public const int Vacant = (int)FloorCategory.Nothing, Yes = (int)FloorCategory.Gem, No = (int)FloorCategory.Stone; }
     public int ID;//每个地板独一无二的ID
     public GameObject gem;//宝石
     public int turningPointID;//拐点的标记

@@ -116,7 +116,7 @@ public class Formula : MonoBehaviour
     /// <summary>
     /// 刷新字体
     /// </summary>
-    public void RenewalSyntheticFormula(List<RangerGame.Gemstone> gs)
+    public void RenewalSyntheticFormula(List<Gemstone> gs)
     {
         sb.Remove(0, sb.Length);
         if (formualType == 0)//宝石合成公式 

@@ -665,6 +665,7 @@ public class GemstoneController : MonoBehaviour
                 groundCurrent.StateChange((int)Floor.FloorCategory.Empty);
             }
             groundCurrent = f;
+            f.StateChange((int)Floor.FloorCategory.Body);
             // Each floor's marker is created once and reused. It is also kept in groundDisplays
             // for bulk hiding and cleanup.
             if (f.selectDisplayObject == null)
@@ -1274,7 +1275,7 @@ public class GemstoneController : MonoBehaviour
 
                 obj.transform.SetParent(place.transform);
                 place.gem = obj;
-                place.StateChange((int)Floor.FloorCategory.Body);
+                place.StateChange((int)Floor.FloorCategory.Gem);
                 
                 // Runs even when the prefab has no Gemstone component.
                 g.SceneInceaseAttack();
@@ -2650,7 +2651,7 @@ public class GemstoneController : MonoBehaviour
                 {
                     if (fs.f == floor.ID)
                     {
-                        fs.s = (int)Floor.FloorCategory.Body;
+                        fs.s = (int)Floor.FloorCategory.Gem;
                     }
 
                 }

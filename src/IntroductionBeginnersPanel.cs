@@ -15,19 +15,19 @@ public class IntroductionBeginnersPanel : MonoBehaviour
         // A language not listed here leaves the earlier state unchanged.
         switch (GlobalManager.language)
         {
-            case GlobalManager.Language.English:
+            case LanguageCategory.English:
                 scrC.SetActive(false);
                 scbT.SetActive(false);
                 scrE.SetActive(true);
                 scbE.value = 1;
                 break;
-            case GlobalManager.Language.中文:
+            case LanguageCategory.Chinese:
                 scrC.SetActive(true);
                 scrE.SetActive(false);
                 scbT.SetActive(false);
                 scbC.value = 1;
                 break;
-            case GlobalManager.Language.台灣:
+            case LanguageCategory.台灣:
                 scrC.SetActive(false);
                 scrE.SetActive(false);
                 scbT.SetActive(true);

@@ -114,7 +114,7 @@ public class Unit : MonoBehaviour{
 				buff.isFirstExecute = true;
 				buff.LastExecuteTime = Time.time;
 			}
-			if (buff.ExecuteCategory == BuffExecuteCategory.Interval) {
+			if (buff.ExecuteCategory == ExecuteCategory.周期) {
 				if (Time.time - buff.LastExecuteTime > buff.IntervalTime) {
 					buff.executeInterval (this);
 					buff.LastExecuteTime = Time.time;

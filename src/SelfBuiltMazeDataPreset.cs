@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 自建迷宫列表（本地页签）的一行
+/// </summary>
+public class SelfBuiltMazeDataPreset : MonoBehaviour
+{
+    public Text mazeName;
+    public Text mazeLeng;
+    /// <summary>
+    /// 迷宫在 UserData.LabyrinthDataS 里的下标
+    /// </summary>
+    [System.NonSerialized]
+    public int mazeld;
+    [System.NonSerialized]
+    public SelfBuiltLabyrinthPanel selfBuiltLabyrinthPanel;
+
+    /// <summary>
+    /// 行的样式：1 普通，2 正在使用（名字用商店的高亮色）
+    /// </summary>
+    public void LabyrinthType(int type)
+    {
+        if (type == 2)
+        {
+            mazeName.text = string.Format(selfBuiltLabyrinthPanel.sp.colour, mazeName.text);
+        }
+    }
+
+    /// <summary>
+    /// 删除这个迷宫。槽位置空而不移除，其它迷宫的下标（ChooseMazeBuild）不变；删的是正在使用的迷宫时改回购买的迷宫
+    /// </summary>
+    public void ButtonDeleteMaze()
+    {
+        UserData userData = GlobalManager.getUserData();
+        if (mazeld < 0 || mazeld >= userData.LabyrinthDataS.Count)
+        {
+            return;
+        }
+        userData.LabyrinthDataS[mazeld] = null;
+        if (userData.ChooseMazeBuild == mazeld)
+        {
+            userData.ChooseMazeBuild = -1;
+            userData.UseMazeCategory = 1;
+        }
+        GlobalManager.saveUserData(userData);
+        selfBuiltLabyrinthPanel.OpenInterface(0);
+    }
+}
