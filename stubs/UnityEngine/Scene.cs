@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded => true;
         public GameObject[] GetRootGameObjects() =>
             EngineLoop.objects.Where(g => !g.destroyed && !g.prefab && !g.dontDestroy && ReferenceEquals(g.transform.parentT, null)).ToArray();
     }
