@@ -1,0 +1,148 @@
+// The start: Unity's host part. It loads BattleScene2, runs the frame loop and reads typed commands, one a
+// line, from standard input or a file, standing in for the player's finger:
+//   call Type.Method [args]   what a scene button does: the method on the scene's first component of that type
+//   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
+//   wait seconds              run frames for that much game time
+//   screen                    the active panels under the UI roots and the texts they show
+//   quit
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+static class Program
+{
+    const float Frame = 0.02f;
+
+    static int Main(string[] args)
+    {
+        // The game talks to the server stand-in on loopback unless told otherwise.
+        if (Environment.GetEnvironmentVariable("GAME_API_HOST") == null)
+            Environment.SetEnvironmentVariable("GAME_API_HOST", "http://127.0.0.1:5055/gateway/api/");
+        string save = Environment.GetEnvironmentVariable("GAME_SAVE_DIR");
+        Application.dataPath = Application.persistentDataPath = string.IsNullOrEmpty(save) ? Path.GetFullPath("save") : save;
+
+        Scenes.Register();
+        SceneManager.LoadSceneNow("BattleScene2");
+        EngineLoop.RunFrame(Frame);
+
+        TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+        string line;
+        while (!Application.quitRequested && (line = input.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line == "" || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            var words = Regex.Matches(line, "\"[^\"]*\"|\\S+").Cast<Match>().Select(m => m.Value.Trim('"')).ToArray();
+            try { Command(words[0], words.Skip(1).ToArray()); }
+            catch (TargetInvocationException t) // thrown by the game's method: printed as the loop prints its own
+            {
+                Exception e = t.InnerException ?? t;
+                Console.Error.WriteLine("Exception: " + e.GetType().FullName + ": " + e.Message + Environment.NewLine + e.StackTrace);
+            }
+            catch (Exception e) { Console.Error.WriteLine("error: " + e.Message); }
+        }
+        return 0;
+    }
+
+    static void Command(string cmd, string[] a)
+    {
+        switch (cmd)
+        {
+            case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.RunFrame(Frame); break;
+            case "tap": Tap(Number(a[0]), Number(a[1])); break;
+            case "wait": EngineLoop.Run(Number(a[0]), Frame); break;
+            case "screen": ShowScreen(); break;
+            case "quit": Application.Quit(); break;
+            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | wait seconds | screen | quit"); break;
+        }
+    }
+
+    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    /// <summary>The loaded scene's objects, inactive ones included, parents before children.</summary>
+    static IEnumerable<GameObject> SceneObjects() =>
+        SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(g => Tree(g.transform)).Select(t => t.gameObject);
+
+    static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
+
+    static void Call(string target, string[] args)
+    {
+        int dot = target.LastIndexOf('.');
+        string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+        Type type = typeof(GemstoneController).Assembly.GetType(typeName) ?? throw new ArgumentException("no type " + typeName);
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+            .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length
+                && m.GetParameters().Count(p => !p.IsOptional) <= args.Length)
+            ?? throw new ArgumentException("no public " + typeName + "." + methodName + " taking " + args.Length + " argument(s)");
+        object self = null;
+        if (!method.IsStatic)
+            self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + typeName + " in the scene");
+        var ps = method.GetParameters();
+        method.Invoke(self, ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray());
+    }
+
+    /// <summary>An argument as the parameter's type; a GameObject or component is named by its object's name.</summary>
+    static object Convert(string s, Type t)
+    {
+        if (t.IsEnum) return Enum.Parse(t, s);
+        if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+        {
+            var g = SceneObjects().FirstOrDefault(o => o.name == s)
+                ?? throw new ArgumentException("no object named " + s);
+            return t == typeof(GameObject) ? (object)g : g.GetComponent(t);
+        }
+        return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+
+    static void Tap(float x, float z)
+    {
+        Camera cam = Camera.main ?? throw new InvalidOperationException("no main camera in this scene");
+        Vector3 p = cam.WorldToScreenPoint(new Vector3(x, 0, z));
+        Input.SetMouse(p, true);
+        EngineLoop.RunFrame(Frame);
+        Input.SetMouse(p, false);
+        EngineLoop.RunFrame(Frame);
+    }
+
+    static void ShowScreen()
+    {
+        Console.WriteLine("[" + SceneManager.GetActiveScene().name + "]");
+        foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects().Where(g => g.name == "UI" && g.activeSelf))
+            Print(root.transform, 0);
+    }
+
+    /// <summary>An object, its text, then its active children; childless ones without text share a line.</summary>
+    static void Print(Transform t, int depth)
+    {
+        Console.WriteLine(new string(' ', 2 * depth) + t.name + TextOf(t));
+        var leaves = new List<string>();
+        foreach (Transform c in t)
+        {
+            if (!c.gameObject.activeSelf) continue;
+            if (TextOf(c) == "" && !c.Cast<Transform>().Any(x => x.gameObject.activeSelf)) { leaves.Add(c.name); continue; }
+            Leaves(leaves, depth + 1);
+            Print(c, depth + 1);
+        }
+        Leaves(leaves, depth + 1);
+    }
+
+    static void Leaves(List<string> names, int depth)
+    {
+        if (names.Count > 0) Console.WriteLine(new string(' ', 2 * depth) + string.Join(", ", names));
+        names.Clear();
+    }
+
+    static string TextOf(Transform t)
+    {
+        string text = t.GetComponent<Text>()?.text;
+        if (string.IsNullOrEmpty(text)) text = t.GetComponent<InputField>()?.text;
+        return string.IsNullOrEmpty(text) ? "" : ": " + text.Replace("\n", " ");
+    }
+}
