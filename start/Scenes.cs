@@ -119,6 +119,10 @@ static class Scenes
         var model = Child(gem, "model", typeof(Animator), typeof(AnimatorBullet), typeof(Renderer));
         var gs = gem.GetComponent<Gemstone>();
         gs.animator = model.GetComponent<Animator>();
+        // The attack clip, played while AttackBool is on: aim, then fire (its animation events).
+        gs.animator.clipBool = "AttackBool";
+        gs.animator.events.Add(new AnimationEvent { time = 0.3f, functionName = "DefineGoals" });
+        gs.animator.events.Add(new AnimationEvent { time = 0.6f, functionName = "BulletLaunch" });
         gs.BulletLaunchPoint = Child(gem, "BulletLaunchPoint");
         gs.attackRangeDisplay = Child(gem, "attackRangeDisplay", typeof(Renderer));
         gs.effects = Child(gem, "effects", typeof(ParticleSystem));

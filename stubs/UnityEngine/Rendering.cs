@@ -41,11 +41,41 @@ namespace UnityEngine
         public int fontSize { get; set; }
     }
 
+    /// <summary>Stand-in only: an event of the clip an Animator plays (Unity keeps it in the clip asset).</summary>
+    public class AnimationEvent { public float time; public string functionName; }
+
     public class Animator : Behaviour
     {
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public float speed { get; set; } = 1f;
         public void SetBool(string name, bool value) => bools[name] = value;
+
+        // Stand-in only: the looping clip that plays while the bool `clipBool` is on, and its events, which call
+        // the named method on the object's scripts as Unity's animation events do (the start declares them).
+        public string clipBool;
+        public float clipLength = 1f;
+        public List<AnimationEvent> events = new List<AnimationEvent>();
+        float clipTime;
+        static readonly List<Animator> playing = new List<Animator>();
+
+        public Animator() { if (playing.Count == 0) EngineLoop.tick += Play; playing.Add(this); }
+
+        static void Play()
+        {
+            foreach (var a in playing.ToArray())
+            {
+                if (a.destroyed) { playing.Remove(a); continue; }
+                if (a.clipBool == null || ReferenceEquals(a.go, null) || a.go.prefab || !a.isActiveAndEnabled) continue;
+                if (!a.bools.TryGetValue(a.clipBool, out bool on) || !on) { a.clipTime = 0; continue; }
+                float from = a.clipTime, to = from + Time.deltaTime * a.speed;
+                a.clipTime = to % a.clipLength;
+                foreach (var e in a.events)
+                    for (float t = e.time + Mathf.Floor(from / a.clipLength) * a.clipLength; t <= to; t += a.clipLength)
+                        if (t > from)
+                            foreach (var c in a.go.comps.ToArray())
+                                if (c is MonoBehaviour m && !m.destroyed) EngineLoop.Call(m, e.functionName);
+            }
+        }
     }
 
     public class ParticleSystem : Component
