@@ -16,22 +16,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
     const float Frame = 0.02f;
 
     static int Main(string[] args)
     {
-        // The game talks to the server stand-in on loopback unless told otherwise.
-        if (Environment.GetEnvironmentVariable("GAME_API_HOST") == null)
-            Environment.SetEnvironmentVariable("GAME_API_HOST", "http://127.0.0.1:5055/gateway/api/");
-        string save = Environment.GetEnvironmentVariable("GAME_SAVE_DIR");
-        Application.dataPath = Application.persistentDataPath = string.IsNullOrEmpty(save) ? Path.GetFullPath("save") : save;
-
-        Scenes.Register();
-        SceneManager.LoadSceneNow("BattleScene2");
-        EngineLoop.RunFrame(Frame);
-
+        Boot(Environment.GetEnvironmentVariable("GAME_SAVE_DIR"));
         TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
         string line;
         while (!Application.quitRequested && (line = input.ReadLine()) != null)
@@ -39,16 +30,35 @@ static class Program
             line = line.Trim();
             if (line == "" || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
-            var words = Regex.Matches(line, "\"[^\"]*\"|\\S+").Cast<Match>().Select(m => m.Value.Trim('"')).ToArray();
-            try { Command(words[0], words.Skip(1).ToArray()); }
-            catch (TargetInvocationException t) // thrown by the game's method: printed as the loop prints its own
-            {
-                Exception e = t.InnerException ?? t;
-                Console.Error.WriteLine("Exception: " + e.GetType().FullName + ": " + e.Message + Environment.NewLine + e.StackTrace);
-            }
-            catch (Exception e) { Console.Error.WriteLine("error: " + e.Message); }
+            Execute(line);
         }
         return 0;
+    }
+
+    /// <summary>Loads BattleScene2 with its save in `save` (default ./save), as Unity's player starts the game.</summary>
+    public static void Boot(string save)
+    {
+        // The game talks to the server stand-in on loopback unless told otherwise.
+        if (Environment.GetEnvironmentVariable("GAME_API_HOST") == null)
+            Environment.SetEnvironmentVariable("GAME_API_HOST", "http://127.0.0.1:5055/gateway/api/");
+        Application.dataPath = Application.persistentDataPath = string.IsNullOrEmpty(save) ? Path.GetFullPath("save") : save;
+
+        Scenes.Register();
+        SceneManager.LoadSceneNow("BattleScene2");
+        EngineLoop.RunFrame(Frame);
+    }
+
+    /// <summary>One typed command.</summary>
+    public static void Execute(string line)
+    {
+        var words = Regex.Matches(line, "\"[^\"]*\"|\\S+").Cast<Match>().Select(m => m.Value.Trim('"')).ToArray();
+        try { Command(words[0], words.Skip(1).ToArray()); }
+        catch (TargetInvocationException t) // thrown by the game's method: printed as the loop prints its own
+        {
+            Exception e = t.InnerException ?? t;
+            Console.Error.WriteLine("Exception: " + e.GetType().FullName + ": " + e.Message + Environment.NewLine + e.StackTrace);
+        }
+        catch (Exception e) { Console.Error.WriteLine("error: " + e.Message); }
     }
 
     static void Command(string cmd, string[] a)

@@ -1,0 +1,63 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+// Drives the game as the start joins it: the server stand-in on a free loopback port, a fresh save,
+// BattleScene2 loaded, then typed commands. What the game prints as exceptions is kept in Errors.
+static class Play
+{
+    static readonly StringWriter errors = new StringWriter();
+    static readonly Process server;
+
+    static Play()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
+        server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
+        server.StandardOutput.ReadLine(); // "listening on ..."
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch (Exception) { } };
+        Environment.SetEnvironmentVariable("GAME_API_HOST", "http://127.0.0.1:" + port + "/gateway/api/");
+        Console.SetError(errors);
+    }
+
+    public static string Errors => errors.ToString();
+
+    /// <summary>A first launch: an empty save folder, the menu loaded.</summary>
+    public static void Boot()
+    {
+        GlobalManager.userData = null;
+        GlobalManager.isLoadProgress = false;
+        GlobalManager.language = LanguageCategory.English;
+        GameData.dicTextData = null;
+        GameData.dataCache.Clear();
+        errors.GetStringBuilder().Clear();
+        string dir = Path.Combine(Path.GetTempPath(), "gemtd-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Program.Boot(dir);
+    }
+
+    public static void Do(params string[] lines)
+    {
+        foreach (var line in lines) Program.Execute(line);
+    }
+
+    public static UserData Save => GlobalManager.getUserData();
+
+    /// <summary>The loaded scene's first component of that type, inactive objects included.</summary>
+    public static T Find<T>() where T : Component
+    {
+        foreach (var root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+        {
+            T c = root.GetComponentInChildren<T>(true);
+            if (c != null) return c;
+        }
+        return null;
+    }
+}
