@@ -28,6 +28,24 @@ public class SelfBuiltMazeDataPreset : MonoBehaviour
     }
 
     /// <summary>
+    /// 上传按钮：打开上传框，带上迷宫的长度和石头所在的地板 ID（与 UserData.NetworkMap 同样的 List&lt;int&gt;，JSON）
+    /// </summary>
+    public void UploadMaze()
+    {
+        UserLabyrinthData data = GlobalManager.getUserData().LabyrinthDataS[mazeld];
+        selfBuiltLabyrinthPanel.localScene.OpenPanel(data.leng.ToString(), LitJson.JsonMapper.ToJson(data.mazeIDs));
+    }
+
+    /// <summary>
+    /// 删除按钮：记下这一行，打开迷宫面板里的确认框，确认后由 DefinitionBoxPanel 调 ButtonDeleteMaze
+    /// </summary>
+    public void DeleteMaze()
+    {
+        selfBuiltLabyrinthPanel.mazeData = this;
+        selfBuiltLabyrinthPanel.GetComponentInChildren<DefinitionBoxPanel>(true).ShowPanel();
+    }
+
+    /// <summary>
     /// 删除这个迷宫。槽位置空而不移除，其它迷宫的下标（ChooseMazeBuild）不变；删的是正在使用的迷宫时改回购买的迷宫
     /// </summary>
     public void ButtonDeleteMaze()

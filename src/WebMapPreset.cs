@@ -55,4 +55,28 @@ public class WebMapPreset : MonoBehaviour
                 break;
         }
     }
+
+    /// <summary>
+    /// 我上传的迷宫的修改按钮：打开修改框（标题、描述、上架状态）
+    /// </summary>
+    public void ModifyMap()
+    {
+        selfBuiltLabyrinthPanel.networkScene.OpenPanel(ID, Title, Description, Status);
+    }
+
+    /// <summary>
+    /// 网络迷宫的下载按钮：记到我下载的迷宫里，成功后打开那一页；失败时显示服务器的原因
+    /// </summary>
+    public void DownloadMap()
+    {
+        Communication.ResponseBase responseBase = ApiManager.DownloadNetworkMapData(ID, GlobalManager.getUserData().UserId);
+        if (responseBase != null && responseBase.Result)
+        {
+            selfBuiltLabyrinthPanel.OpenInterface(2);
+        }
+        else if (responseBase != null)
+        {
+            selfBuiltLabyrinthPanel.umc.DisplayTips(responseBase.ErrorMsg, 0.0f);
+        }
+    }
 }

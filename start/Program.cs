@@ -2,7 +2,10 @@
 // line, from standard input or a file, standing in for the player's finger:
 //   call Type.Method [args]   what a scene button does: the method on the scene's first component of that type
 //   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
-//   wait seconds              run frames for that much game time
+//   set path value            what the player enters: an InputField's text, a Toggle's tick, a Dropdown's choice,
+//                             a Scrollbar's position (0 = dragged to the bottom)
+//   wait seconds              run frames for that much game time, once the requests the game sent in the background
+//                             (BeginInvoke) are answered: a player's wait is real time, the stand-in's frames are not
 //   screen                    the active panels under the UI roots and the texts they show
 //   quit
 using System;
@@ -67,10 +70,24 @@ public static class Program
         {
             case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.RunFrame(Frame); break;
             case "tap": Tap(Number(a[0]), Number(a[1])); break;
-            case "wait": EngineLoop.Run(Number(a[0]), Frame); break;
+            case "set": Set(a[0], a.Length > 1 ? a[1] : ""); EngineLoop.RunFrame(Frame); break;
+            case "wait": Background(); EngineLoop.Run(Number(a[0]), Frame); break;
             case "screen": ShowScreen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | wait seconds | screen | quit"); break;
+            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | set path value | wait seconds | screen | quit"); break;
+        }
+    }
+
+    /// <summary>Until the thread pool's workers are idle (10 s at most).</summary>
+    static void Background()
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (clock.ElapsedMilliseconds < 10000)
+        {
+            System.Threading.ThreadPool.GetMaxThreads(out int max, out int io);
+            System.Threading.ThreadPool.GetAvailableThreads(out int free, out io);
+            if (free >= max) return;
+            System.Threading.Thread.Sleep(5);
         }
     }
 
@@ -109,6 +126,25 @@ public static class Program
             return t == typeof(GameObject) ? (object)g : g.GetComponent(t);
         }
         return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>The field at path (object names joined by '/', the last ones of its place in the scene), as the player fills it.</summary>
+    static void Set(string path, string value)
+    {
+        string[] names = path.Split('/');
+        var g = SceneObjects().FirstOrDefault(o => Matches(o.transform, names)) ?? throw new ArgumentException("no object at " + path);
+        if (g.GetComponent<InputField>() != null) g.GetComponent<InputField>().text = value;
+        else if (g.GetComponent<Toggle>() != null) g.GetComponent<Toggle>().isOn = bool.Parse(value);
+        else if (g.GetComponent<Dropdown>() != null) g.GetComponent<Dropdown>().value = int.Parse(value);
+        else if (g.GetComponent<Scrollbar>() != null) g.GetComponent<Scrollbar>().value = Number(value);
+        else throw new ArgumentException(path + " is no InputField, Toggle, Dropdown or Scrollbar");
+    }
+
+    static bool Matches(Transform t, string[] names)
+    {
+        for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+            if (t == null || t.name != names[i]) return false;
+        return true;
     }
 
     static void Tap(float x, float z)

@@ -1,7 +1,7 @@
-// The content of the scenes the game loads (BattleScene2, EditingScenes, LoadingScene) and of the prefabs its
-// scripts instantiate, built from the game's own components with blank art. In Unity this is the scene and
-// prefab files, which the repository lacks; a field left null here is filled by the engine stand-in's
-// generic pass (a blank placeholder, or the scene's single instance of that component).
+// The content of the scenes the game loads (BattleScene2, EditingScenes, LoadingScene), of the operator tool's
+// scene (ActivityScene) and of the prefabs its scripts instantiate, built from the game's own components with
+// blank art. In Unity this is the scene and prefab files, which the repository lacks; a field left null here is
+// filled by the engine stand-in's generic pass (a blank placeholder, or the scene's single instance of that component).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +21,7 @@ static class Scenes
         SceneManager.RegisterScene("BattleScene2", BattleScene2);
         SceneManager.RegisterScene("EditingScenes", EditingScenes);
         SceneManager.RegisterScene("LoadingScene", LoadingScene);
+        SceneManager.RegisterScene("ActivityScene", ActivityScene);
         Resources.Register("Prefabs/UI/Tips2", Done(Prefab("Tips2", "Tips2", typeof(Text))));
         Resources.Register("Prefabs/UI/RewardsPanel", Done(Prefab("RewardsPanel", "rewardPanel", typeof(RewardsPanelController))));
     }
@@ -248,6 +249,9 @@ static class Scenes
         rp.rpf = Row<RecordsPrfbae>();
         rp.rankingListBtnImages = Blanks<Image>(6);
         rp.rankingListBtnText = Blanks<Text>(6);
+        rp.rankingButtons = Blanks<Image>(3); // the wave, maze and local boards (DisplaySelectionButton)
+        rp.rankingButtonsText = Blanks<Text>(3);
+        rp.content = Obj("content", rp.transform); // the rows' parent, shown with the panel
         Add<CreateNamePanel>(menu);
         Add<RewardPanel>(menu);
         Add<GeneratePanel>(menu);
@@ -274,9 +278,12 @@ static class Scenes
         sblp.sp = wsp;
         sblp.btns = Blanks<Image>(4);
         sblp.texs = Blanks<Text>(4);
+        sblp.contentS = Obj("contentS", sblp.transform); // the rows' parents, shown with the panel
+        sblp.contentW = Obj("contentW", sblp.transform);
+        sblp.contentM = Obj("contentM", sblp.transform);
         Add<UploadMaze>(menu);
         Add<ModifyMaze>(menu);
-        Add<DefinitionBoxPanel>(menu);
+        Add<DefinitionBoxPanel>(sblp.transform); // the maze panel's delete box (SelfBuiltMazeDataPreset.DeleteMaze)
         Add<MailPanel>(menu).mailBrief = Row<MailBrief>();
         Add<MailDetailsPanel>(menu);
         Add<RealNameAuthenticationPanel>(menu);
@@ -393,5 +400,12 @@ static class Scenes
         var ui = Obj("UI").transform;
         Add<LoadingImage>(ui, "LoadingImage", true);
         Add<Navigate>(ui, "Navigate", true);
+    }
+
+    // ---- ActivityScene: the operator's gift-code tool (ActivityController; no game code refers to it) ----
+    static void ActivityScene()
+    {
+        var ui = Obj("UI").transform;
+        Add<ActivityController>(ui, "ActivityController", true);
     }
 }

@@ -76,6 +76,7 @@ namespace Server
             ["CustomMap/List"] = new Route(MapList, "UserId"),
             ["CustomMap/Update"] = new Route(MapUpdate, "Id", "Title", "Description", "Status"),
             ["CustomMap/ShopList"] = new Route(MapShopList, "GameId", "PageSize", "PageNumber", "Title"),
+            ["CustomMap/DownloadMap"] = new Route(MapDownload, "Id", "UserId"),
             ["CustomMap/DownloadList"] = new Route(MapDownloadList, "UserId"),
             ["Promotion/ReceivePromotionAward"] = new Route(PromoReceive, "PromotionCode", "UserId"),
             ["Promotion/GeneratePromotionAward"] = new Route(PromoGenerate, "UserId", "GameId", "AwardCategory", "AwardCount"),
@@ -225,11 +226,12 @@ namespace Server
             return new { Result = true };
         }
 
-        // RankCycle 0 is all time, 1 the last 30 days, 2 the last 7 days; each player counts with the best value in it.
+        // RankCycle 0 is all time, 1 this week (from Monday), 2 today, as the board's titles say (RecordPanel:
+        // texts 362 and 361); each player counts with the best value in it.
         static object RankList(Req r)
         {
             int cycle = r.Int("RankCycle");
-            DateTime since = cycle == 2 ? DateTime.Now.AddDays(-7) : cycle == 1 ? DateTime.Now.AddDays(-30) : DateTime.MinValue;
+            DateTime since = cycle == 2 ? DateTime.Today : cycle == 1 ? DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7)) : DateTime.MinValue;
             var best = ranks.Where(e => e.Column == r.Str("RankColumn") && e.Version == r.Int("Version") && e.At >= since)
                 .GroupBy(e => e.UserId)
                 .Select(g => g.OrderByDescending(e => e.Value).ThenBy(e => e.At).First())
@@ -310,6 +312,19 @@ namespace Server
             if (found.Count == 0)
                 return new { Result = false, ErrorMsg = "no map found", List = list, IsHaveNextPage = false };
             return new { Result = true, List = list, IsHaveNextPage = next };
+        }
+
+        // A public map goes into the user's downloads once, and its DownCount goes up.
+        static object MapDownload(Req r)
+        {
+            var user = FindUser(r.Int("UserId"));
+            if (user == null) return No("unknown user");
+            var map = maps.FirstOrDefault(m => m.Id == r.Int("Id") && m.Status == MapPublic);
+            if (map == null) return No("no such map");
+            if (downloads.Any(d => d.UserId == user.Id && d.MapId == map.Id)) return No("you have this map already");
+            downloads.Add(new Download { Id = downloads.Count + 1, UserId = user.Id, MapId = map.Id });
+            map.DownCount++;
+            return new { Result = true };
         }
 
         static object MapDownloadList(Req r)
