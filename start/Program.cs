@@ -47,6 +47,11 @@ public static class Program
         Application.dataPath = Application.persistentDataPath = string.IsNullOrEmpty(save) ? Path.GetFullPath("save") : save;
 
         Scenes.Register();
+        // The game's background requests (BeginInvoke) start at once, as on a device, not after the pool's
+        // slow growth past its minimum when a host (a test runner) keeps workers of its own busy.
+        System.Threading.ThreadPool.GetMinThreads(out int workers, out int ports);
+        System.Threading.ThreadPool.SetMinThreads(Math.Max(workers, 64), ports);
+        idleWorkers = BusyWorkers(); // the host's own (a test runner's); the game has sent nothing yet
         SceneManager.LoadSceneNow("BattleScene2");
         EngineLoop.RunFrame(Frame);
     }
@@ -78,17 +83,25 @@ public static class Program
         }
     }
 
-    /// <summary>Until the thread pool's workers are idle (10 s at most).</summary>
+    /// <summary>Until the thread pool has had no more busy workers than when the game was loaded for 20 ms (10 s at most).</summary>
     static void Background()
     {
         var clock = System.Diagnostics.Stopwatch.StartNew();
-        while (clock.ElapsedMilliseconds < 10000)
+        long idleSince = 0;
+        while (clock.ElapsedMilliseconds - idleSince < 20 && clock.ElapsedMilliseconds < 10000)
         {
-            System.Threading.ThreadPool.GetMaxThreads(out int max, out int io);
-            System.Threading.ThreadPool.GetAvailableThreads(out int free, out io);
-            if (free >= max) return;
-            System.Threading.Thread.Sleep(5);
+            if (BusyWorkers() > idleWorkers) idleSince = clock.ElapsedMilliseconds;
+            System.Threading.Thread.Sleep(2);
         }
+    }
+
+    static int idleWorkers;
+
+    static int BusyWorkers()
+    {
+        System.Threading.ThreadPool.GetMaxThreads(out int max, out int io);
+        System.Threading.ThreadPool.GetAvailableThreads(out int free, out io);
+        return max - free;
     }
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);

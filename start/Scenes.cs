@@ -259,12 +259,12 @@ static class Scenes
         var chp = Add<ChallengePanel>(menu);
         chp.buttons = new Image[3];
         chp.sprites = new Sprite[2];
-        var est = Add<Establish>(menu);
+        var est = Add<Establish>(chp.transform); // its three pages (SwicthPanel) close with it
         est.limitSs = new Sprite[2];
         est.limits = new Image[2];
         est.times = new Image[2];
-        Add<Participation>(menu).challengePreset = Row<ChallengePreset>();
-        var ch = Add<Challenge>(menu);
+        Add<Participation>(chp.transform).challengePreset = Row<ChallengePreset>();
+        var ch = Add<Challenge>(chp.transform);
         ch.createPreset = Row<CreatePreset>();
         ch.participatePreset = Row<ParticipatePreset>();
         ch.images = new Image[2];

@@ -29,17 +29,25 @@ static class Play
 
     public static string Errors => errors.ToString();
 
-    /// <summary>A first launch: an empty save folder, the menu loaded.</summary>
-    public static void Boot()
+    /// <summary>The current player's save folder: Boot(Dir) later is that player launching the game again.</summary>
+    public static string Dir { get; private set; }
+
+    /// <summary>A launch with the save folder given, else a first launch (an empty save folder: a new player); the menu loaded.</summary>
+    public static void Boot(string dir = null)
     {
         GlobalManager.userData = null;
         GlobalManager.isLoadProgress = false;
+        GlobalManager.openCount = 0;
         GlobalManager.language = LanguageCategory.English;
         GameData.dicTextData = null;
         GameData.dataCache.Clear();
         errors.GetStringBuilder().Clear();
-        string dir = Path.Combine(Path.GetTempPath(), "gemtd-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
+        if (dir == null)
+        {
+            dir = Path.Combine(Path.GetTempPath(), "gemtd-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+        }
+        Dir = dir;
         Program.Boot(dir);
     }
 
