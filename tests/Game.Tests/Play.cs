@@ -22,6 +22,8 @@ static class Play
         string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
         server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
         server.StandardOutput.ReadLine(); // "listening on ..."
+        // Its one line a request is read on, or the full pipe would stop the server after some thousand requests.
+        new System.Threading.Thread(() => { while (server.StandardOutput.ReadLine() != null) { } }) { IsBackground = true }.Start();
         AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch (Exception) { } };
         Environment.SetEnvironmentVariable("GAME_API_HOST", "http://127.0.0.1:" + port + "/gateway/api/");
         Console.SetError(errors);
