@@ -28,6 +28,18 @@ public class SelfBuiltMazeDataPreset : MonoBehaviour
     }
 
     /// <summary>
+    /// 使用这个迷宫：战斗里的路径显示（UIController.PD）画它的石块
+    /// </summary>
+    public void ButtonUseMaze()
+    {
+        UserData userData = GlobalManager.getUserData();
+        userData.UseMazeCategory = 2;
+        userData.ChooseMazeBuild = mazeld;
+        GlobalManager.saveUserData(userData);
+        selfBuiltLabyrinthPanel.OpenInterface(0);
+    }
+
+    /// <summary>
     /// 删除这个迷宫。槽位置空而不移除，其它迷宫的下标（ChooseMazeBuild）不变；删的是正在使用的迷宫时改回购买的迷宫
     /// </summary>
     public void ButtonDeleteMaze()

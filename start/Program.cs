@@ -2,6 +2,7 @@
 // line, from standard input or a file, standing in for the player's finger:
 //   call Type.Method [args]   what a scene button does: the method on the scene's first component of that type
 //   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
+//   type Type.field text      typing into the input field that field of the scene's first component of that type holds
 //   wait seconds              run frames for that much game time
 //   screen                    the active panels under the UI roots and the texts they show
 //   quit
@@ -67,10 +68,11 @@ public static class Program
         {
             case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.RunFrame(Frame); break;
             case "tap": Tap(Number(a[0]), Number(a[1])); break;
+            case "type": Type(a[0], a.Length > 1 ? a[1] : ""); break;
             case "wait": EngineLoop.Run(Number(a[0]), Frame); break;
             case "screen": ShowScreen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | wait seconds | screen | quit"); break;
+            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | type Type.field text | wait seconds | screen | quit"); break;
         }
     }
 
@@ -96,6 +98,17 @@ public static class Program
             self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + typeName + " in the scene");
         var ps = method.GetParameters();
         method.Invoke(self, ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray());
+    }
+
+    /// <summary>The player types text into the InputField a scene component's field holds (e.g. CanvasUI.mazeName).</summary>
+    static void Type(string target, string text)
+    {
+        int dot = target.LastIndexOf('.');
+        Type type = typeof(GemstoneController).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
+        FieldInfo field = type.GetField(target.Substring(dot + 1)) ?? throw new ArgumentException("no public field " + target);
+        object self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + type.Name + " in the scene");
+        InputField input = field.GetValue(self) as InputField ?? throw new ArgumentException(target + " holds no InputField");
+        input.text = text;
     }
 
     /// <summary>An argument as the parameter's type; a GameObject or component is named by its object's name.</summary>

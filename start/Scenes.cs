@@ -274,6 +274,8 @@ static class Scenes
         sblp.sp = wsp;
         sblp.btns = Blanks<Image>(4);
         sblp.texs = Blanks<Text>(4);
+        sblp.localMapCollection = Add<Image>(sblp.transform, "localMapCollection");
+        sblp.contentS = Obj("contentS", sblp.localMapCollection.transform); // the local list's rows
         Add<UploadMaze>(menu);
         Add<ModifyMaze>(menu);
         Add<DefinitionBoxPanel>(menu);
@@ -379,6 +381,9 @@ static class Scenes
         var ui = Obj("UI").transform;
         var cui = Add<CanvasUI>(ui, "CanvasUI", true);
         cui.tips = tips;
+        cui.mazePreservationPanel = Add<Image>(cui.transform, "mazePreservationPanel"); // the save panel, closed
+        cui.displayMazeName = Add<Text>(cui.mazePreservationPanel.transform, "displayMazeName", true);
+        cui.mazeName = Add<InputField>(cui.mazePreservationPanel.transform, "mazeName", true);
         var ec = Add<EditingController>(null, "EditingController", true);
         ec.soundSprite = sound;
         ec.musicSprite = music;
