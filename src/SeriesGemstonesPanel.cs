@@ -30,8 +30,8 @@ public class SeriesGemstonesPanel : MonoBehaviour
         serIDs.Clear();
         GemSeriesData Data = GameData.getSingleData<GemSeriesData>(ser);
 
-        // Reads exactly nine held slots from row ser of gc.serGemIDs.
-        for(int j = 0;j< 9;j++)
+        // Reads the held slots from row ser of gc.serGemIDs, which is GemSeriesCound wide (0 until RefreshSeriesAddition runs).
+        for(int j = 0;j< GlobalManager.GemSeriesCound;j++)
         {
             serIDs.Add(gc.serGemIDs[ser,j]);
         }

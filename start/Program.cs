@@ -3,6 +3,7 @@
 //   call Type.Method [args]   what a scene button does: the method on the scene's first component of that type
 //   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
 //   wait seconds              run frames for that much game time
+//   seed n                    Random.InitState(n): the rolls that follow repeat from run to run
 //   screen                    the active panels under the UI roots and the texts they show
 //   quit
 using System;
@@ -68,9 +69,10 @@ public static class Program
             case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.RunFrame(Frame); break;
             case "tap": Tap(Number(a[0]), Number(a[1])); break;
             case "wait": EngineLoop.Run(Number(a[0]), Frame); break;
+            case "seed": UnityEngine.Random.InitState(int.Parse(a[0])); break;
             case "screen": ShowScreen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | wait seconds | screen | quit"); break;
+            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | wait seconds | seed n | screen | quit"); break;
         }
     }
 

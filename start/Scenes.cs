@@ -288,6 +288,7 @@ static class Scenes
         uic.enemyGem = enemyGem;
         uic.tips = tips;
         uic.ubpr = Row<UpgradeBUtton>();
+        uic.consts = Obj("consts", battle); // the open row of recipe buttons (CompositeButtonCreation)
         uic.buttonGroup = Blanks<Button>(13);
         uic.gemSpeed = Blanks<Image>(4);
         var asp = Shop(battle, "ShopPanel (battle)");
@@ -303,7 +304,9 @@ static class Scenes
         Add<AdvertisingAllSkillsPanel>(battle);
         Add<BuyGemPanel>(battle);
         Add<GemInforPanel>(battle).star1 = Blanks<Image>(3);
-        Add<TransformationPanel>(battle).cp = Row<ConversionPresupposition>();
+        var tfp = Add<TransformationPanel>(battle);
+        tfp.cp = Row<ConversionPresupposition>();
+        tfp.content = Obj("content", tfp.transform); // the list the rows go under (open with its panel)
         Add<AttackModePanel>(battle).attackModeConfirmText = Blanks<Text>(5);
         Add<ShortInformationDisplayPanel>(battle);
         var ip = Add<InformationPanel>(battle);
@@ -313,9 +316,14 @@ static class Scenes
         ip.tipsCons = Blanks<Image>(2);
         ip.buttons = Blanks<Image>(3);
         ip.buttonTexts = Blanks<Text>(3);
-        Add<SlateFormulaPanel>(battle).sfp = Row<SlateFormulaPreset>();
+        ip.content = Obj("content", ip.transform);
+        var sfp = Add<SlateFormulaPanel>(battle);
+        sfp.sfp = Row<SlateFormulaPreset>();
+        sfp.content = Obj("content", sfp.transform);
         Add<SeriesGemstonesPanel>(battle).sp = Row<SerPres>();
-        Add<LiftingPanel>(battle).probability = Row<Probability>();
+        var lp = Add<LiftingPanel>(battle);
+        lp.probability = Row<Probability>();
+        lp.content = Obj("content", lp.transform);
         Add<BtattleSetPanel>(battle);
         Add<RotatingLensPanel>(battle);
         Add<RotatingInterface>(battle);
