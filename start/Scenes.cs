@@ -292,6 +292,9 @@ static class Scenes
         uic.buttonGroup = Blanks<Button>(13);
         uic.gemSpeed = Blanks<Image>(4);
         var asp = Shop(battle, "ShopPanel (battle)");
+        var recipeLabel = Obj("btn_Recipes", battle); // the recipe-book button's label, a text the language switch resets
+        recipeLabel.AddComponent<Text>();
+        recipeLabel.AddComponent<I18NText>().Key = "59";
         var tuic = Add<TransferUIController>(menu, null, true);
         tuic.wsp = wsp;
         tuic.asp = asp;
@@ -324,7 +327,7 @@ static class Scenes
         var lp = Add<LiftingPanel>(battle);
         lp.probability = Row<Probability>();
         lp.content = Obj("content", lp.transform);
-        Add<BtattleSetPanel>(battle);
+        uic.setPanel = Add<BtattleSetPanel>(battle).gameObject.AddComponent<Image>(); // the settings panel DisPlaySetPanel opens
         Add<RotatingLensPanel>(battle);
         Add<RotatingInterface>(battle);
         Add<IntroductionBeginnersPanel>(battle);
