@@ -313,7 +313,7 @@ static class Scenes
         Add<AttackModePanel>(battle).attackModeConfirmText = Blanks<Text>(5);
         Add<ShortInformationDisplayPanel>(battle);
         var ip = Add<InformationPanel>(battle);
-        ip.formula = Row<Formula>();
+        ip.formula = Row<Formula>(r => r.node = Child(r.gameObject, "node")); // a recipe row lists its evolutions under node
         ip.evolution = Row<Evolution>();
         ip.sp = Row<SerPres>();
         ip.tipsCons = Blanks<Image>(2);
