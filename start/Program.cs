@@ -4,6 +4,7 @@
 //   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
 //   type Type.field text      typing into the input field that field of the scene's first component of that type holds
 //   wait seconds              run frames for that much game time
+//   seed n                    Random.InitState(n): the rolls that follow repeat from run to run
 //   screen                    the active panels under the UI roots and the texts they show
 //   quit
 using System;
@@ -70,9 +71,10 @@ public static class Program
             case "tap": Tap(Number(a[0]), Number(a[1])); break;
             case "type": Type(a[0], a.Length > 1 ? a[1] : ""); break;
             case "wait": EngineLoop.Run(Number(a[0]), Frame); break;
+            case "seed": UnityEngine.Random.InitState(int.Parse(a[0])); break;
             case "screen": ShowScreen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | type Type.field text | wait seconds | screen | quit"); break;
+            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | type Type.field text | wait seconds | seed n | screen | quit"); break;
         }
     }
 

@@ -290,9 +290,13 @@ static class Scenes
         uic.enemyGem = enemyGem;
         uic.tips = tips;
         uic.ubpr = Row<UpgradeBUtton>();
+        uic.consts = Obj("consts", battle); // the open row of recipe buttons (CompositeButtonCreation)
         uic.buttonGroup = Blanks<Button>(13);
         uic.gemSpeed = Blanks<Image>(4);
         var asp = Shop(battle, "ShopPanel (battle)");
+        var recipeLabel = Obj("btn_Recipes", battle); // the recipe-book button's label, a text the language switch resets
+        recipeLabel.AddComponent<Text>();
+        recipeLabel.AddComponent<I18NText>().Key = "59";
         var tuic = Add<TransferUIController>(menu, null, true);
         tuic.wsp = wsp;
         tuic.asp = asp;
@@ -305,20 +309,27 @@ static class Scenes
         Add<AdvertisingAllSkillsPanel>(battle);
         Add<BuyGemPanel>(battle);
         Add<GemInforPanel>(battle).star1 = Blanks<Image>(3);
-        Add<TransformationPanel>(battle).cp = Row<ConversionPresupposition>();
+        var tfp = Add<TransformationPanel>(battle);
+        tfp.cp = Row<ConversionPresupposition>();
+        tfp.content = Obj("content", tfp.transform); // the list the rows go under (open with its panel)
         Add<AttackModePanel>(battle).attackModeConfirmText = Blanks<Text>(5);
         Add<ShortInformationDisplayPanel>(battle);
         var ip = Add<InformationPanel>(battle);
-        ip.formula = Row<Formula>();
+        ip.formula = Row<Formula>(r => r.node = Child(r.gameObject, "node")); // a recipe row lists its evolutions under node
         ip.evolution = Row<Evolution>();
         ip.sp = Row<SerPres>();
         ip.tipsCons = Blanks<Image>(2);
         ip.buttons = Blanks<Image>(3);
         ip.buttonTexts = Blanks<Text>(3);
-        Add<SlateFormulaPanel>(battle).sfp = Row<SlateFormulaPreset>();
+        ip.content = Obj("content", ip.transform);
+        var sfp = Add<SlateFormulaPanel>(battle);
+        sfp.sfp = Row<SlateFormulaPreset>();
+        sfp.content = Obj("content", sfp.transform);
         Add<SeriesGemstonesPanel>(battle).sp = Row<SerPres>();
-        Add<LiftingPanel>(battle).probability = Row<Probability>();
-        Add<BtattleSetPanel>(battle);
+        var lp = Add<LiftingPanel>(battle);
+        lp.probability = Row<Probability>();
+        lp.content = Obj("content", lp.transform);
+        uic.setPanel = Add<BtattleSetPanel>(battle).gameObject.AddComponent<Image>(); // the settings panel DisPlaySetPanel opens
         Add<RotatingLensPanel>(battle);
         Add<RotatingInterface>(battle);
         Add<IntroductionBeginnersPanel>(battle);
