@@ -89,6 +89,7 @@ static class Scenes
     static void Prefabs()
     {
         if (tile != null) return;
+        SceneManager.LeaveEmpty(typeof(Floor), "gem", "parent", "selectDisplayObject"); // no gem, no marker until the game sets them
         tile = Prefab("Floor", "Grid", typeof(Floor), typeof(GridState), typeof(BoxCollider));
         tile.layer = 9;
         tile = Done(tile);

@@ -26,6 +26,10 @@ namespace UnityEngine.SceneManagement
         /// <summary>Takes effect at the end of the current frame, like Unity.</summary>
         public static void LoadScene(string sceneName) => pending = sceneName;
         public static Scene GetActiveScene() => new Scene { name = active };
+        /// <summary>Stand-in only: serialized fields that the scene and prefab content leave set to None, so the fill pass
+        /// passes them over (Unity's content says so field by field).</summary>
+        public static void LeaveEmpty(Type type, params string[] fields) { foreach (var f in fields) empty.Add(type.FullName + "." + f); }
+        internal static readonly HashSet<string> empty = new HashSet<string>();
 
         internal static void RunPending() { if (pending != null) LoadSceneNow(pending); }
 
@@ -95,6 +99,7 @@ namespace UnityEngine
                 object v = f.GetValue(target);
                 if (v == null)
                 {
+                    if (SceneManagement.SceneManager.empty.Contains(f.DeclaringType.FullName + "." + f.Name)) continue;
                     v = Blank(f.FieldType, f.Name, host, lookup, depth);
                     if (v != null) f.SetValue(target, v);
                 }
