@@ -1,7 +1,9 @@
 // The start: Unity's host part. It loads BattleScene2, runs the frame loop and reads typed commands, one a
 // line, from standard input or a file, standing in for the player's finger:
 //   call Type.Method [args]   what a scene button does: the method on the scene's first component of that type
+//                             (Type[i].Method: the i-th one, counted from 0, as a button on the i-th row of a list)
 //   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
+//   key KeyCode               a key pressed for one frame and released (Escape is Android's back button)
 //   wait seconds              run frames for that much game time
 //   screen                    the active panels under the UI roots and the texts they show
 //   quit
@@ -67,10 +69,11 @@ public static class Program
         {
             case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.RunFrame(Frame); break;
             case "tap": Tap(Number(a[0]), Number(a[1])); break;
+            case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[0])); break;
             case "wait": EngineLoop.Run(Number(a[0]), Frame); break;
             case "screen": ShowScreen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | wait seconds | screen | quit"); break;
+            default: Console.WriteLine("commands: call Type[i].Method [args] | tap x z | key KeyCode | wait seconds | screen | quit"); break;
         }
     }
 
@@ -86,6 +89,9 @@ public static class Program
     {
         int dot = target.LastIndexOf('.');
         string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+        var row = Regex.Match(typeName, @"^(.*)\[(\d+)\]$");
+        int index = row.Success ? int.Parse(row.Groups[2].Value) : 0;
+        if (row.Success) typeName = row.Groups[1].Value;
         Type type = typeof(GemstoneController).Assembly.GetType(typeName) ?? throw new ArgumentException("no type " + typeName);
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length
@@ -93,7 +99,7 @@ public static class Program
             ?? throw new ArgumentException("no public " + typeName + "." + methodName + " taking " + args.Length + " argument(s)");
         object self = null;
         if (!method.IsStatic)
-            self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + typeName + " in the scene");
+            self = SceneObjects().Select(g => g.GetComponent(type)).Where(c => c != null).ElementAtOrDefault(index) ?? throw new ArgumentException("no " + typeName + "[" + index + "] in the scene");
         var ps = method.GetParameters();
         method.Invoke(self, ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray());
     }
@@ -118,6 +124,14 @@ public static class Program
         Input.SetMouse(p, true);
         EngineLoop.RunFrame(Frame);
         Input.SetMouse(p, false);
+        EngineLoop.RunFrame(Frame);
+    }
+
+    static void Key(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        EngineLoop.RunFrame(Frame);
+        Input.SetKey(key, false);
         EngineLoop.RunFrame(Frame);
     }
 

@@ -237,13 +237,16 @@ static class Scenes
         wp.wefareImgs = Blanks<GameObject>(3);
         var tp = Add<TalentPanel>(menu);
         tp.talentPres = Row<Talent>(r => r.buttons = Blanks<Button>(5));
+        tp.content = Obj("content", tp.transform); // the rows' container is open (the placeholder would start closed)
         for (int i = 0; i < Consts.EQUIPMENT_NUMBER; i++) // slot i is EquiTalentsState[i]
         {
             tp.equipmentCollection.Add(Add<Equipment>(tp.transform, "equipment" + i, true));
             tp.equipmentCollection[i].equipmentID = i;
         }
         Add<PermanentLifting>(menu);
-        Add<AchievementPanel>(menu).Presupposition = Row<Achievement>().gameObject;
+        var ap = Add<AchievementPanel>(menu);
+        ap.Presupposition = Row<Achievement>().gameObject;
+        ap.content = Obj("content", ap.transform);
         var rp = Add<RecordPanel>(menu);
         rp.rpf = Row<RecordsPrfbae>();
         rp.rankingListBtnImages = Blanks<Image>(6);
@@ -277,7 +280,9 @@ static class Scenes
         Add<UploadMaze>(menu);
         Add<ModifyMaze>(menu);
         Add<DefinitionBoxPanel>(menu);
-        Add<MailPanel>(menu).mailBrief = Row<MailBrief>();
+        var mp = Add<MailPanel>(menu);
+        mp.mailBrief = Row<MailBrief>();
+        mp.content = Obj("content", mp.transform);
         Add<MailDetailsPanel>(menu);
         Add<RealNameAuthenticationPanel>(menu);
 
@@ -358,6 +363,7 @@ static class Scenes
         sp.Presets = new List<GameObject> { Row<Commodity>().gameObject, Row<StoneSkin>().gameObject,
             Row<MazeSkin>().gameObject, Row<GroundSkin>().gameObject, Row<GreenLeaf>().gameObject };
         sp.shopButtonS = Blanks<Image>(6);
+        sp.content = Obj("content", sp.transform);
         return sp;
     }
 
