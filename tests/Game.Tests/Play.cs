@@ -29,8 +29,8 @@ static class Play
 
     public static string Errors => errors.ToString();
 
-    /// <summary>A first launch: an empty save folder, the menu loaded.</summary>
-    public static void Boot()
+    /// <summary>A first launch: an empty save folder, the menu loaded. With save: a returning player's save, filled in before the launch.</summary>
+    public static void Boot(Action<UserData> save = null)
     {
         GlobalManager.userData = null;
         GlobalManager.isLoadProgress = false;
@@ -40,6 +40,13 @@ static class Play
         errors.GetStringBuilder().Clear();
         string dir = Path.Combine(Path.GetTempPath(), "gemtd-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
+        if (save != null)
+        {
+            Application.dataPath = Application.persistentDataPath = dir;
+            var u = new UserData();
+            save(u);
+            GameData.saveData(u);
+        }
         Program.Boot(dir);
     }
 
