@@ -11,7 +11,7 @@ public class NewFingerGuidePanel : MonoBehaviour
     /// </summary>
     public bool isNewFingerGuide;
     /// <summary>
-    /// 引导是否到了出怪速度的阶段
+    /// 每轮出怪结束时是否用箭头和文字指出下一步的地块
     /// </summary>
     public bool isNewFingerSpeed;
     public Button groundSelectionButton;   //选地块按钮
@@ -22,6 +22,28 @@ public class NewFingerGuidePanel : MonoBehaviour
     public int[] guideGridID;              //每一步引导的地块ID
     public int round;                      //当前引导步
     public int ground;                     //当前指向的地块步
+
+    private void Awake()
+    {
+        // 还没开始过游戏的玩家（IsStart 为 0）走新手引导；第一次开局时 ReadProgress 调 NewFingerEnding 记下 IsStart
+        UserData userData = GlobalManager.getUserData();
+        isNewFingerGuide = userData != null && userData.IsStart == (int)StatusType.Off;
+    }
+
+    /// <summary>
+    /// 玩家在这一步指引的地块上放了宝石：引导进到下一步
+    /// </summary>
+    private void Update()
+    {
+        if (isNewFingerGuide && guideGridID != null && round < guideGridID.Length && GemstoneController.gc != null)
+        {
+            Floor floor = GemstoneController.gc.FindGround(guideGridID[round]);
+            if (floor != null && (floor.elementCategory == Floor.FloorCategory.Gem || floor.elementCategory == Floor.FloorCategory.Stone))
+            {
+                round++;
+            }
+        }
+    }
 
     /// <summary>
     /// 把引导手指放到第 i 步的地块上
@@ -63,20 +85,20 @@ public class NewFingerGuidePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// 引导步骤走完
+    /// 引导步骤走完：结束新手引导
     /// </summary>
     public void EndingGuidelines()
     {
+        isNewFingerGuide = false;
+        isNewFingerSpeed = false;
         NewFingerEnding();
     }
 
     /// <summary>
-    /// 结束新手引导：关掉引导的显示，记下玩家已经开始过游戏（IsStart）
+    /// 新手阶段结束：关掉引导的显示，记下玩家已经开始过游戏（IsStart）
     /// </summary>
     public void NewFingerEnding()
     {
-        isNewFingerGuide = false;
-        isNewFingerSpeed = false;
         groundSelectionButton.gameObject.SetActive(false);
         newFingerGuideButton.gameObject.SetActive(false);
         guideArrow.gameObject.SetActive(false);

@@ -91,6 +91,7 @@ public static class Program
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length
                 && m.GetParameters().Count(p => !p.IsOptional) <= args.Length)
             ?? throw new ArgumentException("no public " + typeName + "." + methodName + " taking " + args.Length + " argument(s)");
+        if (methodName.EndsWith("ForTest")) throw new ArgumentException(typeName + "." + methodName + " is a test's own hook, not a button");
         object self = null;
         if (!method.IsStatic)
             self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + typeName + " in the scene");

@@ -320,7 +320,19 @@ static class Scenes
         Add<RotatingLensPanel>(battle);
         Add<RotatingInterface>(battle);
         Add<IntroductionBeginnersPanel>(battle);
-        Add<NewFingerGuidePanel>(battle);
+        // The beginner guide: its marks over the board, the text keys it shows, and the tiles it points at step by
+        // step (five a round: rows z=2 and z=-2 beside the middle of the route, then four more at z=4).
+        var nfgp = Add<NewFingerGuidePanel>(battle, null, true);
+        nfgp.groundSelectionButton = Add<Button>(nfgp.transform, "groundSelectionButton");
+        nfgp.newFingerGuideButton = Add<Button>(nfgp.transform, "newFingerGuideButton");
+        nfgp.guideArrow = Add<Image>(nfgp.transform, "guideArrow");
+        nfgp.guidanceInformation = Add<Text>(nfgp.transform, "guidanceInformation");
+        nfgp.guideLanguage = Enumerable.Repeat("86", 15).ToArray(); // read at [0], [4] and [14]
+        nfgp.guideLanguage[4] = "171";
+        nfgp.guideLanguage[14] = "148";
+        nfgp.guideGridID = new[] { 2, -2 }.SelectMany(z => Enumerable.Range(-11, 23).Select(x => (z + 16) * 33 + x + 17))
+            .Concat(Enumerable.Range(-11, 4).Select(x => 20 * 33 + x + 17)).ToArray();
+        nfgp.isNewFingerSpeed = true; // the arrow and the texts show at each wave's end from the first round
         var hpBars = Obj("enemyUIPoint", ui);
 
         // the battle content
