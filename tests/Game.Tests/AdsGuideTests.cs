@@ -1,0 +1,173 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// J26 ad boosts and ad rewards, J27 the share reward, J28 the beginner guide (issue 12).
+// No ad ever loads in the ad SDK's stand-in; only these tests' own calls to it (LoadRewardAdForTest,
+// FinishRewardAdForTest) make an ad ready or finished.
+public class AdsGuideTests
+{
+    static string[] Tips() => UnityEngine.Object.FindObjectsOfType<Tips>().Select(t => t.tips).ToArray();
+
+    /// <summary>The speed button pressed until the game runs at x8.</summary>
+    static void Fastest()
+    {
+        for (int i = 0; i < 4 && Time.timeScale != 8; i++) Play.Do("call UIController.GameSpeedControl");
+        Assert.Equal(8, Time.timeScale);
+    }
+
+    /// <summary>Game time passes until the condition holds (at most 20 s at x8).</summary>
+    static void WaitUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 40 && !done(); i++) Play.Do("wait 0.5");
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void BoostIsPaidWithDiamondsWithoutAnAdAndATestFinishedAdGrantsTheOther()
+    {
+        Play.Boot();
+        Play.Do("call WelfarePanel.OpenPanel", "call WelfarePanel.SignInMethod", "call WelfarePanel.ClosePanel",
+            "call UIMainController.StartGamegScene false", "wait 0.5", "call HeadlinesAds.OpenPanel 1");
+        var gc = GemstoneController.gc;
+        var ads = HeadlinesAds.headlinesAds;
+        var panel = Play.Find<AdvertisingAllSkillsPanel>();
+        Assert.False(panel.adsButtton.gameObject.activeSelf, "no ad is ready, so no ad button");
+        Play.Do("call AdvertisingAllSkillsPanel.AdsFinished", "call AdvertisingAllSkillsPanel.GemFinished", "call AdvertisingAllSkillsPanel.ClosePanel");
+        Assert.Equal(0, Play.Save.CurrencyGem);
+        Assert.True(ads.isAttackAds);
+        Assert.Contains(gc.globleUnit.Buffs, b => b.buffCategory == BuffCategory.全体攻击);
+        Assert.Contains("Boost active", Tips());
+
+        var example = Play.Find<Example>();
+        example.LoadRewardAdForTest();
+        Play.Do("call HeadlinesAds.OpenPanel 2");
+        Assert.True(panel.adsButtton.gameObject.activeSelf);
+        Play.Do("call AdvertisingAllSkillsPanel.AdsFinished");
+        Assert.False(ads.isLuckAds, "showing the ad grants nothing until it finishes");
+        example.FinishRewardAdForTest();
+        Play.Do("wait 0.1");
+        Assert.True(ads.isLuckAds);
+        Assert.Equal(0.1f, gc.allLuckBonus, 3);
+        Assert.False(ads.isAds, "the finished ad is disposed");
+        Assert.Equal(0, Play.Save.CurrencyGem);
+        Assert.Equal("", Play.Errors);
+    }
+
+    [Fact]
+    public void EachAdButtonShowsItsTipWithoutAnAdAndGrantsItsRewardWhenTheAdFinishes()
+    {
+        Play.Boot();
+        var example = Play.Find<Example>();
+        var save = Play.Save;
+        Play.Do("call WelfarePanel.OpenPanel", "call WelfarePanel.WelfareClick 1", "call TalentPanel.OpenPanel",
+            "call Talent.AdsUnlockTalent", "call ShopPanel.OpenTheStone 4");
+        var stone = Play.Find<ShopPanel>().content.transform.Cast<Transform>().Select(t => t.GetComponent<StoneSkin>())
+            .First(s => s != null && !save.PurchaseStone.Contains(s.paymentID));
+        stone.AdsConfirmCost();
+        Assert.Equal(new[] { "No ad available" }, Tips().Distinct());
+        Assert.Equal(3, Tips().Length);
+        var talent = Play.Find<Talent>();
+        Assert.Equal(0, save.WelfareReceives[0]);
+        Assert.Equal(0, save.talentsState[talent.talentData.ID - 1]);
+        Assert.DoesNotContain(stone.paymentID, save.PurchaseStone);
+
+        example.LoadRewardAdForTest();
+        Play.Do("call WelfarePanel.WelfareClick 1");
+        example.FinishRewardAdForTest();
+        Assert.Equal(20, save.CurrencyGem);
+        Assert.Equal(1, save.WelfareReceives[0]);
+        example.LoadRewardAdForTest();
+        Play.Do("call Talent.AdsUnlockTalent");
+        example.FinishRewardAdForTest();
+        Assert.Equal(1, save.talentsState[talent.talentData.ID - 1]);
+        example.LoadRewardAdForTest();
+        stone.AdsConfirmCost();
+        example.FinishRewardAdForTest();
+        Assert.Contains(stone.paymentID, save.PurchaseStone);
+
+        // The settlement at wave 25 (tier 1: 2 diamonds and 12 leaves, each +10%): x5 only after an ad.
+        Play.Do("call UIMainController.StartGamegScene false", "wait 0.5");
+        var gc = GemstoneController.gc;
+        gc.wave = 25;
+        gc.gs = GemstoneController.GameState.提示广告;
+        Play.Do("wait 0.1", "call AdvertisingAwardsPanel.DoubleAdvertisement");
+        Assert.Equal(GemstoneController.GameState.等待广告, gc.gs);
+        Assert.Equal(20, save.CurrencyGem);
+        example.LoadRewardAdForTest();
+        int leaves = save.CurrencyBone;
+        Play.Do("call AdvertisingAwardsPanel.DoubleAdvertisement");
+        example.FinishRewardAdForTest();
+        Assert.Equal(20 + 2 * 5, save.CurrencyGem);
+        Assert.Equal(leaves + 13 * 5, save.CurrencyBone);
+        Assert.Equal(GemstoneController.GameState.提示失败, gc.gs);
+        Assert.Equal("", Play.Errors);
+    }
+
+    [Fact]
+    public void ShareRewardsTwentyDiamondsOnceWithoutTheAndroidBridge()
+    {
+        Play.Boot();
+        var stdout = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Play.Do("call UIMainController.StartGamegScene false", "wait 0.5", "call BtattleSetPanel.WeChatShare",
+                "call UIController.GameSpeedControl", "call UIController.GameSpeedControl", "call UIController.GameSpeedControl");
+            Assert.Equal(0, Play.Save.CurrencyGem);
+            for (int x = -16; x < -11; x++) Play.Do("tap " + x + " -16", "call UIController.CreateGem");
+            Play.Do("tap -16 -16", "call UIController.RetainGem", "call UIController.StopGemAll");
+            WaitUntil(() => Play.Find<RevivalPanel>().gameObject.activeSelf);
+            Play.Do("call RevivalPanel.CancelResurrection", "wait 0.1");
+            var failure = Play.Find<FailureInterface>();
+            Assert.True(failure.gameObject.activeSelf, "the run is lost");
+            Assert.Equal("Share for 20 diamonds", failure.wcsText.text);
+            Play.Do("call FailureInterface.WeChatShare", "call FailureInterface.WeChatShare");
+        }
+        finally { Console.SetOut(stdout); }
+        Assert.Equal(20, Play.Save.CurrencyGem);
+        Assert.Equal(1, Play.Save.WeChatShare);
+        Assert.Equal("Share", Play.Find<FailureInterface>().wcsText.text);
+        Assert.DoesNotContain("AndroidJava", output.ToString());
+        Assert.Equal("", Play.Errors);
+    }
+
+    [Fact]
+    public void BeginnerGuideLeadsTheFirstRunsRoundsThenEndsForGood()
+    {
+        Play.Boot();
+        Play.Do("call UIMainController.StartGamegScene false", "wait 0.5");
+        Fastest();
+        var guide = Play.Find<NewFingerGuidePanel>();
+        Assert.True(guide.isNewFingerGuide, "a first launch gets the guide");
+        Assert.Equal(1, Play.Save.IsStart);
+        guide.guideGridID = guide.guideGridID.Take(10).ToArray(); // two rounds of the scene's guide
+        var gc = GemstoneController.gc;
+        for (int round = 0; round < 2; round++)
+        {
+            var tiles = guide.guideGridID.Skip(5 * round).Take(5).Select(gc.FindGround).ToList();
+            foreach (var f in tiles) Play.Do("tap " + f.transform.position.x + " " + f.transform.position.z, "call UIController.CreateGem");
+            int wave = gc.wave;
+            Play.Do("tap " + tiles[0].transform.position.x + " " + tiles[0].transform.position.z, "call UIController.RetainGem");
+            WaitUntil(() => gc.wave > wave);
+            Assert.Equal(5 * round + 5, guide.round);
+            if (round == 0)
+            {
+                Assert.True(guide.guideArrow.gameObject.activeSelf);
+                Assert.Equal(Camera.main.WorldToScreenPoint(gc.FindGround(guide.guideGridID[5]).transform.position), guide.guideArrow.transform.position);
+            }
+        }
+        Assert.False(guide.isNewFingerGuide, "the guide ended after its last step");
+        Assert.False(guide.guideArrow.gameObject.activeSelf);
+        Assert.False(guide.groundSelectionButton.gameObject.activeSelf);
+
+        Play.Do("call BtattleSetPanel.ReturnMenu", "wait 0.5");
+        Assert.True(Play.Find<UIMainController>().continueGame.gameObject.activeSelf);
+        Play.Do("call BtattleSetPanel.ReStartGame", "wait 0.5", "call UIMainController.StartGamegScene false", "wait 0.5");
+        Assert.False(Play.Find<NewFingerGuidePanel>().isNewFingerGuide, "a player who has started gets no guide");
+        Assert.Equal("", Play.Errors);
+    }
+}
