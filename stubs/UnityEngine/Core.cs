@@ -415,11 +415,14 @@ namespace UnityEngine
             return fieldCache[type] = list.ToArray();
         }
 
+        // Unity serializes no list of lists or arrays.
+        static bool IsList(Type t) => t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+
         internal static bool Serializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
-            if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && Serializable(t.GetElementType());
-            if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
+            if (t.IsArray) return t.GetArrayRank() == 1 && !IsList(t.GetElementType()) && Serializable(t.GetElementType());
+            if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && !IsList(t.GetGenericArguments()[0]) && Serializable(t.GetGenericArguments()[0]);
             if (t.Assembly == Engine) return t.IsValueType;
             if (t.Assembly == typeof(object).Assembly || t.IsInterface || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t)) return false;
             return t.IsDefined(typeof(SerializableAttribute), false);

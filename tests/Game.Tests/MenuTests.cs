@@ -126,9 +126,11 @@ public class MenuTests
         Play.Do("call WelfarePanel.OpenPanel", "call WelfarePanel.WelfareClick 1");
         Assert.True(Tipped("330"), "no ad is ready");
         Assert.Equal(0, Play.Save.CurrencyGem);
-        Play.Do("call Example.FinishRewardAdForTest"); // the sign-in ad played to the end
+        Play.Find<Example>().FinishRewardAdForTest(); // the sign-in ad played to the end
         Assert.Equal(20, Play.Save.CurrencyGem);
-        Play.Do("call Example.LoadRewardAdForTest", "call WelfarePanel.WelfareClick 4", "call Example.FinishRewardAdForTest");
+        Play.Find<Example>().LoadRewardAdForTest();
+        Play.Do("call WelfarePanel.WelfareClick 4");
+        Play.Find<Example>().FinishRewardAdForTest();
         Assert.Equal(22, Play.Save.CurrencyGem);
         Assert.Equal(0, Play.Save.NumberPassesAds);
 
