@@ -307,7 +307,7 @@ public class FailureInterface : MonoBehaviour
     {
         Time.timeScale = 1;
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);//音效
-        GlobalManager.loadSceneLoading("MainMenu");
+        GlobalManager.loadSceneLoading("BattleScene2");
         
     }
     public void StartAgain() 

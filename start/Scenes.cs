@@ -129,15 +129,16 @@ static class Scenes
         gs.bullet = bullet;
         gem = Done(gem);
 
-        enemyFly = Enemy("enemyFly");
-        enemyLand = Enemy("enemyLand");
+        enemyFly = Enemy("enemyFly", 3);   // EnemyNameData: 3 Bat
+        enemyLand = Enemy("enemyLand", 1); // 1 Spider (EnemyWave.MonsterDisplay takes 0 for no name)
     }
 
     // Enemy: the collider is a child on layer 10 tagged Enemy (ClickMethod reads Enemy from its parent).
-    static GameObject Enemy(string name)
+    static GameObject Enemy(string name, int nameID)
     {
         var g = Prefab(name, null, typeof(Enemy), typeof(AudioSource), typeof(Animator));
         var e = g.GetComponent<Enemy>();
+        e.enemyNameID = nameID;
         e.anim = g.GetComponent<Animator>();
         e.enemyPoint = Child(g, "enemyPoint").transform;
         e.attackpoint = Child(g, "attackpoint");
