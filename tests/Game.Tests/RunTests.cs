@@ -73,6 +73,7 @@ public class RunTests : IDisposable
         {
             seen.UnionWith(Gc.enemySet);
             Assert.All(Gc.enemySet, e => Assert.Same(Gc.uic.lines[0], e.route));
+            Assert.DoesNotContain(Gc.uic.lines[0], f => f.elementCategory == Floor.FloorCategory.Stone || f.elementCategory == Floor.FloorCategory.Body);
             return Gc.gs == GemstoneController.GameState.放置;
         }, 60);
         Assert.Contains(seen, e => e.Buffs.OfType<PoisonBuff>().Any(b => b.ParentUnit == emerald));
@@ -95,6 +96,10 @@ public class RunTests : IDisposable
         Assert.Equal(emerald.TotalKill, Gc.totalSumgemstone.Single().TotalKill);
         Assert.Equal(4, Gc.stoneAggregate.Count);
         Assert.Equal(GemstoneController.GameState.放置, Gc.gs);
+        GlobalManager.userData = null; // the save file itself
+        Assert.Equal(1, Play.Save.progress.wave);
+        Assert.Equal(gold, Play.Save.progress.goldNumber);
+        Assert.Equal(1, Play.Save.IsStart);
         Assert.Equal("", Play.Errors);
     }
 
@@ -187,7 +192,10 @@ public class RunTests : IDisposable
         Assert.True(Ranked(save.UserId, wave), "the wave went on the leaderboard");
 
         Play.Do("call FailureInterface.ReturnMenu", "wait 0.02");
-        Assert.Contains("startScene", Screen());
+        Assert.Contains("startGamel", Screen()); // the menu, with Start (the run is gone)
+        GlobalManager.userData = null; // the save file itself
+        Assert.Equal(wave, Play.Save.WaveMax);
+        Assert.Equal(wave / 2, Play.Save.CurrencyBone);
         Assert.Equal("", Play.Errors);
     }
 
@@ -195,6 +203,50 @@ public class RunTests : IDisposable
         ApiManager.List(user, "gemtowerdefense3d", "RankWave", 0, 6).List.Any(r => r.UserName == "Ann" && r.RankValue == wave);
 
     // ---- the rules the run rests on ----
+
+    // A gem picks among the enemies within its range (and of the kind it can hit) by the attack mode
+    // the player sets for all gems.
+    [Fact]
+    public void GemTargetsByModeAndRange()
+    {
+        Play.Boot();
+        Play.Do("call UIMainController.StartGamegScene false", "wait 0.1");
+        Round(0, 0);
+        WaitFor(() => Gc.enemySet.Count >= 5, 20);
+        Play.Do("call UIController.GameStop false"); // paused: nothing moves
+        Gemstone gem = Gc.totalSumgemstone.Single();
+        Assert.Equal(6, gem.AttackRange);
+        Enemy[] e = Gc.enemySet.Take(5).ToArray();
+        void Put(Enemy en, float distance, int step, long life)
+        {
+            en.transform.position = gem.transform.position + new Vector3(distance, 0, 0);
+            en.Step = step;
+            en.Life = life;
+        }
+        Put(e[0], 2, 5, 50);
+        Put(e[1], 3, 9, 80);
+        Put(e[2], 4, 2, 20);
+        Put(e[3], 6.5f, 30, 5);   // out of range
+        Put(e[4], 1, 40, 1);      // flying
+        e[4].MoveCategory = MoveCategory.Fly;
+        Enemy Target(int mode)
+        {
+            Play.Do("call UIController.GemAttackModeAll " + mode);
+            gem.LastAttackTime = -100;
+            gem.Attack();
+            return gem.ab.tatrgets.Single();
+        }
+        gem.GemAttackCategory = (GemAttackCategory)MoveCategory.Land; // a ground-only gem
+        Assert.Same(e[0], Target(0));  // as they came
+        Assert.Same(e[1], Target(1));  // furthest along the route
+        Assert.Same(e[2], Target(2));  // last
+        Assert.Same(e[1], Target(3));  // most life
+        Assert.Same(e[2], Target(4));  // least life
+        gem.GemAttackCategory = GemAttackCategory.AttackAll;
+        Assert.Same(e[4], Target(1));
+        Assert.Contains("Attack mode: First", Screen());
+        Assert.Equal("", Play.Errors);
+    }
 
     // The grade of a new gem follows the quality level's row of QualityData; the type is any of 1..8.
     [Fact]
