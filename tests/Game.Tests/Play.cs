@@ -47,6 +47,7 @@ static class Play
             save(u);
             GameData.saveData(u);
         }
+        UnityEngine.Random.InitState(1); // the same rolls on every run of a test
         Program.Boot(dir);
     }
 
