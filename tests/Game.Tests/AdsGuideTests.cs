@@ -120,6 +120,7 @@ public class AdsGuideTests
             Assert.Equal(0, Play.Save.CurrencyGem);
             for (int x = -16; x < -11; x++) Play.Do("tap " + x + " -16", "call UIController.CreateGem");
             Play.Do("tap -16 -16", "call UIController.RetainGem", "call UIController.StopGemAll");
+            GemstoneController.gc.baseBloodVolume = 1; // the base's last point: the first enemy through ends the run
             WaitUntil(() => Play.Find<RevivalPanel>().gameObject.activeSelf);
             Play.Do("call RevivalPanel.CancelResurrection", "wait 0.1");
             var failure = Play.Find<FailureInterface>();

@@ -240,10 +240,10 @@ public class MenuTests
         Assert.Equal(35, Play.Save.CustomsCount);
 
         FieldInfo host = typeof(ApiManager).GetField("HOST", BindingFlags.NonPublic | BindingFlags.Static);
-        object online = host.GetValue(null);
-        host.SetValue(null, "http://127.0.0.1:1/gateway/api/"); // the server is away
+        string online = Environment.GetEnvironmentVariable("GAME_API_HOST");
+        Environment.SetEnvironmentVariable("GAME_API_HOST", "http://127.0.0.1:1/gateway/api/"); // the server is away
         try { Play.Boot(claimed(yesterday)); Play.Do("call WelfarePanel.OpenPanel"); }
-        finally { host.SetValue(null, online); }
+        finally { Environment.SetEnvironmentVariable("GAME_API_HOST", online); host.SetValue(null, online); }
         Assert.Equal(0, GlobalManager.welfareTime);
         Assert.Equal(new[] { 1, 1, 1, 0, 0, 0 }, Play.Save.WelfareReceives); // no reset on the device's own clock
         Assert.Equal(new[] { false, false, true }, Play.Find<WelfarePanel>().wefareImgs.Select(g => g.activeSelf)); // the offline layout

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -32,11 +33,15 @@ static class Play
     /// <summary>A first launch: an empty save folder, the menu loaded. With save: a returning player's save, filled in before the launch.</summary>
     public static void Boot(Action<UserData> save = null)
     {
-        GlobalManager.userData = null;
-        GlobalManager.isLoadProgress = false;
-        GlobalManager.language = LanguageCategory.English;
-        GameData.dicTextData = null;
-        GameData.dataCache.Clear();
+        // The game's statics as a new process has them, and the clock at normal speed.
+        foreach (var t in typeof(GlobalManager).Assembly.GetTypes())
+        {
+            if (t.ContainsGenericParameters) continue;
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            t.TypeInitializer?.Invoke(null, null);
+        }
+        Time.timeScale = 1;
         errors.GetStringBuilder().Clear();
         string dir = Path.Combine(Path.GetTempPath(), "gemtd-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
