@@ -28,6 +28,18 @@ public class SelfBuiltMazeDataPreset : MonoBehaviour
     }
 
     /// <summary>
+    /// 使用这个迷宫：战斗里的路径显示（UIController.PD）画它的石块
+    /// </summary>
+    public void ButtonUseMaze()
+    {
+        UserData userData = GlobalManager.getUserData();
+        userData.UseMazeCategory = 2;
+        userData.ChooseMazeBuild = mazeld;
+        GlobalManager.saveUserData(userData);
+        selfBuiltLabyrinthPanel.OpenInterface(0);
+    }
+
+    /// <summary>
     /// 上传按钮：打开上传框，带上迷宫的长度和石头所在的地板 ID（与 UserData.NetworkMap 同样的 List&lt;int&gt;，JSON）
     /// </summary>
     public void UploadMaze()

@@ -1,11 +1,15 @@
 // The start: Unity's host part. It loads BattleScene2, runs the frame loop and reads typed commands, one a
 // line, from standard input or a file, standing in for the player's finger:
 //   call Type.Method [args]   what a scene button does: the method on the scene's first component of that type
+//                             (Type[i].Method: the i-th one, counted from 0, as a button on the i-th row of a list)
 //   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
-//   set path value            what the player enters: an InputField's text, a Toggle's tick, a Dropdown's choice,
-//                             a Scrollbar's position (0 = dragged to the bottom)
+//   type Type.field text      typing into the input field that field of the scene's first component of that type holds
+//   set Type.field value      the same for a Toggle (true/false), a Dropdown (the entry's index) or a Scrollbar (0 = dragged
+//                             to the bottom) that field holds
+//   key KeyCode               a key pressed for one frame and released (Escape is Android's back button)
 //   wait seconds              run frames for that much game time, once the requests the game sent in the background
 //                             (BeginInvoke) are answered: a player's wait is real time, the stand-in's frames are not
+//   seed n                    Random.InitState(n): the rolls that follow repeat from run to run
 //   screen                    the active panels under the UI roots and the texts they show
 //   quit
 using System;
@@ -75,11 +79,14 @@ public static class Program
         {
             case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.RunFrame(Frame); break;
             case "tap": Tap(Number(a[0]), Number(a[1])); break;
-            case "set": Set(a[0], a.Length > 1 ? a[1] : ""); EngineLoop.RunFrame(Frame); break;
+            case "type": Type(a[0], a.Length > 1 ? a[1] : ""); break;
+            case "set": Set(a[0], a[1]); break;
+            case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[0])); break;
             case "wait": Background(); EngineLoop.Run(Number(a[0]), Frame); break;
+            case "seed": UnityEngine.Random.InitState(int.Parse(a[0])); break;
             case "screen": ShowScreen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: call Type.Method [args] | tap x z | set path value | wait seconds | screen | quit"); break;
+            default: Console.WriteLine("commands: call Type[i].Method [args] | tap x z | type Type.field text | set Type.field value | key KeyCode | wait seconds | seed n | screen | quit"); break;
         }
     }
 
@@ -116,16 +123,31 @@ public static class Program
     {
         int dot = target.LastIndexOf('.');
         string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+        var row = Regex.Match(typeName, @"^(.*)\[(\d+)\]$");
+        int index = row.Success ? int.Parse(row.Groups[2].Value) : 0;
+        if (row.Success) typeName = row.Groups[1].Value;
         Type type = typeof(GemstoneController).Assembly.GetType(typeName) ?? throw new ArgumentException("no type " + typeName);
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length
                 && m.GetParameters().Count(p => !p.IsOptional) <= args.Length)
             ?? throw new ArgumentException("no public " + typeName + "." + methodName + " taking " + args.Length + " argument(s)");
+        if (methodName.EndsWith("ForTest")) throw new ArgumentException(typeName + "." + methodName + " is a test's own hook, not a button");
         object self = null;
         if (!method.IsStatic)
-            self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + typeName + " in the scene");
+            self = SceneObjects().Select(g => g.GetComponent(type)).Where(c => c != null).ElementAtOrDefault(index) ?? throw new ArgumentException("no " + typeName + "[" + index + "] in the scene");
         var ps = method.GetParameters();
         method.Invoke(self, ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray());
+    }
+
+    /// <summary>The player types text into the InputField a scene component's field holds (e.g. CanvasUI.mazeName).</summary>
+    static void Type(string target, string text)
+    {
+        int dot = target.LastIndexOf('.');
+        Type type = typeof(GemstoneController).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
+        FieldInfo field = type.GetField(target.Substring(dot + 1)) ?? throw new ArgumentException("no public field " + target);
+        object self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + type.Name + " in the scene");
+        InputField input = field.GetValue(self) as InputField ?? throw new ArgumentException(target + " holds no InputField");
+        input.text = text;
     }
 
     /// <summary>An argument as the parameter's type; a GameObject or component is named by its object's name.</summary>
@@ -141,23 +163,20 @@ public static class Program
         return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>The field at path (object names joined by '/', the last ones of its place in the scene), as the player fills it.</summary>
-    static void Set(string path, string value)
+    /// <summary>The player ticks the Toggle, picks the Dropdown entry or drags the Scrollbar a scene component's field holds.</summary>
+    static void Set(string target, string value)
     {
-        string[] names = path.Split('/');
-        var g = SceneObjects().FirstOrDefault(o => Matches(o.transform, names)) ?? throw new ArgumentException("no object at " + path);
-        if (g.GetComponent<InputField>() != null) g.GetComponent<InputField>().text = value;
-        else if (g.GetComponent<Toggle>() != null) g.GetComponent<Toggle>().isOn = bool.Parse(value);
-        else if (g.GetComponent<Dropdown>() != null) g.GetComponent<Dropdown>().value = int.Parse(value);
-        else if (g.GetComponent<Scrollbar>() != null) g.GetComponent<Scrollbar>().value = Number(value);
-        else throw new ArgumentException(path + " is no InputField, Toggle, Dropdown or Scrollbar");
-    }
-
-    static bool Matches(Transform t, string[] names)
-    {
-        for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
-            if (t == null || t.name != names[i]) return false;
-        return true;
+        int dot = target.LastIndexOf('.');
+        Type type = typeof(GemstoneController).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
+        FieldInfo field = type.GetField(target.Substring(dot + 1)) ?? throw new ArgumentException("no public field " + target);
+        object self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + type.Name + " in the scene");
+        switch (field.GetValue(self))
+        {
+            case Toggle t: t.isOn = bool.Parse(value); break;
+            case Dropdown d: d.value = int.Parse(value); break;
+            case Scrollbar b: b.value = Number(value); break;
+            default: throw new ArgumentException(target + " holds no Toggle, Dropdown or Scrollbar");
+        }
     }
 
     static void Tap(float x, float z)
@@ -167,6 +186,14 @@ public static class Program
         Input.SetMouse(p, true);
         EngineLoop.RunFrame(Frame);
         Input.SetMouse(p, false);
+        EngineLoop.RunFrame(Frame);
+    }
+
+    static void Key(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        EngineLoop.RunFrame(Frame);
+        Input.SetKey(key, false);
         EngineLoop.RunFrame(Frame);
     }
 

@@ -90,6 +90,7 @@ static class Scenes
     static void Prefabs()
     {
         if (tile != null) return;
+        SceneManager.LeaveEmpty(typeof(Floor), "gem", "parent", "selectDisplayObject"); // no gem, no marker until the game sets them
         tile = Prefab("Floor", "Grid", typeof(Floor), typeof(GridState), typeof(BoxCollider));
         tile.layer = 9;
         tile = Done(tile);
@@ -130,15 +131,16 @@ static class Scenes
         gs.bullet = bullet;
         gem = Done(gem);
 
-        enemyFly = Enemy("enemyFly");
-        enemyLand = Enemy("enemyLand");
+        enemyFly = Enemy("enemyFly", 3);   // EnemyNameData: 3 Bat
+        enemyLand = Enemy("enemyLand", 1); // 1 Spider (EnemyWave.MonsterDisplay takes 0 for no name)
     }
 
     // Enemy: the collider is a child on layer 10 tagged Enemy (ClickMethod reads Enemy from its parent).
-    static GameObject Enemy(string name)
+    static GameObject Enemy(string name, int nameID)
     {
         var g = Prefab(name, null, typeof(Enemy), typeof(AudioSource), typeof(Animator));
         var e = g.GetComponent<Enemy>();
+        e.enemyNameID = nameID;
         e.anim = g.GetComponent<Animator>();
         e.enemyPoint = Child(g, "enemyPoint").transform;
         e.attackpoint = Child(g, "attackpoint");
@@ -238,13 +240,16 @@ static class Scenes
         wp.wefareImgs = Blanks<GameObject>(3);
         var tp = Add<TalentPanel>(menu);
         tp.talentPres = Row<Talent>(r => r.buttons = Blanks<Button>(5));
+        tp.content = Obj("content", tp.transform); // the rows' container is open (the placeholder would start closed)
         for (int i = 0; i < Consts.EQUIPMENT_NUMBER; i++) // slot i is EquiTalentsState[i]
         {
             tp.equipmentCollection.Add(Add<Equipment>(tp.transform, "equipment" + i, true));
             tp.equipmentCollection[i].equipmentID = i;
         }
         Add<PermanentLifting>(menu);
-        Add<AchievementPanel>(menu).Presupposition = Row<Achievement>().gameObject;
+        var ap = Add<AchievementPanel>(menu);
+        ap.Presupposition = Row<Achievement>().gameObject;
+        ap.content = Obj("content", ap.transform);
         var rp = Add<RecordPanel>(menu);
         rp.rpf = Row<RecordsPrfbae>();
         rp.rankingListBtnImages = Blanks<Image>(6);
@@ -278,13 +283,18 @@ static class Scenes
         sblp.sp = wsp;
         sblp.btns = Blanks<Image>(4);
         sblp.texs = Blanks<Text>(4);
-        sblp.contentS = Obj("contentS", sblp.transform); // the rows' parents, shown with the panel
-        sblp.contentW = Obj("contentW", sblp.transform);
-        sblp.contentM = Obj("contentM", sblp.transform);
+        sblp.localMapCollection = Add<Image>(sblp.transform, "localMapCollection");
+        sblp.contentS = Obj("contentS", sblp.localMapCollection.transform); // the local list's rows
+        sblp.webMapCollection = Add<Image>(sblp.transform, "webMapCollection");
+        sblp.contentW = Obj("contentW", sblp.webMapCollection.transform); // the online list's rows
+        sblp.MyMapCollection = Add<Image>(sblp.transform, "MyMapCollection");
+        sblp.contentM = Obj("contentM", sblp.MyMapCollection.transform); // my uploads' or downloads' rows
         Add<UploadMaze>(menu);
         Add<ModifyMaze>(menu);
         Add<DefinitionBoxPanel>(sblp.transform); // the maze panel's delete box (SelfBuiltMazeDataPreset.DeleteMaze)
-        Add<MailPanel>(menu).mailBrief = Row<MailBrief>();
+        var mp = Add<MailPanel>(menu);
+        mp.mailBrief = Row<MailBrief>();
+        mp.content = Obj("content", mp.transform);
         Add<MailDetailsPanel>(menu);
         Add<RealNameAuthenticationPanel>(menu);
 
@@ -295,9 +305,13 @@ static class Scenes
         uic.enemyGem = enemyGem;
         uic.tips = tips;
         uic.ubpr = Row<UpgradeBUtton>();
+        uic.consts = Obj("consts", battle); // the open row of recipe buttons (CompositeButtonCreation)
         uic.buttonGroup = Blanks<Button>(13);
         uic.gemSpeed = Blanks<Image>(4);
         var asp = Shop(battle, "ShopPanel (battle)");
+        var recipeLabel = Obj("btn_Recipes", battle); // the recipe-book button's label, a text the language switch resets
+        recipeLabel.AddComponent<Text>();
+        recipeLabel.AddComponent<I18NText>().Key = "59";
         var tuic = Add<TransferUIController>(menu, null, true);
         tuic.wsp = wsp;
         tuic.asp = asp;
@@ -310,24 +324,43 @@ static class Scenes
         Add<AdvertisingAllSkillsPanel>(battle);
         Add<BuyGemPanel>(battle);
         Add<GemInforPanel>(battle).star1 = Blanks<Image>(3);
-        Add<TransformationPanel>(battle).cp = Row<ConversionPresupposition>();
+        var tfp = Add<TransformationPanel>(battle);
+        tfp.cp = Row<ConversionPresupposition>();
+        tfp.content = Obj("content", tfp.transform); // the list the rows go under (open with its panel)
         Add<AttackModePanel>(battle).attackModeConfirmText = Blanks<Text>(5);
         Add<ShortInformationDisplayPanel>(battle);
         var ip = Add<InformationPanel>(battle);
-        ip.formula = Row<Formula>();
+        ip.formula = Row<Formula>(r => r.node = Child(r.gameObject, "node")); // a recipe row lists its evolutions under node
         ip.evolution = Row<Evolution>();
         ip.sp = Row<SerPres>();
         ip.tipsCons = Blanks<Image>(2);
         ip.buttons = Blanks<Image>(3);
         ip.buttonTexts = Blanks<Text>(3);
-        Add<SlateFormulaPanel>(battle).sfp = Row<SlateFormulaPreset>();
+        ip.content = Obj("content", ip.transform);
+        var sfp = Add<SlateFormulaPanel>(battle);
+        sfp.sfp = Row<SlateFormulaPreset>();
+        sfp.content = Obj("content", sfp.transform);
         Add<SeriesGemstonesPanel>(battle).sp = Row<SerPres>();
-        Add<LiftingPanel>(battle).probability = Row<Probability>();
-        Add<BtattleSetPanel>(battle);
+        var lp = Add<LiftingPanel>(battle);
+        lp.probability = Row<Probability>();
+        lp.content = Obj("content", lp.transform);
+        uic.setPanel = Add<BtattleSetPanel>(battle).gameObject.AddComponent<Image>(); // the settings panel DisPlaySetPanel opens
         Add<RotatingLensPanel>(battle);
         Add<RotatingInterface>(battle);
         Add<IntroductionBeginnersPanel>(battle);
-        Add<NewFingerGuidePanel>(battle);
+        // The beginner guide: its marks over the board, the text keys it shows, and the tiles it points at step by
+        // step (five a round: rows z=2 and z=-2 beside the middle of the route, then four more at z=4).
+        var nfgp = Add<NewFingerGuidePanel>(battle, null, true);
+        nfgp.groundSelectionButton = Add<Button>(nfgp.transform, "groundSelectionButton");
+        nfgp.newFingerGuideButton = Add<Button>(nfgp.transform, "newFingerGuideButton");
+        nfgp.guideArrow = Add<Image>(nfgp.transform, "guideArrow");
+        nfgp.guidanceInformation = Add<Text>(nfgp.transform, "guidanceInformation");
+        nfgp.guideLanguage = Enumerable.Repeat("86", 15).ToArray(); // read at [0], [4] and [14]
+        nfgp.guideLanguage[4] = "171";
+        nfgp.guideLanguage[14] = "148";
+        nfgp.guideGridID = new[] { 2, -2 }.SelectMany(z => Enumerable.Range(-11, 23).Select(x => (z + 16) * 33 + x + 17))
+            .Concat(Enumerable.Range(-11, 4).Select(x => 20 * 33 + x + 17)).ToArray();
+        nfgp.isNewFingerSpeed = true; // the arrow and the texts show at each wave's end from the first round
         var hpBars = Obj("enemyUIPoint", ui);
 
         // the battle content
@@ -365,6 +398,7 @@ static class Scenes
         sp.Presets = new List<GameObject> { Row<Commodity>().gameObject, Row<StoneSkin>().gameObject,
             Row<MazeSkin>().gameObject, Row<GroundSkin>().gameObject, Row<GreenLeaf>().gameObject };
         sp.shopButtonS = Blanks<Image>(6);
+        sp.content = Obj("content", sp.transform);
         return sp;
     }
 
@@ -386,6 +420,9 @@ static class Scenes
         var ui = Obj("UI").transform;
         var cui = Add<CanvasUI>(ui, "CanvasUI", true);
         cui.tips = tips;
+        cui.mazePreservationPanel = Add<Image>(cui.transform, "mazePreservationPanel"); // the save panel, closed
+        cui.displayMazeName = Add<Text>(cui.mazePreservationPanel.transform, "displayMazeName", true);
+        cui.mazeName = Add<InputField>(cui.mazePreservationPanel.transform, "mazeName", true);
         var ec = Add<EditingController>(null, "EditingController", true);
         ec.soundSprite = sound;
         ec.musicSprite = music;

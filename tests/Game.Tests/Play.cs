@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -31,18 +32,22 @@ static class Play
 
     public static string Errors => errors.ToString();
 
-    /// <summary>The current player's save folder: Boot(Dir) later is that player launching the game again.</summary>
+    /// <summary>The current player's save folder: Boot(dir: Play.Dir) later is that player launching the game again.</summary>
     public static string Dir { get; private set; }
 
-    /// <summary>A launch with the save folder given, else a first launch (an empty save folder: a new player); the menu loaded.</summary>
-    public static void Boot(string dir = null)
+    /// <summary>A first launch: an empty save folder, the menu loaded. With save: a returning player's save, filled in before the launch.
+    /// With dir: that save folder as it was left (the same player again).</summary>
+    public static void Boot(Action<UserData> save = null, string dir = null)
     {
-        GlobalManager.userData = null;
-        GlobalManager.isLoadProgress = false;
-        GlobalManager.openCount = 0;
-        GlobalManager.language = LanguageCategory.English;
-        GameData.dicTextData = null;
-        GameData.dataCache.Clear();
+        // The game's statics as a new process has them, and the clock at normal speed.
+        foreach (var t in typeof(GlobalManager).Assembly.GetTypes())
+        {
+            if (t.ContainsGenericParameters) continue;
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            t.TypeInitializer?.Invoke(null, null);
+        }
+        Time.timeScale = 1;
         errors.GetStringBuilder().Clear();
         if (dir == null)
         {
@@ -50,6 +55,14 @@ static class Play
             Directory.CreateDirectory(dir);
         }
         Dir = dir;
+        if (save != null)
+        {
+            Application.dataPath = Application.persistentDataPath = dir;
+            var u = new UserData();
+            save(u);
+            GameData.saveData(u);
+        }
+        UnityEngine.Random.InitState(1); // the same rolls on every run of a test
         Program.Boot(dir);
     }
 
