@@ -3,9 +3,9 @@
 //   call Type.Method [args]   what a scene button does: the method on the scene's first component of that type
 //                             (Type[i].Method: the i-th one, counted from 0, as a button on the i-th row of a list)
 //   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
-//   type Type.field text      typing into the input field that field of the scene's first component of that type holds
-//   set Type.field value      the same for a Toggle (true/false), a Dropdown (the entry's index) or a Scrollbar (0 = dragged
-//                             to the bottom) that field holds
+//   set Type.field value      what the player enters in the InputField (text), Toggle (true/false), Dropdown (the
+//                             entry's index) or Scrollbar (0 = dragged to the bottom) that field of the scene's first
+//                             component of that type holds
 //   key KeyCode               a key pressed for one frame and released (Escape is Android's back button)
 //   wait seconds              run frames for that much game time, once the requests the game sent in the background
 //                             (BeginInvoke) are answered: a player's wait is real time, the stand-in's frames are not
@@ -79,14 +79,13 @@ public static class Program
         {
             case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.RunFrame(Frame); break;
             case "tap": Tap(Number(a[0]), Number(a[1])); break;
-            case "type": Type(a[0], a.Length > 1 ? a[1] : ""); break;
-            case "set": Set(a[0], a[1]); break;
+            case "set": Set(a[0], a.Length > 1 ? a[1] : ""); break;
             case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[0])); break;
             case "wait": Background(); EngineLoop.Run(Number(a[0]), Frame); break;
             case "seed": UnityEngine.Random.InitState(int.Parse(a[0])); break;
             case "screen": ShowScreen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: call Type[i].Method [args] | tap x z | type Type.field text | set Type.field value | key KeyCode | wait seconds | seed n | screen | quit"); break;
+            default: Console.WriteLine("commands: call Type[i].Method [args] | tap x z | set Type.field value | key KeyCode | wait seconds | seed n | screen | quit"); break;
         }
     }
 
@@ -139,17 +138,6 @@ public static class Program
         method.Invoke(self, ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray());
     }
 
-    /// <summary>The player types text into the InputField a scene component's field holds (e.g. CanvasUI.mazeName).</summary>
-    static void Type(string target, string text)
-    {
-        int dot = target.LastIndexOf('.');
-        Type type = typeof(GemstoneController).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
-        FieldInfo field = type.GetField(target.Substring(dot + 1)) ?? throw new ArgumentException("no public field " + target);
-        object self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + type.Name + " in the scene");
-        InputField input = field.GetValue(self) as InputField ?? throw new ArgumentException(target + " holds no InputField");
-        input.text = text;
-    }
-
     /// <summary>An argument as the parameter's type; a GameObject or component is named by its object's name.</summary>
     static object Convert(string s, Type t)
     {
@@ -172,10 +160,11 @@ public static class Program
         object self = SceneObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new ArgumentException("no " + type.Name + " in the scene");
         switch (field.GetValue(self))
         {
+            case InputField i: i.text = value; break;
             case Toggle t: t.isOn = bool.Parse(value); break;
             case Dropdown d: d.value = int.Parse(value); break;
             case Scrollbar b: b.value = Number(value); break;
-            default: throw new ArgumentException(target + " holds no Toggle, Dropdown or Scrollbar");
+            default: throw new ArgumentException(target + " holds no InputField, Toggle, Dropdown or Scrollbar");
         }
     }
 

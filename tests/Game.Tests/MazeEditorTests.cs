@@ -21,13 +21,13 @@ public class MazeEditorTests
     public void BuiltMazeIsSavedListedAndDrawnInBattle()
     {
         Play.Boot();
-        Play.Do("call SelfBuiltLabyrinthPanel.OpenPanel", "type CreateNamePanel.ifd Mazer", "call CreateNamePanel.UploadName",
+        Play.Do("call SelfBuiltLabyrinthPanel.OpenPanel", "set CreateNamePanel.ifd Mazer", "call CreateNamePanel.UploadName",
             "call SelfBuiltLabyrinthPanel.NewlyAdded", "wait 0.1");
         Assert.Equal("EditingScenes", SceneManager.GetActiveScene().name);
         // three stones under turning point 1 (-12, 16); a fourth is placed and deleted; the view is switched
         Stones("-13 15", "-12 15", "-11 15", "-13 16");
         Play.Do("tap -13 16", "call CanvasUI.DeleteStones", "call CanvasUI.SwitchingPerspective");
-        Play.Do("call CanvasUI.PreservationLabyrinth", "type CanvasUI.mazeName Corner", "call CanvasUI.PreservationLabyrinthData",
+        Play.Do("call CanvasUI.PreservationLabyrinth", "set CanvasUI.mazeName Corner", "call CanvasUI.PreservationLabyrinthData",
             "call CanvasUI.ReturnHomePage", "wait 0.1");
 
         var maze = SaveOnDisk().LabyrinthDataS.Single();

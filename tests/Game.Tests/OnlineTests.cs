@@ -24,7 +24,7 @@ public class OnlineTests
     /// <summary>A player named through the leaderboard's name panel.</summary>
     static void Named(string name)
     {
-        Play.Do("call RecordPanel.OpenRecordPanel", "type CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName", "wait 0.1", "call RecordPanel.ClosePanel");
+        Play.Do("call RecordPanel.OpenRecordPanel", "set CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName", "wait 0.1", "call RecordPanel.ClosePanel");
         Assert.Equal(name, Play.Save.GemName);
     }
 
@@ -33,7 +33,7 @@ public class OnlineTests
     static string OperatorCode(int type, int count)
     {
         Play.Do("call GlobalManager.loadScene ActivityScene", "wait 0.02", "seed " + Guid.NewGuid().GetHashCode(),
-            "set ActivityController.droDownType " + type, "type ActivityController.infCount " + count, "call ActivityController.CreateActitviryCode");
+            "set ActivityController.droDownType " + type, "set ActivityController.infCount " + count, "call ActivityController.CreateActitviryCode");
         string code = Play.Find<ActivityController>().txtNumber.text;
         Play.Do("call GlobalManager.loadScene BattleScene2", "wait 0.02");
         Assert.Matches("^[0-9]{6}$", code);
@@ -41,7 +41,7 @@ public class OnlineTests
     }
 
     static void Redeem(string code) =>
-        Play.Do("call UIMainController.OpenRewardDiamondsPanel", "type RewardPanel.secretOrder " + code, "call RewardPanel.RewardDiamonds");
+        Play.Do("call UIMainController.OpenRewardDiamondsPanel", "set RewardPanel.secretOrder " + code, "call RewardPanel.RewardDiamonds");
 
     /// <summary>One round placed and kept, the first wave under way, then the run ended: the game-over screen.</summary>
     static void PlayARoundAndEnd()
@@ -58,15 +58,15 @@ public class OnlineTests
         string name = Unique("Al");
         Play.Do("call RecordPanel.OpenRecordPanel", "call CreateNamePanel.UploadName", "wait 0.6");
         Assert.Contains("Please enter a name", Tips());
-        Play.Do("type CreateNamePanel.ifd ABCDEFGHIJKLMNOPQRST", "call CreateNamePanel.UploadName", "wait 0.6"); // 20: too long
+        Play.Do("set CreateNamePanel.ifd ABCDEFGHIJKLMNOPQRST", "call CreateNamePanel.UploadName", "wait 0.6"); // 20: too long
         Assert.Contains("That name is too long", Tips());
         Application.internetReachability = NetworkReachability.NotReachable;
-        try { Play.Do("type CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName"); }
+        try { Play.Do("set CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName"); }
         finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
         Assert.Contains("No network connection", Tips());
         Assert.Equal("", Play.Save.GemName);
 
-        Play.Do("type CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName", "wait 0.1");
+        Play.Do("set CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName", "wait 0.1");
         Assert.Equal(name, Play.Save.GemName);
         Assert.NotEqual(0, Play.Save.UserId);
         Assert.False(Play.Find<CreateNamePanel>().gameObject.activeSelf);
@@ -74,7 +74,7 @@ public class OnlineTests
         Assert.Equal("", Play.Errors);
 
         Play.Boot(); // another player wants the same name
-        Play.Do("call RecordPanel.OpenRecordPanel", "type CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName", "wait 0.6");
+        Play.Do("call RecordPanel.OpenRecordPanel", "set CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName", "wait 0.6");
         Assert.Contains("That name is taken", Tips());
         Assert.Equal("", Play.Save.GemName);
         Assert.Equal(0, Play.Save.UserId);
@@ -163,13 +163,13 @@ public class OnlineTests
     {
         Play.Boot();
         Play.Save.CurrencyBone = 1000;
-        Play.Do("call ChallengePanel.OpenPanel", "type CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName");
-        Play.Do("type Establish.people 20", "type Establish.ticket 100", "call Establish.RecordingChallenges");
+        Play.Do("call ChallengePanel.OpenPanel", "set CreateNamePanel.ifd " + name, "call CreateNamePanel.UploadName");
+        Play.Do("set Establish.people 20", "set Establish.ticket 100", "call Establish.RecordingChallenges");
         Assert.Contains("绿叶不足！", Tips()); // 20 x 100 > 1000
-        Play.Do("type Establish.people 1", "type Establish.ticket 99", "call Establish.RecordingChallenges");
+        Play.Do("set Establish.people 1", "set Establish.ticket 99", "call Establish.RecordingChallenges");
         Assert.Contains("绿叶最少100！", Tips());
         Assert.Equal(0, Play.Save.ChallengeID);
-        Play.Do("type Establish.people 1", "type Establish.ticket " + stake, "type Establish.password " + password, "call Establish.RecordingChallenges", "wait 0.5");
+        Play.Do("set Establish.people 1", "set Establish.ticket " + stake, "set Establish.password " + password, "call Establish.RecordingChallenges", "wait 0.5");
         Assert.Equal(1000 - stake, Play.Save.CurrencyBone);
         Assert.Equal(1, Play.Save.ChallengeType);
         return Play.Save.ChallengeID;
@@ -180,8 +180,8 @@ public class OnlineTests
     {
         Play.Boot();
         Play.Save.CurrencyBone = leaves;
-        Play.Do("call ChallengePanel.OpenPanel", "type CreateNamePanel.ifd " + Unique("Cb"), "call CreateNamePanel.UploadName",
-            "call ChallengePanel.SwicthPanel 1", "wait 0.1", "type Participation.text " + id, "call Participation.CliskPanel", "wait 0.1");
+        Play.Do("call ChallengePanel.OpenPanel", "set CreateNamePanel.ifd " + Unique("Cb"), "call CreateNamePanel.UploadName",
+            "call ChallengePanel.SwicthPanel 1", "wait 0.1", "set Participation.text " + id, "call Participation.CliskPanel", "wait 0.1");
         return Play.Find<ChallengePreset>();
     }
 
@@ -199,7 +199,7 @@ public class OnlineTests
         Assert.Equal("创建者ID：" + a + "|200", row.textB.text + "|" + row.textD.text);
         Play.Do("call ChallengePreset.ClickPanel");
         Assert.Contains("密码不对！", Tips());
-        Play.Do("type ChallengePreset.inputField " + password, "call ChallengePreset.ClickPanel", "wait 0.5");
+        Play.Do("set ChallengePreset.inputField " + password, "call ChallengePreset.ClickPanel", "wait 0.5");
         Assert.Equal(800, Play.Save.CurrencyBone);
         Assert.Equal(2, Play.Save.ChallengeType);
         PlayTheChallengeAndComeBack();
@@ -228,15 +228,15 @@ public class OnlineTests
     {
         string a = Unique("Ma"), tag = Unique("T");
         Play.Boot();
-        Play.Do("call SelfBuiltLabyrinthPanel.OpenPanel", "type CreateNamePanel.ifd " + a, "call CreateNamePanel.UploadName",
+        Play.Do("call SelfBuiltLabyrinthPanel.OpenPanel", "set CreateNamePanel.ifd " + a, "call CreateNamePanel.UploadName",
             "call SelfBuiltLabyrinthPanel.NewlyAdded", "wait 0.5", "tap 0 0", "call CanvasUI.CreatingStones",
-            "call CanvasUI.PreservationLabyrinth", "type CanvasUI.mazeName Spiral", "call CanvasUI.PreservationLabyrinthData",
+            "call CanvasUI.PreservationLabyrinth", "set CanvasUI.mazeName Spiral", "call CanvasUI.PreservationLabyrinthData",
             "call CanvasUI.ReturnHomePage", "wait 0.5", "call SelfBuiltLabyrinthPanel.OpenPanel");
         var sblp = Play.Find<SelfBuiltLabyrinthPanel>();
         Play.Do("call SelfBuiltMazeDataPreset.UploadMaze", "call UploadMaze.UploadMazeData");
         Assert.Contains("Enter a maze title", Tips());
         for (int i = 0; i <= 10; i++)
-            Play.Do("call SelfBuiltMazeDataPreset.UploadMaze", "type UploadMaze.title " + tag + "-" + i, "type UploadMaze.describe d" + i, "call UploadMaze.UploadMazeData");
+            Play.Do("call SelfBuiltMazeDataPreset.UploadMaze", "set UploadMaze.title " + tag + "-" + i, "set UploadMaze.describe d" + i, "call UploadMaze.UploadMazeData");
         Assert.Contains("Uploaded", Tips());
         Assert.False(Play.Find<UploadMaze>().gameObject.activeSelf);
 
@@ -244,7 +244,7 @@ public class OnlineTests
         var mine = Under<WebMapPreset>(sblp.contentM);
         Assert.Equal(11, mine.Length);
         Assert.Equal(Play.Save.LabyrinthDataS[0].leng.ToString(), mine[0].lengthText.text);
-        Play.Do("call WebMapPreset.ModifyMap", "type ModifyMaze.title " + tag + "-x", "type ModifyMaze.describe private",
+        Play.Do("call WebMapPreset.ModifyMap", "set ModifyMaze.title " + tag + "-x", "set ModifyMaze.describe private",
             "set ModifyMaze.onShelf false", "set ModifyMaze.ofShelf true", "call ModifyMaze.ModifyMazeData", "wait 0.1");
         Assert.Contains("Changes saved", Tips());
         var modified = Under<WebMapPreset>(sblp.contentM)[0];
@@ -257,8 +257,8 @@ public class OnlineTests
         Assert.Empty(Under<SelfBuiltMazeDataPreset>(sblp.contentS));
 
         Play.Boot(); // another player: the online list, 10 a page, the private one left out
-        Play.Do("call SelfBuiltLabyrinthPanel.OpenPanel", "type CreateNamePanel.ifd " + Unique("Mb"), "call CreateNamePanel.UploadName",
-            "type SelfBuiltLabyrinthPanel.findContent " + tag, "call SelfBuiltLabyrinthPanel.NetworkMaze", "wait 0.1");
+        Play.Do("call SelfBuiltLabyrinthPanel.OpenPanel", "set CreateNamePanel.ifd " + Unique("Mb"), "call CreateNamePanel.UploadName",
+            "set SelfBuiltLabyrinthPanel.findContent " + tag, "call SelfBuiltLabyrinthPanel.NetworkMaze", "wait 0.1");
         sblp = Play.Find<SelfBuiltLabyrinthPanel>();
         Assert.Equal(10, Under<WebMapPreset>(sblp.contentW).Length);
         Play.Do("set SelfBuiltLabyrinthPanel.bar 0", "call SelfBuiltLabyrinthPanel.EndDrag", "wait 0.1");
@@ -266,9 +266,9 @@ public class OnlineTests
         Assert.Equal(10, online.Length);
         Assert.Equal(Enumerable.Range(1, 10).Reverse().Select(i => tag + "-" + i), online.Select(r => r.titleText.text));
         Assert.False(sblp.IsHaveNextPage);
-        Play.Do("type SelfBuiltLabyrinthPanel.findContent " + tag + "-x", "call SelfBuiltLabyrinthPanel.FindMaze");
+        Play.Do("set SelfBuiltLabyrinthPanel.findContent " + tag + "-x", "call SelfBuiltLabyrinthPanel.FindMaze");
         Assert.Contains("No maze found", Tips());
-        Play.Do("type SelfBuiltLabyrinthPanel.findContent " + tag + "-3", "call SelfBuiltLabyrinthPanel.FindMaze");
+        Play.Do("set SelfBuiltLabyrinthPanel.findContent " + tag + "-3", "call SelfBuiltLabyrinthPanel.FindMaze");
         Assert.Contains("Search done", Tips());
         var found = Under<WebMapPreset>(sblp.contentW).Single();
         Assert.StartsWith(a + "  0", found.informationText.text); // author, downloads
@@ -289,16 +289,16 @@ public class OnlineTests
         Assert.Equal(3000, Play.Save.CurrencyBone);
         Play.Do("call GeneratePanel.OpenPanel", "call GeneratePanel.Generate");
         Assert.True(Play.Find<CreateNamePanel>().gameObject.activeSelf);
-        Play.Do("type CreateNamePanel.ifd " + Unique("Ga"), "call CreateNamePanel.UploadName",
-            "type GeneratePanel.inputField 999", "call GeneratePanel.Generate");
+        Play.Do("set CreateNamePanel.ifd " + Unique("Ga"), "call CreateNamePanel.UploadName",
+            "set GeneratePanel.inputField 999", "call GeneratePanel.Generate");
         Assert.Equal("At least 1000 diamonds or 3000 leaves", ConfirmPanel.current.content.text);
-        Play.Do("call ConfirmPanel.Confirm", "type GeneratePanel.inputField 1000", "call GeneratePanel.Generate");
+        Play.Do("call ConfirmPanel.Confirm", "set GeneratePanel.inputField 1000", "call GeneratePanel.Generate");
         var gp = Play.Find<GeneratePanel>();
         string gems = gp.Code;
         Assert.Equal("Code: " + gems, gp.display.text);
         Assert.Equal(2000, Play.Save.CurrencyGem);
         Play.Do("call GeneratePanel.ClosePanel", "call GeneratePanel.OpenPanel", "call GeneratePanel.SwitchReward 1",
-            "type GeneratePanel.inputField 3000", "call GeneratePanel.Generate");
+            "set GeneratePanel.inputField 3000", "call GeneratePanel.Generate");
         string leaves = gp.Code;
         Assert.Equal(0, Play.Save.CurrencyBone);
 
@@ -323,8 +323,8 @@ public class OnlineTests
         Assert.True(Play.Find<RewardPanel>().gameObject.activeSelf);
 
         Redeem(OperatorCode(0, 1000));
-        Play.Do("call GeneratePanel.OpenPanel", "call GeneratePanel.Generate", "type CreateNamePanel.ifd " + Unique("Ra"),
-            "call CreateNamePanel.UploadName", "type GeneratePanel.inputField 1000", "call GeneratePanel.Generate");
+        Play.Do("call GeneratePanel.OpenPanel", "call GeneratePanel.Generate", "set CreateNamePanel.ifd " + Unique("Ra"),
+            "call CreateNamePanel.UploadName", "set GeneratePanel.inputField 1000", "call GeneratePanel.Generate");
         string made = Play.Find<GeneratePanel>().Code;
         Redeem(made); // the first to redeem it (here its maker) is paid; nobody after
         Assert.Equal(1100, Play.Save.CurrencyGem);
@@ -347,7 +347,7 @@ public class OnlineTests
         Assert.Equal(700, Play.Save.CurrencyBone);
 
         Listed(id, 299);
-        Play.Do("type ChallengePreset.inputField " + password, "call ChallengePreset.ClickPanel");
+        Play.Do("set ChallengePreset.inputField " + password, "call ChallengePreset.ClickPanel");
         Assert.Contains("绿叶不足！", Tips()); // 299 < 300: not joined
         Assert.Equal(0, Play.Save.ChallengeID);
         Play.Save.CurrencyBone = 300;
