@@ -33,14 +33,14 @@ public class Probability : MonoBehaviour
     public float gProbability;      //加上运气后的概率（百分数）
 
     /// <summary>
-    /// 购买：放置阶段、本回合还没买过（Consts.PROBABILISTIC_PURCHASE_TIMS）且金币够时，扣 gGroud 金币，
+    /// 购买：本回合还没买过（Consts.PROBABILISTIC_PURCHASE_TIMS）且金币够时，扣 gGroud 金币，
     /// 下一次抽取以 gProbability% 的几率得到这一种和这一等级的宝石（GemstoneController.RandomGem）
     /// </summary>
     public void PurchaseProbability()
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         UserData userData = GlobalManager.getUserData();
-        if (gc.gs != GemstoneController.GameState.放置 || gc.numberStones <= 0 || userData.PurchaseProbability >= Consts.PROBABILISTIC_PURCHASE_TIMS)
+        if (userData.PurchaseProbability >= Consts.PROBABILISTIC_PURCHASE_TIMS)
         {
             return;
         }

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 using LitJson;
 
@@ -344,23 +343,6 @@ namespace Server
 
         // ---- Gift codes ----
 
-        // EncryptUtils.symmetry_Encode: AES-CBC, PKCS7, key SHA256(UTF8 key), IV MD5(UTF8 key), Base64.
-        static string Encode(string text, string key)
-        {
-            using (var aes = Aes.Create())
-            using (var sha = SHA256.Create())
-            using (var md5 = MD5.Create())
-            {
-                aes.Mode = CipherMode.CBC;
-                aes.Padding = PaddingMode.PKCS7;
-                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key));
-                aes.IV = md5.ComputeHash(Encoding.UTF8.GetBytes(key));
-                byte[] plain = Encoding.UTF8.GetBytes(text);
-                using (var encryptor = aes.CreateEncryptor())
-                    return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
-            }
-        }
-
         static string NewCode()
         {
             const string letters = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
@@ -379,7 +361,7 @@ namespace Server
             if (count <= 0) return No("the award count must be positive");
             string code = NewCode();
             codes[code] = new Code { Category = category, Count = count };
-            return new { Result = true, PromotionCode = Encode(code, PromoKey) };
+            return new { Result = true, PromotionCode = EncryptUtils.symmetry_Encode(code, PromoKey) };
         }
 
         static object PromoAdd(Req r)

@@ -338,7 +338,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine("[log] " + message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("[warning] " + message);
         public static void LogError(object message) => Console.Error.WriteLine("[error] " + message);
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input (state set by the start: SetMouse/SetTouches/SetKey/SetAxis, stand-in only),
+// Stand-in for Unity's Input (state set by the start: SetMouse/SetKey, stand-in only; no touches, axes at 0),
 // Camera (a plain top-down camera: Camera.unitsPerPixel world units per screen pixel, rays straight down),
 // and Physics.Raycast against box and sphere colliders with the layer mask.
 using System;
@@ -21,24 +21,14 @@ namespace UnityEngine
     {
         static Vector3 mouse;
         static bool held, wasHeld, down, up;
-        static Touch[] touches = new Touch[0];
+        static readonly Touch[] touches = new Touch[0];
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         /// <summary>Stand-in only: the mouse (button 0) for the next frames; Down/Up come from the change between frames.</summary>
         public static void SetMouse(Vector3 screenPos, bool heldDown) { mouse = screenPos; held = heldDown; }
-        /// <summary>Stand-in only: the touches for the next frame. After each frame, Ended/Canceled touches are dropped
-        /// and Began/Moved ones become Stationary.</summary>
-        public static void SetTouches(params Touch[] t) { touches = t ?? new Touch[0]; }
         public static void SetKey(KeyCode key, bool isDown) { if (isDown) keys.Add(key); else keys.Remove(key); }
-        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
         internal static void BeginFrame() { down = held && !wasHeld; up = !held && wasHeld; wasHeld = held; }
-        internal static void EndFrame()
-        {
-            touches = touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-                .Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToArray();
-        }
 
         public static Vector3 mousePosition => mouse;
         public static bool GetMouseButton(int button) => button == 0 && held;
@@ -47,7 +37,7 @@ namespace UnityEngine
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
         public static bool GetKey(KeyCode key) => keys.Contains(key);
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
+        public static float GetAxis(string axisName) => 0f;
     }
 
     public class Camera : Behaviour

@@ -129,7 +129,6 @@ namespace UnityEngine
                 if (d.Value <= Time._time) { timedDestroys.Remove(d); Object.Destroy(d.Key); }
             FlushDestroys();
             SceneManagement.SceneManager.RunPending();
-            Input.EndFrame();
         }
 
         /// <summary>Runs frames of frameDelta until `seconds` of unscaled time have passed.</summary>

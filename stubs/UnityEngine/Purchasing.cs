@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): no store is reachable, so initialisation fails and no
-// purchase is made. Only a test's own call to UnityPurchasing.TestCompletePurchase (stand-in only) completes one.
+// purchase is made.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,9 +76,5 @@ namespace UnityEngine.Purchasing
             Debug.Log("UnityPurchasing.Initialize: no store available");
             EngineLoop.Post(() => listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable));
         }
-
-        /// <summary>Stand-in only, for tests: the store reports a completed purchase of productId to the listener.</summary>
-        public static PurchaseProcessingResult TestCompletePurchase(IStoreListener listener, string productId)
-            => listener.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition(productId, productId, ProductType.Consumable)) { availableToPurchase = true }));
     }
 }

@@ -155,7 +155,7 @@ namespace UnityEngine
     {
         static string data, persistent;
         /// <summary>Settable (stand-in only); default WindowsPlayer.</summary>
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
+        public static RuntimePlatform platform { get; } = RuntimePlatform.WindowsPlayer;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Settable (stand-in only); default env GAME_SAVE_DIR, else &lt;current dir&gt;/save, created on demand.</summary>
         public static string dataPath { get => Dir(ref data); set => data = value; }

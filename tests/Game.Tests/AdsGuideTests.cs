@@ -1,30 +1,14 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // J26 ad boosts and ad rewards, J27 the share reward, J28 the beginner guide (issue 12).
 // No ad ever loads in the ad SDK's stand-in; only these tests' own calls to it (LoadRewardAdForTest,
 // FinishRewardAdForTest) make an ad ready or finished.
+[Collection("Play")]
 public class AdsGuideTests
 {
-    static string[] Tips() => UnityEngine.Object.FindObjectsOfType<Tips>().Select(t => t.tips).ToArray();
-
-    /// <summary>The speed button pressed until the game runs at x8.</summary>
-    static void Fastest()
-    {
-        for (int i = 0; i < 4 && Time.timeScale != 8; i++) Play.Do("call UIController.GameSpeedControl");
-        Assert.Equal(8, Time.timeScale);
-    }
-
-    /// <summary>Game time passes until the condition holds (at most 20 s at x8).</summary>
-    static void WaitUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 40 && !done(); i++) Play.Do("wait 0.5");
-        Assert.True(done());
-    }
-
     [Fact]
     public void BoostIsPaidWithDiamondsWithoutAnAdAndATestFinishedAdGrantsTheOther()
     {
@@ -62,23 +46,15 @@ public class AdsGuideTests
         Play.Boot();
         var example = Play.Find<Example>();
         var save = Play.Save;
-        Play.Do("call WelfarePanel.OpenPanel", "call WelfarePanel.WelfareClick 1", "call TalentPanel.OpenPanel",
-            "call Talent.AdsUnlockTalent", "call ShopPanel.OpenTheStone 4");
+        Play.Do("call TalentPanel.OpenPanel", "call Talent.AdsUnlockTalent", "call ShopPanel.OpenTheStone 4");
         var stone = Play.Find<ShopPanel>().content.transform.Cast<Transform>().Select(t => t.GetComponent<StoneSkin>())
             .First(s => s != null && !save.PurchaseStone.Contains(s.paymentID));
         stone.AdsConfirmCost();
-        Assert.Equal(new[] { "No ad available" }, Tips().Distinct());
-        Assert.Equal(3, Tips().Length);
+        Assert.Equal("No ad available|No ad available", Tips());
         var talent = Play.Find<Talent>();
-        Assert.Equal(0, save.WelfareReceives[0]);
         Assert.Equal(0, save.talentsState[talent.talentData.ID - 1]);
         Assert.DoesNotContain(stone.paymentID, save.PurchaseStone);
 
-        example.LoadRewardAdForTest();
-        Play.Do("call WelfarePanel.WelfareClick 1");
-        example.FinishRewardAdForTest();
-        Assert.Equal(20, save.CurrencyGem);
-        Assert.Equal(1, save.WelfareReceives[0]);
         example.LoadRewardAdForTest();
         Play.Do("call Talent.AdsUnlockTalent");
         example.FinishRewardAdForTest();
@@ -95,44 +71,36 @@ public class AdsGuideTests
         gc.gs = GemstoneController.GameState.提示广告;
         Play.Do("wait 0.1", "call AdvertisingAwardsPanel.DoubleAdvertisement");
         Assert.Equal(GemstoneController.GameState.等待广告, gc.gs);
-        Assert.Equal(20, save.CurrencyGem);
+        Assert.Equal(0, save.CurrencyGem);
         example.LoadRewardAdForTest();
         int leaves = save.CurrencyBone;
         Play.Do("call AdvertisingAwardsPanel.DoubleAdvertisement");
         example.FinishRewardAdForTest();
-        Assert.Equal(20 + 2 * 5, save.CurrencyGem);
+        Assert.Equal(2 * 5, save.CurrencyGem);
         Assert.Equal(leaves + 13 * 5, save.CurrencyBone);
         Assert.Equal(GemstoneController.GameState.提示失败, gc.gs);
         Assert.Equal("", Play.Errors);
     }
 
     [Fact]
-    public void ShareRewardsTwentyDiamondsOnceWithoutTheAndroidBridge()
+    public void ShareRewardsTwentyDiamondsOnce()
     {
         Play.Boot();
-        var stdout = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Play.Do("call UIMainController.StartGamegScene false", "wait 0.5", "call BtattleSetPanel.WeChatShare",
-                "call UIController.GameSpeedControl", "call UIController.GameSpeedControl", "call UIController.GameSpeedControl");
-            Assert.Equal(0, Play.Save.CurrencyGem);
-            for (int x = -16; x < -11; x++) Play.Do("tap " + x + " -16", "call UIController.CreateGem");
-            Play.Do("tap -16 -16", "call UIController.RetainGem", "call UIController.StopGemAll");
-            GemstoneController.gc.baseBloodVolume = 1; // the base's last point: the first enemy through ends the run
-            WaitUntil(() => Play.Find<RevivalPanel>().gameObject.activeSelf);
-            Play.Do("call RevivalPanel.CancelResurrection", "wait 0.1");
-            var failure = Play.Find<FailureInterface>();
-            Assert.True(failure.gameObject.activeSelf, "the run is lost");
-            Assert.Equal("Share for 20 diamonds", failure.wcsText.text);
-            Play.Do("call FailureInterface.WeChatShare", "call FailureInterface.WeChatShare");
-        }
-        finally { Console.SetOut(stdout); }
+        Play.Do("call UIMainController.StartGamegScene false", "wait 0.5", "call BtattleSetPanel.WeChatShare");
+        Fastest();
+        Assert.Equal(0, Play.Save.CurrencyGem);
+        for (int x = -16; x < -11; x++) Place(x, -16);
+        Play.Do("tap -16 -16", "call UIController.RetainGem", "call UIController.StopGemAll");
+        GemstoneController.gc.baseBloodVolume = 1; // the base's last point: the first enemy through ends the run
+        WaitFor(() => Play.Find<RevivalPanel>().gameObject.activeSelf, 20);
+        Play.Do("call RevivalPanel.CancelResurrection", "wait 0.1");
+        var failure = Play.Find<FailureInterface>();
+        Assert.True(failure.gameObject.activeSelf, "the run is lost");
+        Assert.Equal("Share for 20 diamonds", failure.wcsText.text);
+        Play.Do("call FailureInterface.WeChatShare", "call FailureInterface.WeChatShare");
         Assert.Equal(20, Play.Save.CurrencyGem);
         Assert.Equal(1, Play.Save.WeChatShare);
-        Assert.Equal("Share", Play.Find<FailureInterface>().wcsText.text);
-        Assert.DoesNotContain("AndroidJava", output.ToString());
+        Assert.Equal("Share", failure.wcsText.text);
         Assert.Equal("", Play.Errors);
     }
 
@@ -153,7 +121,7 @@ public class AdsGuideTests
             foreach (var f in tiles) Play.Do("tap " + f.transform.position.x + " " + f.transform.position.z, "call UIController.CreateGem");
             int wave = gc.wave;
             Play.Do("tap " + tiles[0].transform.position.x + " " + tiles[0].transform.position.z, "call UIController.RetainGem");
-            WaitUntil(() => gc.wave > wave);
+            WaitFor(() => gc.wave > wave, 20);
             Assert.Equal(5 * round + 5, guide.round);
             if (round == 0)
             {

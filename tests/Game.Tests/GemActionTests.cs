@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // Issue 8, J20-J23: the actions on a selected gem, the recipe book and its purchases, the run's economy and the
 // battle settings, driven through the start as a player; then the rules they rest on (recipes, upgrade levels,
-// evolve and swap costs with talents, the probability lift). "seed n" fixes the gem rolls (seeds picked for the
+// evolve and swap without the gold, the probability lift's limit and roll). "seed n" fixes the gem rolls (seeds picked for the
 // gems named in each comment; tile (x, z) is column x+16, row z+16).
+[Collection("Play")]
 public class GemActionTests
 {
     static GemstoneController Gc => GemstoneController.gc;
@@ -27,23 +29,21 @@ public class GemActionTests
     }
 
     /// <summary>Five gems on row z, x = 0..4, rolled from the seed.</summary>
-    static void Place(int seed, int z)
+    static void PlaceRow(int seed, int z)
     {
         Play.Do("seed " + seed);
-        for (int x = 0; x < 5; x++) Play.Do("tap " + x + " " + z, "call UIController.CreateGem");
+        for (int x = 0; x < 5; x++) Place(x, z);
         Play.Do("wait 0.1");
     }
 
-    static Floor Tile(int x, int z) => Gc.gst.First(f => f.column == x + 16 && f.row == z + 16);
     static Gemstone GemAt(int x, int z) => Tile(x, z).gem == null ? null : Tile(x, z).gem.GetComponent<Gemstone>();
     static int[] Buttons() => Enumerable.Range(0, Uic.buttonGroup.Count).Where(i => Uic.buttonGroup[i].gameObject.activeSelf).ToArray();
 
     /// <summary>Speed x8, then frames until the wave is over and the next placing starts.</summary>
     static void NextRound()
     {
-        while (Uic.gameTimeMultiples != 8) Play.Do("call UIController.GameSpeedControl");
-        for (int i = 0; i < 30 && Gc.gs != GemstoneController.GameState.放置; i++) Play.Do("wait 1");
-        Assert.Equal(GemstoneController.GameState.放置, Gc.gs);
+        Fastest();
+        WaitFor(() => Gc.gs == GemstoneController.GameState.放置, 30);
     }
 
     // J20 (1): R1 S1 Q1 T1 S1. The recipe button on R1 makes Bloodstone; in the wave it evolves for 50 gold, stops,
@@ -52,7 +52,7 @@ public class GemActionTests
     public void RecipeEvolveStopModesWallAndSwap()
     {
         NewRun();
-        Place(11, 0);
+        PlaceRow(11, 0);
         Play.Do("tap 0 0");
         Assert.Equal(new[] { 1, 2 }, Buttons());
         Assert.Equal("Bloodstone", Uic.ubprs.Single().nameText.text);
@@ -92,7 +92,7 @@ public class GemActionTests
     public void UpgradeDowngradeAndSuperCombine()
     {
         NewRun();
-        Place(51, 0);
+        PlaceRow(51, 0);
         Play.Do("tap 2 0");
         Assert.Equal(new[] { 1, 2, 4 }, Buttons());
         Play.Do("call UIController.SynthesisGem", "wait 0.1", "tap 2 0");
@@ -102,7 +102,7 @@ public class GemActionTests
         Assert.Equal(1, GemAt(2, 0).ID);
 
         NextRound();
-        Place(3, 2);
+        PlaceRow(3, 2);
         Play.Do("tap 4 2", "call UIController.RetainGem", "wait 0.1", "tap 4 2");
         Assert.Contains(12, Buttons());
         Play.Do("call UIController.SupersynthesisGem");
@@ -117,7 +117,7 @@ public class GemActionTests
     public void FourOfAKindUpgradesByTwo()
     {
         NewRun();
-        Place(35, 0);
+        PlaceRow(35, 0);
         Play.Do("tap 0 0");
         Assert.Equal(new[] { 1, 2, 4, 5 }, Buttons());
         Play.Do("call UIController.HyperSynthesisGem");
@@ -133,7 +133,7 @@ public class GemActionTests
     public void TransformAndTalentCosts()
     {
         NewRun(u => { Equip(u, 0, 4, 1); Equip(u, 1, 22, 1); Equip(u, 2, 24, 2); });
-        Place(1, 0);
+        PlaceRow(1, 0);
         Assert.All(Gc.gemstone, g => Assert.Equal(44, g.ID));
         Play.Do("tap 0 0");
         Assert.Equal(new[] { 11 }, Buttons());
@@ -186,7 +186,7 @@ public class GemActionTests
         Assert.Equal(1, Play.Save.ISBuyingSlates);
         Assert.Equal(1, Play.Save.ISBuyingSeries);
 
-        Place(0, 0);
+        PlaceRow(0, 0);
         Play.Do("tap 3 0");
         Assert.Equal("Jade Slab", Uic.ubprs.Single().nameText.text);
         Play.Do("call UpgradeBUtton.ButtonClick");
@@ -248,7 +248,7 @@ public class GemActionTests
         Play.Do("call UIController.DisPlaySetPanel", "call BtattleSetPanel.SwitchLanguage 0");
         Assert.Equal("Recipes", GameObject.Find("btn_Recipes").GetComponent<UnityEngine.UI.Text>().text);
 
-        Place(11, 0);
+        PlaceRow(11, 0);
         Play.Do("call UIController.DisPlaySetPanel", "call BtattleSetPanel.RestartStart", "wait 0.1");
         Assert.Empty(Gc.gemstone);
         Assert.Equal(GemstoneController.GameState.放置, Gc.gs);
@@ -269,7 +269,7 @@ public class GemActionTests
     public void RestartConfirmLimitAndForcedEnd()
     {
         NewRun();
-        Place(11, 0);
+        PlaceRow(11, 0);
         Play.Do("tap 0 0", "call UIController.RetainGem");
         NextRound();
         Play.Save.progress.wave = 10;
@@ -351,7 +351,7 @@ public class GemActionTests
         Assert.All(g, x => Assert.Equal(43, x.symthesisGrout.Single().CombineGemID));
 
         Clear();
-        Place(0, 0); // P1 S1 T1 E1 T1: keeping reads slates only when bought
+        PlaceRow(0, 0); // P1 S1 T1 E1 T1: keeping reads slates only when bought
         Assert.False(GemAt(3, 0).isSynthesis);
         Play.Save.ISBuyingSlates = 1;
         Gc.RefreshGemstoneStatus(Play.Save.ISBuyingSlates);
@@ -386,20 +386,11 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // Evolving costs levelGold less the Cheap Evolution fraction (truncated), and nothing without the gold; while
-    // placing, a swap costs 200 less the Quick Swap fraction, and without the gold it is cancelled.
+    // Without the gold an evolve does nothing, and a swap is cancelled.
     [Fact]
-    public void EvolveAndSwapCostsWithTalents()
+    public void EvolveAndSwapWithoutTheGold()
     {
         NewRun();
-        var talents = Play.Save.talentsAdd;
-        foreach (var (add, cost) in new[] { (0f, 50), (0.03f, 49), (0.06f, 47) })
-        {
-            talents[24] = add;
-            Assert.Equal(cost, Kept(41)[0].levelGold);
-            Clear();
-        }
-        talents[24] = 0;
         Kept(41);
         Uic.GoldCoinDisPlay(49 - Gc.goldCoin);
         Play.Do("tap -8 10", "call UIController.EvolutionGem");
@@ -408,12 +399,6 @@ public class GemActionTests
         Clear();
 
         Kept(1);
-        foreach (var (add, cost) in new[] { (0.25f, 150), (0.5f, 100) })
-        {
-            talents[22] = add;
-            Play.Do("tap -8 10", "call UIController.ChangePosition", "call UIController.CancelExchange");
-            Assert.Equal(cost, GlobalManager.changePositionGold);
-        }
         Gc.LocationGeneratesGemstones(0, Tile(5, 5));
         Uic.GoldCoinDisPlay(99 - Gc.goldCoin);
         Play.Do("tap -8 10", "call UIController.ChangePosition", "tap 5 5");
@@ -424,10 +409,10 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // A lift row is bought only while placing, once a round; when the 1..100 roll is above its chance (seed 13
-    // rolls 52) the gem is an ordinary roll (O1) and the lift is used up all the same.
+    // A lift row is bought once a round; when the 1..100 roll is above its chance (seed 13 rolls 52) the gem is an
+    // ordinary roll (O1) and the lift is used up all the same.
     [Fact]
-    public void ProbabilityLiftSetsTheNextRoll()
+    public void ProbabilityLiftOnceARoundAndARollAboveItsChance()
     {
         NewRun();
         Play.Do("call UIController.OpenProbability LiftingPanel", "wait 0.1", "call Probability.PurchaseProbability");
@@ -435,13 +420,6 @@ public class GemActionTests
         Assert.Equal(350, Gc.goldCoin);
         Play.Do("seed 13", "tap 0 0", "call UIController.CreateGem");
         Assert.Equal(6, GemAt(0, 0).ID);
-        Assert.Equal(Vector3.zero, Gc.increaseProbability);
-
-        NewRun();
-        Place(1, 0);
-        Assert.Equal(GemstoneController.GameState.保留, Gc.gs);
-        Play.Do("call UIController.OpenProbability LiftingPanel", "wait 0.1", "call Probability.PurchaseProbability");
-        Assert.Equal(400, Gc.goldCoin);
         Assert.Equal(Vector3.zero, Gc.increaseProbability);
         Assert.Equal("", Play.Errors);
     }

@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // J14: the maze editor, as a player drives it. Tile (x, z) has floor ID (z + 16) * 33 + x + 17.
+[Collection("Play")]
 public class MazeEditorTests
 {
     static void Stones(params string[] tiles)

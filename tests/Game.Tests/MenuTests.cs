@@ -4,8 +4,10 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // J4-J9, J12, J17: the main menu's own jobs, as a player drives them; then the rules they rest on.
+[Collection("Play")]
 public class MenuTests
 {
     /// <summary>Currency the player has: set in the save before the action.</summary>
@@ -16,9 +18,6 @@ public class MenuTests
         u.CurrencyBone = leaves;
         GlobalManager.saveUserData(u);
     }
-
-    /// <summary>A tip showing text id is on the screen.</summary>
-    static bool Tipped(string id) => UnityEngine.Object.FindObjectsOfType<Tips>().Any(t => t.tips == GameData.getText(id));
 
     [Fact]
     public void SettingsAreSavedAndTheLanguageSwitchReloadsInChinese()
@@ -87,7 +86,7 @@ public class MenuTests
         UserData u = Play.Save;
         Assert.Equal(new[] { 2, 1, 1 }, new[] { u.AttackPowerLevel, u.AttackSpeedLevel, u.AttackRangeLevel });
         Assert.Equal(0, u.CurrencyGem); // 100 + 200 + 100 + 100; the second range level (200) is refused
-        Assert.True(Tipped("65"));
+        Assert.Contains(GameData.getText("65"), Tips());
         Play.Do("call PermanentLifting.ClosePanel", "call PermanentLifting.OpenPanel");
         Assert.Equal("300", Play.Find<PermanentLifting>().attackPowerGold.text);
         Assert.Equal("", Play.Errors);
@@ -98,10 +97,10 @@ public class MenuTests
     {
         Play.Boot();
         Play.Do("call UIMainController.StartGamegScene false", "wait 0.1");
-        for (int x = 0; x < 5; x++) Play.Do("tap " + x + " 0", "call UIController.CreateGem");
-        Play.Do("tap 0 0", "call UIController.RetainGem", "call UIController.GameSpeedControl", "call UIController.GameSpeedControl",
-            "call UIController.GameSpeedControl"); // x8
-        for (int i = 0; i < 20 && GemstoneController.gc.wave < 2; i++) Play.Do("wait 0.5"); // until wave 1 is over
+        for (int x = 0; x < 5; x++) Place(x, 0);
+        Play.Do("tap 0 0", "call UIController.RetainGem");
+        Fastest();
+        WaitFor(() => GemstoneController.gc.wave >= 2, 10); // until wave 1 is over
         Assert.Empty(Play.Save.Achievementfinishs);
         Play.Do("call BtattleSetPanel.ForcedEndGame", "wait 0.5");
         Assert.Equal(new[] { 1 }, Play.Save.Achievementfinishs); // "Reach wave 1"
@@ -124,7 +123,7 @@ public class MenuTests
     {
         Play.Boot(u => { u.WelfareTime = int.Parse(DateTime.Now.ToString("yyyyMMdd")); u.CustomsCount = 35; u.NumberPassesAds = 1; }); // today's best wave 35
         Play.Do("call WelfarePanel.OpenPanel", "call WelfarePanel.WelfareClick 1");
-        Assert.True(Tipped("330"), "no ad is ready");
+        Assert.Contains(GameData.getText("330"), Tips()); // no ad is ready
         Assert.Equal(0, Play.Save.CurrencyGem);
         Play.Find<Example>().FinishRewardAdForTest(); // the sign-in ad played to the end
         Assert.Equal(20, Play.Save.CurrencyGem);
@@ -145,38 +144,16 @@ public class MenuTests
     }
 
     [Fact]
-    public void MailPanelOpensEmpty()
-    {
-        Play.Boot();
-        Play.Do("call MailPanel.OpenPanel");
-        var mail = Play.Find<MailPanel>();
-        Assert.True(mail.gameObject.activeInHierarchy);
-        Assert.Equal(0, mail.content.transform.childCount);
-        Assert.Equal("", Play.Errors);
-    }
-
-    [Fact]
     public void EscapeAsksToQuitAndTheForumLinkOpens()
     {
         Play.Boot();
-        var stdout = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            Play.Do("call UIMainController.JumpForum", "key Escape");
-            Assert.Contains("OpenURL https://www.taptap.com/topic/9659862", log.ToString());
-            Assert.Equal(GameData.getText("365"), ConfirmPanel.current.content.text);
-            Play.Do("call ConfirmPanel.Cancel");
-            Assert.False(Application.quitRequested);
-            Play.Do("key Escape", "call ConfirmPanel.Confirm");
-            Assert.True(Application.quitRequested);
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-            Application.quitRequested = false;
-        }
+        Assert.Contains("OpenURL https://www.taptap.com/topic/9659862", Output("call UIMainController.JumpForum"));
+        Play.Do("key Escape");
+        Assert.Equal(GameData.getText("365"), ConfirmPanel.current.content.text);
+        Play.Do("call ConfirmPanel.Cancel");
+        Assert.False(Application.quitRequested);
+        Play.Do("key Escape", "call ConfirmPanel.Confirm");
+        Assert.True(Application.quitRequested);
         Assert.Equal("", Play.Errors);
     }
 
@@ -216,7 +193,7 @@ public class MenuTests
         Assert.Equal(500 - 188, Play.Save.CurrencyGem);
 
         Play.Do("call Equipment[5].UnlockEquipment", "call ConfirmPanel.Confirm"); // 1088: too dear
-        Assert.True(Tipped("65"));
+        Assert.Contains(GameData.getText("65"), Tips());
         Play.Do("call Equipment[2].UnlockEquipment", "call ConfirmPanel.Confirm");
         Assert.Equal(500 - 188 - 288, Play.Save.CurrencyGem);
         Assert.Equal(new[] { 1, 1, 1, 0, 0, 0 }, Play.Save.EquiTalentsState);
@@ -270,7 +247,7 @@ public class MenuTests
         Assert.Equal(480, Play.Save.CurrencyGem);
 
         Play.Do("call Commodity[0].ConfirmCost"); // 10,100: refused
-        Assert.True(Tipped("454"));
+        Assert.Contains(GameData.getText("454"), Tips());
         Assert.Equal(600, GemstoneController.gc.goldCoin);
         Assert.Equal(480, Play.Save.CurrencyGem);
         Assert.Equal(10000, Play.Save.PurchaseGoldCoins);

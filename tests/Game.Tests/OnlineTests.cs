@@ -4,9 +4,11 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // J3, J10, J11, J13, J14, J16: the online jobs through the game's own panels, against the server stand-in.
 // The server keeps its state for the whole test run, so each test names its players and mazes uniquely.
+[Collection("Play")]
 public class OnlineTests
 {
     static string Unique(string stem) => stem + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -17,9 +19,6 @@ public class OnlineTests
             .SelectMany(c => new[] { c.GetComponent<T>() }.Where(x => x != null).Concat(Under<T>(c))).ToArray();
 
     static T[] Under<T>(GameObject g) where T : Component => Under<T>(g.transform);
-
-    /// <summary>The texts of the tips floating on screen now.</summary>
-    static string Tips() => string.Join("|", Under<Tips>(Play.Find<UIMainController>()).Select(t => t.tips));
 
     /// <summary>A player named through the leaderboard's name panel.</summary>
     static void Named(string name)
@@ -46,7 +45,7 @@ public class OnlineTests
     /// <summary>One round placed and kept, the first wave under way, then the run ended: the game-over screen.</summary>
     static void PlayARoundAndEnd()
     {
-        for (int x = 0; x < 5; x++) Play.Do("tap " + x + " 0", "call UIController.CreateGem");
+        for (int x = 0; x < 5; x++) Place(x, 0);
         Play.Do("tap 0 0", "call UIController.RetainGem", "wait 1", "call BtattleSetPanel.ForcedEndGame", "wait 0.1");
         Assert.True(Play.Find<FailureInterface>().gameObject.activeSelf, "the game-over screen");
     }

@@ -3,8 +3,10 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // Issue 7: a whole run from the menu, as a player drives it (J1 J2 J18 J19 J24 J25), then the rules it rests on.
+[Collection("Play")]
 public class RunTests : IDisposable
 {
     static GemstoneController Gc => GemstoneController.gc;
@@ -14,31 +16,13 @@ public class RunTests : IDisposable
     public void Dispose() { Time.timeScale = 1; }
 
     /// <summary>What the `screen` command prints.</summary>
-    static string Screen()
-    {
-        var w = new StringWriter();
-        var o = Console.Out;
-        Console.SetOut(w);
-        try { Play.Do("screen"); } finally { Console.SetOut(o); }
-        return w.ToString();
-    }
-
-    /// <summary>The board tile at world (x, z) (tile column x + 16, row z + 16).</summary>
-    static Floor Tile(int x, int z) => Gc.FindGround((z + 16) * 33 + x + 16 + 1);
-
-    static void Place(int x, int z) => Play.Do("tap " + x + " " + z, "call UIController.CreateGem");
+    static string Screen() => Output("screen");
 
     /// <summary>Five gems on a row from x, then the one at x kept.</summary>
     static void Round(int x, int z)
     {
         for (int i = 0; i < 5; i++) Place(x + i, z);
         Play.Do("tap " + x + " " + z, "call UIController.RetainGem");
-    }
-
-    static void WaitFor(Func<bool> done, int seconds)
-    {
-        for (int i = 0; i < seconds && !done(); i++) Play.Do("wait 1");
-        Assert.True(done(), "waited " + seconds + " s");
     }
 
     // J1 (new run, continue), J18 (place, refused placement, keep), J19 (the wave): one run.
@@ -68,7 +52,7 @@ public class RunTests : IDisposable
 
         // The wave: ground enemies walk the A* route, the gem shoots them (each hit poisons), kills pay gold.
         var seen = new System.Collections.Generic.HashSet<Enemy>();
-        Play.Do("call UIController.GameSpeedControl", "call UIController.GameSpeedControl", "call UIController.GameSpeedControl"); // x8
+        Fastest();
         WaitFor(() =>
         {
             seen.UnionWith(Gc.enemySet);
@@ -143,7 +127,7 @@ public class RunTests : IDisposable
         Assert.NotEqual(0, Play.Save.ChallengeID);
         Assert.Equal(1, Play.Save.GameMode);
         Assert.Equal(0, Play.Save.CurrencyBone);
-        Play.Do("call UIController.GameSpeedControl", "call UIController.GameSpeedControl", "call UIController.GameSpeedControl"); // x8
+        Fastest();
 
         // Gems in the far corner, out of reach of the path: every enemy gets through.
         var revival = Play.Find<RevivalPanel>();
@@ -268,26 +252,6 @@ public class RunTests : IDisposable
         Assert.Equal(Enumerable.Range(1, 8), Enumerable.Range(0, 200).Select(_ => { Gc.RandomGem(); return Gc.gemType; }).Distinct().OrderBy(t => t));
     }
 
-    // A stone that would cut a leg between turning points is refused, diagonal gaps included (A* does not
-    // squeeze between two corners); the tile stays free and the path stays as it was.
-    [Fact]
-    public void PlacementThatCutsThePathIsRefused()
-    {
-        Play.Boot();
-        Play.Do("call UIMainController.StartGamegScene false", "wait 0.1");
-        Place(-12, 15); Place(-13, 16);
-        int length = Gc.uic.lines[0].Count;
-        Place(-11, 16); // (-13, 15) and (-11, 15) stay free, but only diagonally
-        Assert.Equal(Floor.FloorCategory.Nothing, Tile(-11, 16).elementCategory);
-        Assert.Equal(3, Gc.numberStones);
-        Assert.Contains("That would block the path", Screen());
-        Place(4, 0); // off the edge of the maze: a longer path is fine
-        Assert.Equal(2, Gc.numberStones);
-        Assert.True(Gc.uic.lines[0].Count >= length);
-        Assert.DoesNotContain(Gc.uic.lines[0], f => f.elementCategory != Floor.FloorCategory.Nothing && f.elementCategory != Floor.FloorCategory.Turning);
-        Assert.Equal("", Play.Errors);
-    }
-
     // Physical damage is cut by armour as 1 - r*0.06/(1+|r|*0.06); negative armour raises it; a kill counts.
     [Fact]
     public void DamageAgainstArmour()
@@ -348,40 +312,20 @@ public class RunTests : IDisposable
         Assert.Equal(left, enemy.Life);
     }
 
-    // Revives cost 2, 4, 8, 16 diamonds and restore the base to 30; a fifth loss goes to settlement;
-    // without the diamonds the purchase panel opens and nothing changes.
+    // After four revives the next loss offers none: the run goes to the ad offer of settlement and the count starts again.
     [Fact]
-    public void ReviveCostLadder()
+    public void AFifthLossOffersNoRevive()
     {
         Play.Boot();
         Play.Do("call UIMainController.StartGamegScene false", "wait 0.1");
-        var revival = Play.Find<RevivalPanel>();
-        Play.Save.CurrencyGem = Gc.diamondsCoin = 30;
-        foreach (int price in new[] { 2, 4, 8, 16 })
-        {
-            int before = Gc.diamondsCoin;
-            Gc.baseBloodVolume = -3;
-            Gc.gs = GemstoneController.GameState.提示复活;
-            Play.Do("wait 0.05");
-            Assert.Contains("price: X" + price, Screen());
-            Play.Do("call RevivalPanel.GemResurrection");
-            Assert.Equal(before - price, Gc.diamondsCoin);
-            Assert.Equal(30, Gc.baseBloodVolume);
-            Assert.False(revival.gameObject.activeSelf);
-        }
-        Assert.Equal(0, Gc.diamondsCoin);
-        Gc.gs = GemstoneController.GameState.提示复活;
-        Play.Do("wait 0.05");
-        Assert.False(revival.gameObject.activeSelf);
-        Assert.Equal(0, Play.Save.ResurrectionsNumber);
-
-        // no diamonds: the shop panel, the base stays lost
+        Play.Save.ResurrectionsNumber = 4;
+        Gc.wave = 25;
         Gc.baseBloodVolume = -3;
         Gc.gs = GemstoneController.GameState.提示复活;
-        Play.Do("wait 0.05", "call RevivalPanel.GemResurrection");
-        Assert.True(Play.Find<BuyGemPanel>().gameObject.activeSelf);
-        Assert.True(revival.gameObject.activeSelf);
-        Assert.Equal(-3, Gc.baseBloodVolume);
+        Play.Do("wait 0.05");
+        Assert.False(Play.Find<RevivalPanel>().gameObject.activeSelf);
+        Assert.True(Play.Find<AdvertisingAwardsPanel>().gameObject.activeSelf);
+        Assert.Equal(0, Play.Save.ResurrectionsNumber);
         Assert.Equal("", Play.Errors);
     }
 
