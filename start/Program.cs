@@ -1,7 +1,8 @@
 // The start: Unity's host part. It loads BattleScene2, runs the frame loop and reads typed commands, one a
 // line, from standard input or a file, standing in for the player's finger:
 //   call Type.Method [args]   what a scene button does: the method on the scene's first component of that type
-//                             (Type[i].Method: the i-th one, counted from 0, as a button on the i-th row of a list)
+//                             (Type[i].Method: the i-th one, counted from 0, as a button on the i-th row of a list);
+//                             it refuses a test's ...ForTest hooks and what no button calls (Refused below)
 //   tap x z                   a touch on the board at world (x, z), through Input, Camera and Physics
 //   set Type.field value      what the player enters in the InputField (text), Toggle (true/false), Dropdown (the
 //                             entry's index) or Scrollbar (0 = dragged to the bottom) that field of the scene's first
@@ -26,6 +27,10 @@ using UnityEngine.UI;
 public static class Program
 {
     const float Frame = 0.02f;
+
+    // What an ad or a payment SDK calls back when it completes, and GemDataUser's currency changes: no button calls them.
+    static readonly string[] Refused = { "HeadlinesAds.AwardDistribution", "Purchaser.ProcessPurchase", "Purchaser.PaySuccess",
+        "Purchaser.AdsFinished", "Purchaser.OnInitialized", "GemDataUser.DiamondsCoinDisPlay", "GemDataUser.GreenLeafCoinDisPlay" };
 
     static int Main(string[] args)
     {
@@ -131,6 +136,7 @@ public static class Program
                 && m.GetParameters().Count(p => !p.IsOptional) <= args.Length)
             ?? throw new ArgumentException("no public " + typeName + "." + methodName + " taking " + args.Length + " argument(s)");
         if (methodName.EndsWith("ForTest")) throw new ArgumentException(typeName + "." + methodName + " is a test's own hook, not a button");
+        if (Refused.Contains(typeName + "." + methodName)) throw new ArgumentException(typeName + "." + methodName + " is not a button: only an ad's or a payment's completion, or the game itself, calls it");
         object self = null;
         if (!method.IsStatic)
             self = SceneObjects().Select(g => g.GetComponent(type)).Where(c => c != null).ElementAtOrDefault(index) ?? throw new ArgumentException("no " + typeName + "[" + index + "] in the scene");
