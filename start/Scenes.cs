@@ -59,6 +59,16 @@ static class Scenes
         return g;
     }
 
+    /// <summary>The scene's main camera at position, with the game's camera script T on it.</summary>
+    static T MainCamera<T>(Vector3 position) where T : Component
+    {
+        var cam = Obj("Main Camera");
+        cam.tag = "MainCamera";
+        cam.transform.position = position;
+        cam.AddComponent<Camera>();
+        return cam.AddComponent<T>();
+    }
+
     static GameObject Done(GameObject g, bool active = true)
     {
         g.MarkAsPrefab();
@@ -195,11 +205,7 @@ static class Scenes
     {
         Prefabs();
         // Created first, so ClickMethod wakes before UIMainController and GemDataUser before UIController.
-        var cam = Obj("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 36.8f, -13.42f);
-        cam.AddComponent<Camera>();
-        var cm = cam.AddComponent<ClickMethod>();
+        var cm = MainCamera<ClickMethod>(new Vector3(0, 36.8f, -13.42f));
         cm.cuttingAudios = Blanks<AudioClip>(9);
         // zoom and pan bounds (the inspector's values are not in the repository)
         cm.minSize = 20;
@@ -307,7 +313,9 @@ static class Scenes
         uic.ubpr = Row<UpgradeBUtton>();
         uic.consts = Obj("consts", battle); // the open row of recipe buttons (CompositeButtonCreation)
         uic.buttonGroup = Blanks<Button>(13);
-        uic.gemSpeed = Blanks<Image>(4);
+        uic.gemSpeed = Enumerable.Range(0, 4).Select(i => Add<Image>(battle, "gemSpeed[" + i + "]", i == 0)).ToList(); // x1 shows
+        uic.bOpen = Add<Button>(battle, "bOpen"); // resume: hidden until a pause
+        uic.displayUI = Add<Button>(ui, "displayUI"); // beside the battle UI that HideUI hides, shown when it is hidden
         var asp = Shop(battle, "ShopPanel (battle)");
         var recipeLabel = Obj("btn_Recipes", battle); // the recipe-book button's label, a text the language switch resets
         recipeLabel.AddComponent<Text>();
@@ -344,7 +352,8 @@ static class Scenes
         var lp = Add<LiftingPanel>(battle);
         lp.probability = Row<Probability>();
         lp.content = Obj("content", lp.transform);
-        uic.setPanel = Add<BtattleSetPanel>(battle).gameObject.AddComponent<Image>(); // the settings panel DisPlaySetPanel opens
+        var bsp = Add<BtattleSetPanel>(battle);
+        uic.setPanel = bsp.gameObject.AddComponent<Image>(); // the settings panel DisPlaySetPanel opens
         Add<RotatingLensPanel>(battle);
         Add<RotatingInterface>(battle);
         Add<IntroductionBeginnersPanel>(battle);
@@ -371,7 +380,9 @@ static class Scenes
         gc.enmF = new List<GameObject> { enemyFly };
         gc.enmG = new List<GameObject> { enemyLand };
         gc.stone = Enumerable.Repeat(stone, 4).ToList();
-        gc.icons = Blanks<Image>(11);
+        gc.icons = new[] { "disoalyNameIcon", "choiceInfoIcon", "choiceScreIcon", "lowerLeftQuarter", "gemInformation", "StatisticalInformationIcon",
+            "StatisticalInformationPanel", "GuidancePresuppositionIcon", "DeathPauseDisplayIcon", "GemsTheWallDisPlayIcon", "GemTextPromptIcon" }
+            .Select(n => { var i = Add<Image>(bsp.transform, n, true); typeof(BtattleSetPanel).GetField(n).SetValue(bsp, i); return i; }).ToList(); // the panel's ticks
         gc.turningset = Blanks<Floor>(8);
         gc.groundS = Enumerable.Range(1, 3).Select(i => Obj("ground" + i, contr.transform, false)).ToList();
         gc.enemyHpPar = hpBar;
@@ -406,11 +417,7 @@ static class Scenes
     static void EditingScenes()
     {
         Prefabs();
-        var cam = Obj("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 30, -24.2f);
-        cam.AddComponent<Camera>();
-        var cmo = cam.AddComponent<CameraMobility>();
+        var cmo = MainCamera<CameraMobility>(new Vector3(0, 30, -24.2f));
         cmo.visualTrans = new List<Vector3> { new Vector3(0, 36.8f, -13.42f), new Vector3(0, 30, -24.2f), new Vector3(0, 40, 2.26f) };
         cmo.visualRants = new List<Vector3> { new Vector3(67.5f, 0, 0), new Vector3(45, 0, 0), new Vector3(90, 0, 0) };
         cmo.minMovingRange = new Vector2(-20, -20);
