@@ -46,9 +46,9 @@ namespace Server
 
         static readonly List<User> users = new List<User>();
         static readonly List<RankEntry> ranks = new List<RankEntry>();
-        static readonly List<object> notices = new List<object>
+        static readonly List<object> notices = new List<object> // plain notices, answered to a request that names its game (GameId); none without one
         {
-            new { Id = 1, NoticeTitle = "Welcome", NoticeContent = "Welcome to Gem Tower Defense 3D. Good luck with your mazes!" },
+            new { Id = 1, NoticeTitle = "Welcome", NoticeContent = "Welcome. Good luck with your mazes!" },
             new { Id = 2, NoticeTitle = "Challenges", NoticeContent = "Create a challenge, stake your leaves and let other players try to beat your score." },
         };
         static readonly List<Map> maps = new List<Map>();
@@ -70,7 +70,7 @@ namespace Server
             ["Rank/Update2"] = new Route(RankUpdate, "UserId", "RankColumn", "RankValue", "Version"),
             ["Rank/List"] = new Route(RankList, "GameId", "RankColumn", "RankSize", "UserId", "RankCycle", "Version"),
             ["Time/GetServiceTime"] = new Route(r => DateTime.Now.ToString("yyyyMMdd")),
-            ["Notice/List"] = new Route(r => new { List = notices }, "GameId"),
+            ["Notice/List"] = new Route(r => new { List = r.Str("GameId") == null ? new List<object>() : notices }, "GameId"),
             ["User/UploadUserData"] = new Route(UploadUserData, "UserId", "UserData"),
             ["CustomMap/Upload"] = new Route(MapUpload, "UserId", "Title", "Description", "Length", "MapData"),
             ["CustomMap/List"] = new Route(MapList, "UserId"),
