@@ -1,6 +1,6 @@
 // Stand-in for Unity's scene loading (UnityEngine.SceneManagement). Unity's scene content comes from the
 // start (SceneManager.RegisterScene, stand-in only); this file gives the generic half: unload, build with
-// messages held back, fill each serialized field the build left empty, then Awake/OnEnable in creation order.
+// messages held back, fill (stand-in only) each reference the build left empty, then Awake/OnEnable in creation order.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,9 +74,10 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine
 {
-    /// <summary>The generic part of Unity's scene/prefab loading: a serialized field the content left null is filled as
-    /// Unity's deserialiser would leave it: "" / empty list / the scene's single instance of a game component /
-    /// a blank placeholder child carrying an engine component / a blank asset.</summary>
+    /// <summary>Stand-in only, not Unity's (Unity leaves a reference its file does not set empty): the scene and prefab
+    /// files are missing, so a serialized field their content left null gets what those files held, blank: "" / empty
+    /// list / the scene's single instance of a game component / a blank placeholder child carrying an engine component /
+    /// a blank asset.</summary>
     static class SceneFill
     {
         internal static void FillPrefab(GameObject root)
