@@ -133,6 +133,7 @@ public class Enemy : Unit
                 gc.uic.enemf.EnemyNumberDisplay(gc.enemySet.Count + gc.enmNumber, gc.enmNumberRecord);
                 Destroy(hp.gameObject);
                 Destroy(gameObject);
+                IsWalk = false;
             }
         }
     }

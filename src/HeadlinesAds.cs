@@ -105,7 +105,7 @@ public class HeadlinesAds : MonoBehaviour
             // 1200 seconds is the boost length. For example, 75 s elapsed leaves 1125 s, shown as
             // "18:45".
             timeDisplay = 1200 - attackRecordTime;
-            attackAdsTime.text = Math.Truncate((timeDisplay) / 60).ToString("f0").PadLeft(2, '0') + ":" + ((timeDisplay) % 60).ToString("f0").PadLeft(2, '0');
+            attackAdsTime.text = Math.Truncate((timeDisplay) / 60).ToString("f0").PadLeft(2, '0') + ":" + Math.Truncate((timeDisplay) % 60).ToString("f0").PadLeft(2, '0');
             // The text is written before the expiry check, so the last frame can show zero or a
             // negative value before the icon hides.
             if ((1200 - attackRecordTime) <= 0)
@@ -119,7 +119,7 @@ public class HeadlinesAds : MonoBehaviour
         {
             luckRecordTime = (DateTime.Now - GemstoneController.gc.allLuckTime).TotalSeconds;
             timeDisplay = 1200 - luckRecordTime;
-            luckAdsTime.text = Math.Truncate((timeDisplay) / 60).ToString("f0").PadLeft(2, '0') + ":" + ((timeDisplay) % 60).ToString("f0").PadLeft(2, '0');
+            luckAdsTime.text = Math.Truncate((timeDisplay) / 60).ToString("f0").PadLeft(2, '0') + ":" + Math.Truncate((timeDisplay) % 60).ToString("f0").PadLeft(2, '0');
             if ((1200 - luckRecordTime) <= 0)
             {
                 luckAdsTimeIcon.gameObject.SetActive(false);

@@ -233,6 +233,7 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
                     a.Length = data.Length;
                     a.DownCount = data.DownCount;
                     a.Author = data.Author;
+                    a.CreateTime = data.CreateTime;
                     a.transform.SetParent(contentW.transform, false);
                     a.selfBuiltLabyrinthPanel = this;
                     a.ShowMap(3);

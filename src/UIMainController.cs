@@ -320,7 +320,7 @@ public class UIMainController : MonoBehaviour
             string minutes = Math.Truncate(((300 - (float)secondDifference) / 60)).ToString("f0");
             int agomess = 0;
             string seconds;
-            agomess = 300 - (int)secondDifference;
+            agomess = (int)(300 - secondDifference);
             agomess = agomess % 60;
             seconds = agomess.ToString("f0");
             // isStart picks which controller shows the tip: this menu, or the in-game UI when

@@ -232,6 +232,27 @@ public class RunTests : IDisposable
         Assert.Equal("", Play.Errors);
     }
 
+    // A monster that reaches the base costs its attack once, at any speed (at x8 a frame runs eight physics steps).
+    [Fact]
+    public void ALeakCostsItsAttackOnceAtHighSpeed()
+    {
+        Play.Boot();
+        Play.Do("call UIMainController.StartGamegScene false", "wait 0.1");
+        Round(-16, -16);
+        Play.Do("call UIController.StopGemAll");
+        Fastest();
+        Enemy[] before = { };
+        for (int i = 0; i < 3000 && Gc.baseBloodVolume == 30; i++)
+        {
+            before = Gc.enemySet.ToArray();
+            Play.Do("wait 0.02");
+        }
+        Enemy[] leaked = before.Except(Gc.enemySet).ToArray();
+        Assert.NotEmpty(leaked);
+        Assert.Equal(30 - leaked.Sum(e => e.AttackForce), Gc.baseBloodVolume);
+        Assert.Equal("", Play.Errors);
+    }
+
     // The grade of a new gem follows the quality level's row of QualityData; the type is any of 1..8.
     [Fact]
     public void GemRollFollowsQualityLevel()
