@@ -79,4 +79,19 @@ public class WebMapPreset : MonoBehaviour
             selfBuiltLabyrinthPanel.umc.DisplayTips(responseBase.ErrorMsg, 0.0f);
         }
     }
+
+    /// <summary>
+    /// 我下载的迷宫的使用按钮：向服务器要这张地图，石头所在的地板 ID 记进 UserData.NetworkMap，战斗里的路径显示（UIController.PD）画它的石块
+    /// </summary>
+    public void UseMap()
+    {
+        var data = ApiManager.ApplicationDownloadMapData(MapId);
+        if (data != null && data.Result)
+        {
+            UserData userData = GlobalManager.getUserData();
+            userData.NetworkMap = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<int>>(data.MapData);
+            userData.UseMazeCategory = 3;
+            GlobalManager.saveUserData(userData);
+        }
+    }
 }

@@ -68,9 +68,10 @@ namespace RangerCommonAPI.Communication.Response
     }
 
     /// <summary>
-    /// 迷宫详情
+    /// 迷宫详情，MapData 是上传时的石头地板 ID（List&lt;int&gt; 的 JSON）
     /// </summary>
-    public class ApplicationDownloadMapData
+    public class ApplicationDownloadMapData : global::Communication.ResponseBase
     {
+        public string MapData { get; set; }
     }
 }

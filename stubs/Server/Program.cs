@@ -75,6 +75,7 @@ namespace Server
             ["CustomMap/Upload"] = new Route(MapUpload, "UserId", "Title", "Description", "Length", "MapData"),
             ["CustomMap/List"] = new Route(MapList, "UserId"),
             ["CustomMap/Update"] = new Route(MapUpdate, "Id", "Title", "Description", "Status"),
+            ["CustomMap/Info"] = new Route(MapInfo, "Id"),
             ["CustomMap/ShopList"] = new Route(MapShopList, "GameId", "PageSize", "PageNumber", "Title"),
             ["CustomMap/DownloadMap"] = new Route(MapDownload, "Id", "UserId"),
             ["CustomMap/DownloadList"] = new Route(MapDownloadList, "UserId"),
@@ -299,6 +300,14 @@ namespace Server
             if (r.Str("Description") != null) map.Description = r.Str("Description");
             map.Status = status;
             return new { Result = true };
+        }
+
+        // The map with the floor IDs that CustomMap/Upload stored (a downloaded row's use button, WebMapPreset.UseMap).
+        static object MapInfo(Req r)
+        {
+            var map = maps.FirstOrDefault(m => m.Id == r.Int("Id"));
+            if (map == null) return No("no such map");
+            return new { Result = true, MapData = map.MapData ?? "[]" };
         }
 
         static object MapShopList(Req r)

@@ -276,6 +276,9 @@ public class OnlineTests
         var downloaded = Under<WebMapPreset>(sblp.contentM).Single();
         Assert.Equal(tag + "-3", downloaded.titleText.text);
         Assert.StartsWith(a + "  ", downloaded.informationText.text);
+        Play.Do("call WebMapPreset.UseMap", "call SelfBuiltLabyrinthPanel.ClosePanel", "call UIMainController.StartGamegScene false", "wait 0.5", "call UIController.PD");
+        var marked = GemstoneController.gc.gst.Where(f => f.transform.Cast<Transform>().Any(t => t.name == "basePreset(Clone)"));
+        Assert.Equal(new[] { 545 }, marked.Select(f => f.ID)); // A's one stone, tile (0, 0)
         Assert.Equal("", Play.Errors);
     }
 
