@@ -27,6 +27,7 @@ public class GemDataUser : MonoBehaviour
             gc.diamondsCoin = userData.CurrencyGem;
         }
         gc.diamondsCoin += num;
+        umc.diamondsNumber = gc.diamondsCoin; // 永久提升面板按它扣钻石
 
         if (uic.dianNumber != null)
         {

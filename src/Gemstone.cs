@@ -309,7 +309,7 @@ public class Gemstone : Unit
         // unbuffed base and the result is then folded back into the base.
         AttackForce -= AttackForeAddScen;
         AttackForceBase -= AttackForeAddScen;
-        float rnn = (AttackForceBase * userData.talentsAdd[1]);
+        float rnn = (AttackForceBase * (userData.talentsAdd[1] + userData.AttackPowerLevel / 100f));
 
 
         foreach (var ag in gc.talentGem)

@@ -332,9 +332,9 @@ public class Unit : MonoBehaviour{
         AttackForceBase = (int)(gemData.AttackForce * GlobalManager.GetGemModelID(ID, 3));
         // Table range is scaled by 0.02 into world units; the int cast truncates, so table values
         // under 50 give range 0.
-        AttackRange = (int)(gemData.AttackRange*0.02f);
-        AttackSpeed = gemData.AttackSpeed;
-        AttackSpeedBase = gemData.AttackSpeed;
+        AttackRange = (int)(gemData.AttackRange*0.02f*(1 + userData.AttackRangeLevel/100f));
+        AttackSpeed = gemData.AttackSpeed*(1 + userData.AttackSpeedLevel/100f);
+        AttackSpeedBase = AttackSpeed;
         NameAbbreviation = gemData.NameAbbreviation;
         this.Title = gemData.Title;
         this.Code = gemData.Code;

@@ -80,7 +80,8 @@ public class MenuTests
     [Fact]
     public void PermanentUpgradesCostMoreEachLevelAndAreSaved()
     {
-        Play.Boot(u => u.CurrencyGem = 500);
+        Play.Boot(u => u.CurrencyGem = 490);
+        Play.Do("call WelfarePanel.OpenPanel", "call WelfarePanel.SignInMethod", "call WelfarePanel.ClosePanel"); // 10 earned in the menu count
         Play.Do("call PermanentLifting.OpenPanel", "call PermanentLifting.AttackPower", "call PermanentLifting.AttackPower",
             "call PermanentLifting.AttackSpeed", "call PermanentLifting.AttackRange", "call PermanentLifting.AttackRange");
 
@@ -90,6 +91,12 @@ public class MenuTests
         Assert.True(Tipped("65"));
         Play.Do("call PermanentLifting.ClosePanel", "call PermanentLifting.OpenPanel");
         Assert.Equal("300", Play.Find<PermanentLifting>().attackPowerGold.text);
+        Assert.Equal("", Play.Errors);
+
+        Play.Boot(u => u.AttackPowerLevel = u.AttackSpeedLevel = u.AttackRangeLevel = 20); // the next run's gem, 20 levels of each bought
+        Play.Do("call UIMainController.StartGamegScene false", "wait 0.5", "tap 0 0", "call UIController.CreateGem", "tap 0 0", "call UIController.InformationGem");
+        var info = Play.Find<GemInforPanel>();
+        Assert.Equal("Attack: 12(12)|Speed: 1.20|Range: 350", info.attackForce.text + "|" + info.attackSpeed.text + "|" + info.attackRange.text); // 10, 1.00, 300 unbought
         Assert.Equal("", Play.Errors);
     }
 
