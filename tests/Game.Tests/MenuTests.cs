@@ -46,7 +46,10 @@ public class MenuTests
         Play.Do("call ShopPanel.OpenTheStone 7", "call GreenLeaf.ConfirmCost",
             "call ShopPanel.OpenTheStone 4", "call StoneSkin[1].ConfirmCost", "call StoneSkin[1].ConfirmCost",
             "call ShopPanel.OpenTheStone 5", "call MazeSkin[1].ConfirmCost", "call MazeSkin[1].ConfirmCost",
-            "call ShopPanel.OpenTheStone 6", "call GroundSkin[2].ConfirmCost", "call GroundSkin[2].ConfirmCost");
+            "call ShopPanel.OpenTheStone 6", "call GroundSkin[2].ConfirmCost", "call GroundSkin[2].ConfirmCost",
+            "call ShopPanel.OpenTheStone 3", "call Commodity[2].ConfirmCost"); // the diamond page: a pack for money is not sold
+        Assert.Equal(3, Play.Find<ShopPanel>().content.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+        Assert.Equal("Purchases are not available", ConfirmPanel.current.content.text);
 
         UserData u = Play.Save;
         Assert.Equal(30, u.CurrencyBone);
