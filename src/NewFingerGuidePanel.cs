@@ -31,7 +31,7 @@ public class NewFingerGuidePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// 玩家在这一步指引的地块上放了宝石：引导进到下一步
+    /// 玩家在这一步指引的地块上放了宝石：引导进到下一步，显示着的箭头跟到那一步的地块
     /// </summary>
     private void Update()
     {
@@ -41,6 +41,10 @@ public class NewFingerGuidePanel : MonoBehaviour
             if (floor != null && (floor.elementCategory == Floor.FloorCategory.Gem || floor.elementCategory == Floor.FloorCategory.Stone))
             {
                 round++;
+                if (guideArrow.gameObject.activeSelf)
+                {
+                    GuidelineDisplay(round);
+                }
             }
         }
     }

@@ -150,7 +150,12 @@ public class AdsGuideTests
         for (int round = 0; round < 2; round++)
         {
             var tiles = guide.guideGridID.Skip(5 * round).Take(5).Select(gc.FindGround).ToList();
-            foreach (var f in tiles) Play.Do("tap " + f.transform.position.x + " " + f.transform.position.z, "call UIController.CreateGem");
+            foreach (var f in tiles)
+            {
+                Play.Do("tap " + f.transform.position.x + " " + f.transform.position.z, "call UIController.CreateGem");
+                if (round == 1 && guide.round < 10) // the arrow shown at the wave's end follows the step
+                    Assert.Equal(Camera.main.WorldToScreenPoint(gc.FindGround(guide.guideGridID[guide.round]).transform.position), guide.guideArrow.transform.position);
+            }
             int wave = gc.wave;
             Play.Do("tap " + tiles[0].transform.position.x + " " + tiles[0].transform.position.z, "call UIController.RetainGem");
             WaitUntil(() => gc.wave > wave);
