@@ -113,24 +113,26 @@ public class AdsGuideTests
         var guide = Play.Find<NewFingerGuidePanel>();
         Assert.True(guide.isNewFingerGuide, "a first launch gets the guide");
         Assert.Equal(1, Play.Save.IsStart);
-        guide.guideGridID = guide.guideGridID.Take(10).ToArray(); // two rounds of the scene's guide
         var gc = GemstoneController.gc;
-        for (int round = 0; round < 2; round++)
+        gc.baseBloodVolume = 1000; // ten waves held by a gem kept a round
+        int free = -16; // gems off the guide's steps go on row 8
+        for (int wave = 1; wave <= 12 && guide.isNewFingerGuide; wave++)
         {
-            var tiles = guide.guideGridID.Skip(5 * round).Take(5).Select(gc.FindGround).ToList();
-            foreach (var f in tiles)
+            var tiles = new System.Collections.Generic.List<Floor>();
+            for (int i = 0; i < 5; i++)
             {
+                Floor f = guide.round < guide.guideGridID.Length ? gc.FindGround(guide.guideGridID[guide.round]) : Tile(free++, 8);
                 Play.Do("tap " + f.transform.position.x + " " + f.transform.position.z, "call UIController.CreateGem");
-                if (round == 1 && guide.round < 10) // the arrow shown at the wave's end follows the step
+                tiles.Add(f);
+                if (guide.guideArrow.gameObject.activeSelf && guide.round < guide.guideGridID.Length) // the arrow follows the step
                     Assert.Equal(Camera.main.WorldToScreenPoint(gc.FindGround(guide.guideGridID[guide.round]).transform.position), guide.guideArrow.transform.position);
             }
-            int wave = gc.wave;
             Play.Do("tap " + tiles[0].transform.position.x + " " + tiles[0].transform.position.z, "call UIController.RetainGem");
             WaitFor(() => gc.wave > wave, 20);
-            Assert.Equal(5 * round + 5, guide.round);
-            if (round == 0)
+            if (wave == 1)
             {
-                Assert.True(guide.guideArrow.gameObject.activeSelf);
+                Assert.Equal(5, guide.round);
+                Assert.True(guide.guideArrow.gameObject.activeSelf, "the arrow shows from the first wave's end");
                 Assert.Equal(Camera.main.WorldToScreenPoint(gc.FindGround(guide.guideGridID[5]).transform.position), guide.guideArrow.transform.position);
             }
         }
