@@ -15,11 +15,10 @@ public class GemActionTests
     static GemstoneController Gc => GemstoneController.gc;
     static UIController Uic => Gc.uic;
 
-    /// <summary>A first launch and a new run, placing. A static the game keeps for the app's life starts as at launch.</summary>
+    /// <summary>A first launch and a new run, placing.</summary>
     static void NewRun(Action<UserData> save = null)
     {
         Play.Boot();
-        GlobalManager.gameTimeMultiple = 0;
         if (save != null)
         {
             save(Play.Save);

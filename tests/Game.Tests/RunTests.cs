@@ -7,13 +7,9 @@ using static Play;
 
 // Issue 7: a whole run from the menu, as a player drives it (J1 J2 J18 J19 J24 J25), then the rules it rests on.
 [Collection("Play")]
-public class RunTests : IDisposable
+public class RunTests
 {
     static GemstoneController Gc => GemstoneController.gc;
-
-    // The speed button's x8 outlives a scene, as in Unity: each test starts and ends at x1.
-    public RunTests() { Time.timeScale = 1; }
-    public void Dispose() { Time.timeScale = 1; }
 
     /// <summary>What the `screen` command prints.</summary>
     static string Screen() => Output("screen");
