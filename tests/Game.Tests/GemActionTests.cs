@@ -125,6 +125,28 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
+    // J20 (5): at quality 10, T5 x2 (seed 0: Q4 E4 T5 T3 T5) upgrade into Topaz 6; next round four Q4
+    // (seed 11847: Q4 Q4 Q4 E4 Q4) offer +2, which makes Aquamarine 6.
+    [Fact]
+    public void LevelFivePairAndFourLevelFoursReachLevelSix()
+    {
+        NewRun();
+        Uic.GoldCoinDisPlay(1350);
+        for (int i = 1; i < 10; i++) Play.Do("call UIController.GemGradeLevelDisplay");
+        Assert.Equal(10, Uic.infor.gemGradeLevel);
+        PlaceRow(0, 0);
+        Play.Do("tap 2 0", "call UIController.SynthesisGem", "wait 0.1");
+        Assert.Equal(52, GemAt(2, 0).ID);
+
+        NextRound();
+        PlaceRow(11847, 2);
+        Play.Do("tap 0 2");
+        Assert.Equal(new[] { 1, 2, 4, 5 }, Buttons());
+        Play.Do("call UIController.HyperSynthesisGem");
+        Assert.Equal(56, GemAt(0, 2).ID);
+        Assert.Equal("", Play.Errors);
+    }
+
     // J20 (4): talents equipped: Independence Day (wave 1 places random gems), Quick Swap 25%, Cheap Evolution 6%.
     // Random gems transform (the first two choices are Ruby and Sapphire) and make Bloodstone, which evolves for 47;
     // in the next placing the swap costs 150.
