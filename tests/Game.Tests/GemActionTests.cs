@@ -125,7 +125,7 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J20 (5): at quality 10, T5 x2 (seed 0: Q4 E4 T5 T3 T5) upgrade into Topaz 6; next round four Q4
+    // J20 (5): at quality 10, T5 x2 (seed 0: P4 S4 T5 E3 T5) upgrade into Topaz 6; next round four Q4
     // (seed 11847: Q4 Q4 Q4 E4 Q4) offer +2, which makes Aquamarine 6.
     [Fact]
     public void LevelFivePairAndFourLevelFoursReachLevelSix()
