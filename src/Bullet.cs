@@ -24,10 +24,10 @@ public class Bullet : Unit {
     {
         isprobab = false;
         ColorConversion();
-        // Crit roll: ck is 1..100, so Probability 0.25 crits when ck is 1..24, 24 of 100 rolls;
+        // Crit roll: ck is 1..100, so Probability 0.25 crits when ck is 1..25, 25 of 100 rolls;
         // the rolled damage is fixed before the flight starts.
         int ck = UnityEngine.Random.Range(1, 101);
-        if (injure.Probability * 100 > ck)
+        if (injure.Probability * 100 >= ck)
         {
             isprobab = true;
             // Truncating cast: hurt 37 with Magnification 1.5 gives 55, not 55.5.
@@ -93,8 +93,8 @@ public class Bullet : Unit {
         {
             GameObject.Destroy(this.gameObject);
         }
-        // Lifetime cap of 2 seconds; target is dereferenced here even after the null branch above.
-        if (time > 2f||target.isFree)
+        // Lifetime cap of 2 seconds; a missing target was already handled by the branch above.
+        if (time > 2f||target==null||target.isFree)
         {
            GameObject.Destroy(this.gameObject);
         }
