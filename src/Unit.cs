@@ -96,8 +96,8 @@ public class Unit : MonoBehaviour{
 	/// </summary>
 	public void buffUpdate()
 	{
-		// Removing inside the loop without decrementing n skips the buff that shifts into slot n
-		// until the next frame.
+		// After a removal n steps back, so the buff that shifts into slot n is still handled this
+		// frame.
 		for (int n = 0; n < Buffs.Count; n++) {
 			Buff buff = Buffs [n];
 			// Expired buffs have their effect undone before removal, so stat changes do not
@@ -105,6 +105,7 @@ public class Unit : MonoBehaviour{
 			if (Time.time >= buff.EndTime) {
 				buff.removeFrom (this);
 				Buffs.Remove (buff);
+				n--;
 				continue;
 			}
 			// The one-time effect runs on the first update after adding, which also starts the
@@ -133,6 +134,7 @@ public class Unit : MonoBehaviour{
             {
                 buff.removeFrom(this);
                 Buffs.Remove(buff);
+                n--;
                 continue;
             }
             if (!buff.isFirstExecute)
