@@ -25,9 +25,11 @@ public class AcquireGoldCoins : Ability
                 model.upperLimitGoldCoin += acquireGold;
                 model.gc.ProjectileDisplay(("+" + acquireGold + GameData.getText("28")).ToString(), new Color(1, 1, 0), model.gameObject, Vector3.zero);
             }
-            else if (model.upperLimitGoldCoin <= upperLimitGoldCoin)
+            else if (model.upperLimitGoldCoin < upperLimitGoldCoin)
             {
-                model.gc.uic.GoldCoinDisPlay((int)(model.upperLimitGoldCoin + acquireGold - upperLimitGoldCoin));
+                // Only the room left under the cap is paid and shown.
+                acquireGold = (int)(upperLimitGoldCoin - model.upperLimitGoldCoin);
+                model.gc.uic.GoldCoinDisPlay(acquireGold);
                 model.upperLimitGoldCoin += acquireGold;
                 model.gc.ProjectileDisplay(("+" + acquireGold + GameData.getText("28")).ToString(), new Color(1, 1, 0), model.gameObject, Vector3.zero);
             }
