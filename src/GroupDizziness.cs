@@ -6,8 +6,7 @@ using UnityEngine;
 public class GroupDizziness : Ability
 {
     /// <summary>
-    /// release is set once and never cleared, so the effect plays only on this instance's first
-    /// cast.
+    /// release is cleared at each cast, so the effect plays once per cast.
     /// </summary>
     private bool release = false;
     public override void Executive()
@@ -22,6 +21,7 @@ public class GroupDizziness : Ability
             if (model.gc.enemySet.Count > 0 && ExecutionAttack(model, range) && model.isAttackStopped)
             {
                 ReleaseTime = Time.time;
+                release = false;
                 float harm = Convert.ToSingle(Params[2]);
                 float time = Convert.ToSingle(Params[3]);
                 // Every living enemy within range is hit and then stunned if it survives.

@@ -11,7 +11,7 @@ public class Purdue : Ability
         float num = Convert.ToSingle(Params[0]);
         // Picks a random gem, which can be the caster. With an empty list the index throws.
         int id = UnityEngine.Random.Range(0, model.gc.totalSumgemstone.Count);
-        model.gc.ProjectileDisplay(("+10" + GameData.getText("281") + "!").ToString(), new Color(1, 0, 0), model.gc.totalSumgemstone[id].gameObject, Vector3.zero);
+        model.gc.ProjectileDisplay(("+" + (int)num + GameData.getText("281") + "!").ToString(), new Color(1, 0, 0), model.gc.totalSumgemstone[id].gameObject, Vector3.zero);
         model.gc.totalSumgemstone[id].TotalKill += (int)num;
         model.gc.totalSumgemstone[id].KillingIncreasesAttack();
     }
