@@ -44,7 +44,7 @@ public class GemGoldDisplay : MonoBehaviour
         if (isMove)
         {
             //浮动效果
-            worldVect += new Vector3(Time.deltaTime, 0, 0);
+            worldVect += new Vector3(0, Time.deltaTime, 0);
             transform.position = WorldToUI(worldVect);//移动
             transform.localScale += new Vector3(0.02f, 0.02f, 0.02f);//放大
             if (transform.position.y > maxHeight)

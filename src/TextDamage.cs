@@ -16,7 +16,7 @@ public class TextDamage : MonoBehaviour {
             // Alpha drops by 2 per second, so it fades out in about half a second.
             gameObject.GetComponent<TextMesh>().color -= new Color(0,0,0,2 *Time.deltaTime);//透明度. 动画
             transform.Translate(Vector3.up * 1.5f * Time.deltaTime);//垂直方向
-            if (gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().material.color.a<=0)
+            if (gameObject.GetComponent<TextMesh>().color.a<=0)
             {
                 Destroy(root.gameObject);
             }
