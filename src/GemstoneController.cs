@@ -1380,8 +1380,8 @@ public class GemstoneController : MonoBehaviour
     /// </summary>
     public void RefreshGemstoneStatus(int ISBuyingSlates)
     {
-        // Does nothing during placement. Any exception in the refresh is swallowed, so a failure
-        // leaves the flags as cleared.
+        // Does nothing during placement. An exception in the refresh is reported, and the flags
+        // are left as far as it got.
         try
         {
             if (gc.gs != GameState.放置)
@@ -1398,9 +1398,9 @@ public class GemstoneController : MonoBehaviour
                 }
             }
         }
-        catch
+        catch (Exception e)
         {
-
+            Debug.LogError(e);
         }
 
 
@@ -3172,7 +3172,6 @@ public class GemstoneController : MonoBehaviour
 
     public string JudgingSyntheticInformation(Gemstone gs)
     {
-        gemsID.Clear();
         List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
 
         foreach (var towerRec in gemData)
@@ -3182,6 +3181,7 @@ public class GemstoneController : MonoBehaviour
                 //查询相同
                 if (towerRec.partsMainID.Contains(gs.ID))
                 {
+                    gemsID.Clear();
                     gemsID.Add(gs.ID);
                     foreach (var gemCombine in listID)
                     {
