@@ -4,8 +4,8 @@ public class AllIncreaseAttackForceBuff : Buff
 {
     public override void execute(Unit unit)
     {
-        // Adds to every gemstone listed at apply time. removeFrom subtracts from those listed at
-        // removal time, using AttackForceBase as it is then.
+        // Adds to every gemstone listed at apply time. removeFrom takes back from those listed at
+        // removal time what each one recorded in AllAttackForeAddition.
         foreach(Gemstone gemModel in GemstoneController.gc.totalSumgemstone)
         {
             gemModel.AttackForce += (int)(gemModel.AttackForceBase * value);
@@ -19,7 +19,7 @@ public class AllIncreaseAttackForceBuff : Buff
     {
         foreach (Gemstone gemModel in GemstoneController.gc.totalSumgemstone)
         {
-            gemModel.AttackForce -= (int)(gemModel.AttackForceBase * value);
+            gemModel.AttackForce -= gemModel.AllAttackForeAddition;
             gemModel.AllAttackForeAddition = 0;
         }
     }

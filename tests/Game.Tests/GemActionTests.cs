@@ -284,19 +284,24 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J23 (2): a saved run continued at wave 11: the end button shows, restart asks first, 1000 quick restarts
+    // J23 (2): a saved run continued at wave 11 (its attack boost ran out on the menu): the end button shows, restart asks first, 1000 quick restarts
     // lock restarting for 5 minutes, and ending settles the run.
     [Fact]
     public void RestartConfirmLimitAndForcedEnd()
     {
-        NewRun();
+        NewRun(u => u.CurrencyGem = 10);
+        Play.Do("call HeadlinesAds.OpenPanel 1", "call AdvertisingAllSkillsPanel.GemFinished", "call AdvertisingAllSkillsPanel.ClosePanel");
         PlaceRow(11, 0);
         Play.Do("tap 0 0", "call UIController.RetainGem");
         NextRound();
         Play.Save.progress.wave = 10;
         GlobalManager.saveUserData(Play.Save);
-        Play.Do("call UIController.DisPlaySetPanel", "call BtattleSetPanel.ReturnMenu", "call UIMainController.StartGamegScene true", "wait 0.1");
+        Play.Do("call UIController.DisPlaySetPanel", "call BtattleSetPanel.ReturnMenu");
+        Gc.allAttackFaceTime = Gc.globleUnit.Buffs.Single().SystemStartTime = DateTime.Now.AddMinutes(-20); // the boost ran out on the menu
+        Play.Do("wait 0.1", "call UIMainController.StartGamegScene true", "wait 0.1");
         Assert.Equal(11, Gc.wave);
+        Assert.Empty(Gc.globleUnit.Buffs);
+        Assert.Equal(GemAt(0, 0).AttackForceBase + GemAt(0, 0).AttackForeAddKill, GemAt(0, 0).AttackForce); // rebuilt without the boost, it loses none
         Play.Do("call BtattleSetPanel.ClossPanel", "call UIController.DisPlaySetPanel"); // it was left open at the menu
         Assert.True(Play.Find<BtattleSetPanel>().endButton.gameObject.activeSelf);
 
