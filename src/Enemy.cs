@@ -81,11 +81,12 @@ public class Enemy : Unit
             }
             if (Life > 0 && gc != null && isArrive && !isEnd)
             {
-                tf = route[Step].transform;
+                if (Step < route.Count)
+                    tf = route[Step].transform;
                 isArrive = false;
-                // The last route node marks the end. After it, the monster heads to
+                // Arriving at the last route node marks the end. After it, the monster heads to
                 // turningPointSet[9], and arriving there applies the penalty in BriefMove.
-                if (Step == route.Count - 1)
+                if (Step == route.Count)
                 {
                     //暂停
                     if (GlobalManager.seathPause == 1)

@@ -234,7 +234,7 @@ public class RunTests
     {
         Play.Boot();
         Play.Do("call UIMainController.StartGamegScene false", "wait 0.1");
-        Round(-16, -16);
+        Round(11, -12); // the row before turning point 8 at (16, -12) walled: the route comes into it from the side
         Play.Do("call UIController.StopGemAll");
         Fastest();
         Enemy[] before = { };
@@ -242,6 +242,7 @@ public class RunTests
         {
             before = Gc.enemySet.ToArray();
             Play.Do("wait 0.02");
+            Assert.All(Gc.enemySet, e => Assert.True(e.transform.position.x < 16.5f || Math.Abs(e.transform.position.z + 12) < 0.11f, "through turning point 8"));
         }
         Enemy[] leaked = before.Except(Gc.enemySet).ToArray();
         Assert.NotEmpty(leaked);
