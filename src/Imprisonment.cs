@@ -21,13 +21,12 @@ public class Imprisonment : Ability
                 int enemyNumber = Convert.ToInt16(Params[3]);
                 int releaseNumber = Convert.ToInt16(Params[4]);
                 int NumberPlaced = 0;
-                // The cooldown starts here even if the count check below then blocks the cast.
-                ReleaseTime = Time.time;
 
                 // Needs at least enemyNumber enemies with isFree false anywhere on the field, not
-                // only within range.
+                // only within range. The cooldown starts only when the cast goes ahead.
                 if (model.gc.enemySet.Count(a => !a.isFree) >= enemyNumber)
                 {
+                    ReleaseTime = Time.time;
                     if (NumberPlaced < releaseNumber)
                     {
                         foreach (Enemy item in model.gc.enemySet)
@@ -47,9 +46,9 @@ public class Imprisonment : Ability
                                     item.addBuff(candlelightBuff);
                                     NumberPlaced++;
                                     model.gc.ProjectileDisplay(((GameData.getText("377"))).ToString(), new Color(1, 1, 0), model.gameObject, Vector3.zero);
-                                    // Returns after the first enemy, so each cast binds at most
-                                    // one enemy.
-                                    return;
+                                    // Returns once releaseNumber enemies are bound.
+                                    if (NumberPlaced >= releaseNumber)
+                                        return;
                                 }
                             }
                         }

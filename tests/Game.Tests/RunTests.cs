@@ -224,6 +224,8 @@ public class RunTests
         Assert.Same(e[2], Target(4));  // least life
         gem.GemAttackCategory = GemAttackCategory.AttackAll;
         Assert.Same(e[4], Target(1));
+        new Imprisonment { ReleaseUnit = gem, Params = new object[] { 0, 300, 5, 1, 2 } }.Executive(); // binds up to 2 in range 6
+        Assert.Equal(2, Gc.enemySet.Count(x => x.Buffs.OfType<ImprisonmentBuff>().Any()));
         Assert.Contains("Attack mode: First", Screen());
         Assert.Equal("", Play.Errors);
     }
