@@ -50,9 +50,8 @@ public class TipsManager
             operations = new Queue<string>();
         }
 
-        // Dequeue runs whenever the queue is non-empty, so the head is removed even when it
-        // differs from content.
-        if (operations.Count == 0 || (operations.Dequeue().ToString() != (content)))
+        // A tip equal to the one at the head of the queue is not queued again; the head stays.
+        if (operations.Count == 0 || (operations.Peek().ToString() != (content)))
         {
             operations.Enqueue(content);
         }
