@@ -46,22 +46,30 @@ public class GemstoneFlashing : MonoBehaviour
             if (itemTwinkle > 0.7f && openTwinkle)
             {
                 foreach (var ag in abs)
-                    ag.gameObject.SetActive(false);
+                    Display(ag, false);
                 itemTwinkle = 0;
                 openTwinkle = false;
             }
             if (itemTwinkle > 0.7f && !openTwinkle)
             {
                 foreach (var ag in abs)
-                    ag.gameObject.SetActive(true);
+                    Display(ag, true);
                 itemTwinkle = 0;
                 openTwinkle = true;
             }
         }else if(stopTwinkle&& abs.Count>0){
             foreach (var ag in abs)
-                ag.SetActive(true);
+                Display(ag, true);
             stopTwinkle = false;
         }
     }
-
+    // The object itself blinks through its renderer: deactivating it would stop this Update.
+    void Display(GameObject ag, bool b)
+    {
+        Renderer r = ag.GetComponent<Renderer>();
+        if (ag != gameObject)
+            ag.SetActive(b);
+        else if (r != null)
+            r.enabled = b;
+    }
 }
