@@ -185,7 +185,7 @@ public class RunTests
     // ---- the rules the run rests on ----
 
     // A gem picks among the enemies within its range (and of the kind it can hit) by the attack mode
-    // the player sets for all gems.
+    // the player sets for all gems. An imprisoning cast binds up to its release count of them.
     [Fact]
     public void GemTargetsByModeAndRange()
     {
@@ -230,7 +230,8 @@ public class RunTests
         Assert.Equal("", Play.Errors);
     }
 
-    // A monster that reaches the base costs its attack once, at any speed (at x8 a frame runs eight physics steps).
+    // A monster that reaches the base costs its attack once, at any speed (at x8 a frame runs eight physics steps); it
+    // walks the route to its last node before it turns to the base.
     [Fact]
     public void ALeakCostsItsAttackOnceAtHighSpeed()
     {
