@@ -185,7 +185,7 @@ public class RunTests
     // ---- the rules the run rests on ----
 
     // A gem picks among the enemies within its range (and of the kind it can hit) by the attack mode
-    // the player sets for all gems.
+    // the player sets for all gems. An imprisoning cast binds up to its release count of them.
     [Fact]
     public void GemTargetsByModeAndRange()
     {
@@ -224,17 +224,20 @@ public class RunTests
         Assert.Same(e[2], Target(4));  // least life
         gem.GemAttackCategory = GemAttackCategory.AttackAll;
         Assert.Same(e[4], Target(1));
+        new Imprisonment { ReleaseUnit = gem, Params = new object[] { 0, 300, 5, 1, 2 } }.Executive(); // binds up to 2 in range 6
+        Assert.Equal(2, Gc.enemySet.Count(x => x.Buffs.OfType<ImprisonmentBuff>().Any()));
         Assert.Contains("Attack mode: First", Screen());
         Assert.Equal("", Play.Errors);
     }
 
-    // A monster that reaches the base costs its attack once, at any speed (at x8 a frame runs eight physics steps).
+    // A monster that reaches the base costs its attack once, at any speed (at x8 a frame runs eight physics steps); it
+    // walks the route to its last node before it turns to the base.
     [Fact]
     public void ALeakCostsItsAttackOnceAtHighSpeed()
     {
         Play.Boot();
         Play.Do("call UIMainController.StartGamegScene false", "wait 0.1");
-        Round(-16, -16);
+        Round(11, -12); // the row before turning point 8 at (16, -12) walled: the route comes into it from the side
         Play.Do("call UIController.StopGemAll");
         Fastest();
         Enemy[] before = { };
@@ -242,6 +245,7 @@ public class RunTests
         {
             before = Gc.enemySet.ToArray();
             Play.Do("wait 0.02");
+            Assert.All(Gc.enemySet, e => Assert.True(e.transform.position.x < 16.5f || Math.Abs(e.transform.position.z + 12) < 0.11f, "through turning point 8"));
         }
         Enemy[] leaked = before.Except(Gc.enemySet).ToArray();
         Assert.NotEmpty(leaked);
