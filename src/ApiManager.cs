@@ -5,6 +5,7 @@ using WelleVik.Communication.Response;
 using RangerCommonAPI.Communication.Response;
 using System;
 using System.Collections.Generic;
+using System.Net;
 
 public class ApiManager
 {
@@ -79,7 +80,7 @@ public class ApiManager
         try
         {
             string url = HOST + "Promotion/GetPromotionAward";
-            string param = "PromotionCode=" + PromotionCode;
+            string param = "PromotionCode=" + WebUtility.UrlEncode(PromotionCode);
             string str = HttpUtils.HttpGet(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<GetPromotionAwardResponse>(str);
@@ -133,7 +134,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/GetUserData";
-            string param = "Password=" + Password;
+            string param = "Password=" + WebUtility.UrlEncode(Password);
             string str = HttpUtils.HttpGet(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<GetUserDataResponse>(str);
@@ -149,7 +150,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/UploadUserData";
-            string param = "UserId=" + UserId + "&UserData=" + UserData;
+            string param = "UserId=" + UserId + "&UserData=" + WebUtility.UrlEncode(UserData);
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<UploadUserDataResponse>(str);
@@ -165,7 +166,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/ChangeUserName";
-            string param = "GameId=" + GameId + "&UserId=" + UserId + "&UserName=" + UserName;
+            string param = "GameId=" + GameId + "&UserId=" + UserId + "&UserName=" + WebUtility.UrlEncode(UserName);
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -180,7 +181,7 @@ public class ApiManager
         try
         {
             string url = HOST + "CustomMap/Upload";
-            string param = "UserId=" + UserId + "&Title=" + Title + "&Description=" + Description + "&Length=" + Length+ "&MapData=" + MapData;
+            string param = "UserId=" + UserId + "&Title=" + WebUtility.UrlEncode(Title) + "&Description=" + WebUtility.UrlEncode(Description) + "&Length=" + WebUtility.UrlEncode(Length)+ "&MapData=" + WebUtility.UrlEncode(MapData);
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -212,7 +213,7 @@ public class ApiManager
         try
         {
             string url = HOST + "CustomMap/Update";
-            string param = "Id=" + Id + "&Title=" + Title + "&Description=" + Description + "&Status=" + Status;
+            string param = "Id=" + Id + "&Title=" + WebUtility.UrlEncode(Title) + "&Description=" + WebUtility.UrlEncode(Description) + "&Status=" + Status;
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -258,7 +259,7 @@ public class ApiManager
         try
         {
             string url = HOST + "CustomMap/ShopList";
-            string param = "GameId="+ GameId + "&PageSize=" + PageSize+ "&PageNumber=" + PageNumber + "&Title=" + Title;
+            string param = "GameId="+ GameId + "&PageSize=" + PageSize+ "&PageNumber=" + PageNumber + "&Title=" + WebUtility.UrlEncode(Title);
             string str = HttpUtils.HttpGet(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<GetNetworkMapData>(str);
@@ -318,7 +319,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/ResetPassword";
-            string param = "Phone=" + Phone + "&AccountPassword=" + AccountPassword + "&VerificationCode=" + VerificationCode+ "&GameId=gemtowerdefense3d";
+            string param = "Phone=" + WebUtility.UrlEncode(Phone) + "&AccountPassword=" + WebUtility.UrlEncode(AccountPassword) + "&VerificationCode=" + WebUtility.UrlEncode(VerificationCode)+ "&GameId=gemtowerdefense3d";
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -333,7 +334,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/AccountChangePassword";
-            string param = "OriginalPassword=" + OriginalPassword + "&NewPassword=" + NewPassword + "&UserId=" + UserId;
+            string param = "OriginalPassword=" + WebUtility.UrlEncode(OriginalPassword) + "&NewPassword=" + WebUtility.UrlEncode(NewPassword) + "&UserId=" + UserId;
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -348,7 +349,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/AccountUploadUserData";
-            string param = "UserId=" + UserId + "&UserData=" + UserData;
+            string param = "UserId=" + UserId + "&UserData=" + WebUtility.UrlEncode(UserData);
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -363,7 +364,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/RealNameAuth";
-            string param = "UserId=" + UserId + "&IdentityCard=" + IdentityCard + "&RealName=" + RealName;
+            string param = "UserId=" + UserId + "&IdentityCard=" + WebUtility.UrlEncode(IdentityCard) + "&RealName=" + WebUtility.UrlEncode(RealName);
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -378,7 +379,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/PhoneBind";
-            string param = "Phone=" + Phone + "&VerificationCode=" + VerificationCode + "&UserId=" + UserId+ "&GameId=gemtowerdefense3d";
+            string param = "Phone=" + WebUtility.UrlEncode(Phone) + "&VerificationCode=" + WebUtility.UrlEncode(VerificationCode) + "&UserId=" + UserId+ "&GameId=gemtowerdefense3d";
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -394,7 +395,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/AccountBind";
-            string param = "Account=" + Account +"&UserId=" + UserId + "&GameId=gemtowerdefense3d";
+            string param = "Account=" + WebUtility.UrlEncode(Account) +"&UserId=" + UserId + "&GameId=gemtowerdefense3d";
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -409,7 +410,7 @@ public class ApiManager
         try
         {
             string url = HOST + "User/SetUserName";
-            string param = "UserId=" + UserId + "&UserName=" + UserName;
+            string param = "UserId=" + UserId + "&UserName=" + WebUtility.UrlEncode(UserName);
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -424,7 +425,7 @@ public class ApiManager
         try
         {
             string url = HOST + "Apply/SubmitApply";
-            string param = "ApplyCategoryCode=" + "01" + "&ApplyContent=" + ApplyContent+ "&GameId=gemtowerdefense3d";
+            string param = "ApplyCategoryCode=" + "01" + "&ApplyContent=" + WebUtility.UrlEncode(ApplyContent)+ "&GameId=gemtowerdefense3d";
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
@@ -439,7 +440,7 @@ public class ApiManager
         try
         {
             string url = HOST + "Promotion/ReceivePromotionAward";
-            string param = "PromotionCode=" + PromotionCode + "&UserId=" + UserId;
+            string param = "PromotionCode=" + WebUtility.UrlEncode(PromotionCode) + "&UserId=" + UserId;
             string str = HttpUtils.HttpGet(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<GetPromotionAwardResponse>(str);
@@ -473,7 +474,7 @@ public class ApiManager
         try
         {
             string url = HOST + "Challenge/CreateChallenge";
-            string param = "UserId=" + UserId + "&ChallengeCount=" + ChallengeCount + "&SingleStake=" + SingleStake + "&Password=" + Password + "&Opponent=" + Opponent + "&TimeLimit=" + TimeLimit + "&BestScore=" + BestScore;
+            string param = "UserId=" + UserId + "&ChallengeCount=" + ChallengeCount + "&SingleStake=" + SingleStake + "&Password=" + WebUtility.UrlEncode(Password) + "&Opponent=" + Opponent + "&TimeLimit=" + TimeLimit + "&BestScore=" + BestScore;
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ChallengeResponse>(str);
@@ -613,7 +614,7 @@ public class ApiManager
         try
         {
             string url = HOST + "Promotion/AddPromotionAward";
-            string param = "PromotionCode=" + PromotionCode + "&PromotionType=" + PromotionType + "&AwardCount=" + AwardCount;
+            string param = "PromotionCode=" + WebUtility.UrlEncode(PromotionCode) + "&PromotionType=" + PromotionType + "&AwardCount=" + AwardCount;
             string str = HttpUtils.HttpGet(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);

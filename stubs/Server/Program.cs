@@ -59,7 +59,7 @@ namespace Server
         class Route
         {
             public Func<Req, object> Handle;
-            public string[] Keys; // the parameters ApiManager sends, in order; the last one takes the rest of the text
+            public string[] Keys; // the parameters ApiManager sends, in order
             public Route(Func<Req, object> handle, params string[] keys) { Handle = handle; Keys = keys; }
         }
 
@@ -124,8 +124,7 @@ namespace Server
                 return;
             }
             string rawQuery = request.RawUrl.Contains("?") ? request.RawUrl.Substring(request.RawUrl.IndexOf('?') + 1) : "";
-            // A GET's query went through the client's Uri, which escaped what it had to; a POST body is sent as it is.
-            var req = new Req { Body = body, Fields = request.HttpMethod == "GET" ? Split(rawQuery, route.Keys, true) : Split(body, route.Keys, false) };
+            var req = new Req { Body = body, Fields = Split(request.HttpMethod == "GET" ? rawQuery : body, route.Keys) };
             object answer = route.Handle(req);
             string log;
             if (answer is string)
@@ -151,29 +150,18 @@ namespace Server
             response.OutputStream.Write(bytes, 0, bytes.Length);
         }
 
-        // ApiManager joins "Key=value" pairs without encoding them, so a value may hold '&', '=' or '%'.
-        // A value runs up to the next "&Key=" of one of the route's own keys; the last key (UserData,
-        // MapData) takes the rest of the text. An empty value counts as absent.
-        static Dictionary<string, string> Split(string raw, string[] keys, bool unescape)
+        // A query string or form body as a real server reads it: pairs split on '&' and '=', each key and value
+        // URL-decoded ('+' is a space). Only the route's own keys count, the first value of each; an empty value counts as absent.
+        static Dictionary<string, string> Split(string raw, string[] keys)
         {
-            var starts = new List<KeyValuePair<int, string>>();
-            foreach (string key in keys)
-            {
-                int at = raw.StartsWith(key + "=") ? 0 : raw.IndexOf("&" + key + "=");
-                if (at >= 0) starts.Add(new KeyValuePair<int, string>(raw[at] == '&' ? at + 1 : at, key));
-            }
-            starts.Sort((a, b) => a.Key.CompareTo(b.Key));
             var fields = new Dictionary<string, string>();
-            for (int i = 0; i < starts.Count; i++)
+            foreach (string pair in raw.Split('&'))
             {
-                string key = starts[i].Value;
-                int from = starts[i].Key + key.Length + 1;
-                bool rest = key == keys[keys.Length - 1] || i == starts.Count - 1;
-                int to = rest ? raw.Length : starts[i + 1].Key - 1;
-                string value = raw.Substring(from, to - from);
-                if (unescape) value = Uri.UnescapeDataString(value);
+                int eq = pair.IndexOf('=');
+                if (eq < 0) continue;
+                string key = WebUtility.UrlDecode(pair.Substring(0, eq)), value = WebUtility.UrlDecode(pair.Substring(eq + 1));
+                if (Array.IndexOf(keys, key) < 0 || fields.ContainsKey(key)) continue;
                 if (value != "") fields[key] = value;
-                if (rest) break;
             }
             return fields;
         }
