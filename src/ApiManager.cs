@@ -425,7 +425,7 @@ public class ApiManager
         try
         {
             string url = HOST + "Apply/SubmitApply";
-            string param = "ApplyCategoryCode=" + "01" + "&ApplyContent=" + WebUtility.UrlEncode(ApplyContent)+ "&GameId=gemtowerdefense3d";
+            string param = "ApplyCategoryCode=" + "01" + "&ApplyContent=" + WebUtility.UrlEncode(ApplyContent)+ "&GameId=gemtowerdefense3d" + "&UserId=" + UserId;
             string str = HttpUtils.HttpPost(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<ResponseBase>(str);
