@@ -37,7 +37,8 @@ public class GemDataUser : MonoBehaviour
         {
             umc.sp.gemsNumber.text = gc.diamondsCoin.ToString();
         }
-        // userData is used here without the null check applied above.
+        // Without stored user data there is nothing to save or upload.
+        if (userData == null) return;
         userData.DiamondsConsumption(gc.diamondsCoin);
         GlobalManager.saveUserData(userData);
         // Only a real change (num not 0) triggers a cloud upload of the whole user data.
@@ -50,6 +51,7 @@ public class GemDataUser : MonoBehaviour
     public void GreenLeafCoinDisPlay(int num)
     {
         UserData userData = GlobalManager.getUserData();
+        if (userData == null) return;
         userData.CurrencyBone = userData.CurrencyBone + num;
         GlobalManager.saveUserData(userData);
         if (num != 0)
