@@ -48,8 +48,7 @@ public class AdvertisingAwardsPanel:MonoBehaviour
         // 0.25 gives 12.
         greenNumber=(int)(greenNumber * (1 + GlobalManager .settlementRate ));
         bonPrice.text = "X" + greenNumber;
-        // A reward index of 0 means no gem reward, so gemPriceNumber keeps whatever value an
-        // earlier opening left in it.
+        // A reward index of 0 means no gem reward: the icon is hidden and no diamonds are granted.
         if (rew != 0)
         {
             gemIcon.gameObject.SetActive(true);
@@ -59,6 +58,7 @@ public class AdvertisingAwardsPanel:MonoBehaviour
         else
         {
             gemIcon.gameObject.SetActive(false);
+            gemPriceNumber = 0;
         }
         // When the punch finishes, the scale is set back to one so that a punch interrupted part
         // way cannot leave the panel resized.

@@ -79,6 +79,10 @@ public class AdsGuideTests
         Assert.Equal(2 * 5, save.CurrencyGem);
         Assert.Equal(leaves + 13 * 5, save.CurrencyBone);
         Assert.Equal(GemstoneController.GameState.提示失败, gc.gs);
+        gc.wave = 15; // the panel again, below wave 20: leaves only, no diamonds
+        gc.gs = GemstoneController.GameState.提示广告;
+        Play.Do("wait 0.1", "call AdvertisingAwardsPanel.RewardAdvertisement");
+        Assert.Equal(2 * 5, save.CurrencyGem);
         Assert.Equal("", Play.Errors);
     }
 
