@@ -72,8 +72,8 @@ public class ShopPanel : MonoBehaviour
         {
             CreatingGreenLeaf();
         }
-        // Only 0, 1, 3 and 7 are handled; any other value builds the items but leaves every one of
-        // them hidden.
+        // The page opened before the first Start (0, 1, 3 to 7) is shown again now that its items exist;
+        // any other value builds the items but leaves every one of them hidden.
         switch (shopType)
         {
             case 0:
@@ -85,9 +85,11 @@ public class ShopPanel : MonoBehaviour
             case 3:
                 OpenTheStone(3);
                 break;
-
+            case 4:
+            case 5:
+            case 6:
             case 7:
-                OpenTheStone(7);
+                OpenTheStone(shopType);
                 break;
 
         }
@@ -246,12 +248,11 @@ public class ShopPanel : MonoBehaviour
 
                     if (com.shopType == (int)ShopType.钻石)
                     {
-                        // The count goes up even when a one-time gem pack the player already
-                        // bought stays hidden, so the grid may be sized for more items than are
-                        // shown.
+                        // A one-time gem pack the player already bought stays hidden and is not
+                        // counted, so the grid is sized for the items shown.
                         com.gameObject.SetActive(IsCommodityType(com));
                         com.transform.localScale = Vector3.one;
-                        number++;
+                        if (com.gameObject.activeSelf) number++;
                     }
                 }
                 break;

@@ -42,6 +42,8 @@ public class MenuTests
     public void ShopSellsLeavesAndSkinsAndTheBoardShowsTheChosenGround()
     {
         Play.Boot(u => u.CurrencyGem = 500);
+        Play.Do("call ShopPanel.OpenTheStone 4"); // the first page opened shows the stones its first Start builds
+        Assert.Equal(GameData.getAllData<StoneData>().Count, Play.Find<ShopPanel>().content.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
         Play.Do("call ShopPanel.OpenTheStone 7", "call GreenLeaf.ConfirmCost",
             "call ShopPanel.OpenTheStone 4", "call StoneSkin[1].ConfirmCost", "call StoneSkin[1].ConfirmCost",
             "call ShopPanel.OpenTheStone 5", "call MazeSkin[1].ConfirmCost", "call MazeSkin[1].ConfirmCost",
