@@ -60,7 +60,7 @@ public class GeneratePanel : MonoBehaviour
         UserData userData = GlobalManager.getUserData();
         // A code cannot be generated without a name, so the naming panel opens first and the user
         // has to press Generate again afterwards.
-        if (userData.GemName=="")
+        if (userData!=null&&userData.GemName=="")
         {
             cnp.OPenPanel(Empty,"");
             return;
