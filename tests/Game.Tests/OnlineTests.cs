@@ -235,7 +235,7 @@ public class OnlineTests
         Play.Do("call SelfBuiltMazeDataPreset.UploadMaze", "call UploadMaze.UploadMazeData");
         Assert.Contains("Enter a maze title", Tips());
         for (int i = 0; i <= 10; i++)
-            Play.Do("call SelfBuiltMazeDataPreset.UploadMaze", "set UploadMaze.title " + tag + "-" + i, "set UploadMaze.describe d" + i, "call UploadMaze.UploadMazeData");
+            Play.Do("call SelfBuiltMazeDataPreset.UploadMaze", "set UploadMaze.title " + tag + "-" + i, "set UploadMaze.describe d+" + i + "&x", "call UploadMaze.UploadMazeData");
         Assert.Contains("Uploaded", Tips());
         Assert.False(Play.Find<UploadMaze>().gameObject.activeSelf);
 
@@ -243,11 +243,12 @@ public class OnlineTests
         var mine = Under<WebMapPreset>(sblp.contentM);
         Assert.Equal(11, mine.Length);
         Assert.Equal(Play.Save.LabyrinthDataS[0].leng.ToString(), mine[0].lengthText.text);
-        Play.Do("call WebMapPreset.ModifyMap", "set ModifyMaze.title " + tag + "-x", "set ModifyMaze.describe private",
+        Assert.Equal(tag + "-0|d+0&x", mine[0].titleText.text + "|" + mine[0].descriptionText.text);
+        Play.Do("call WebMapPreset.ModifyMap", "set ModifyMaze.title " + tag + "-x", "set ModifyMaze.describe \"private & 1+1=2\"",
             "set ModifyMaze.onShelf false", "set ModifyMaze.ofShelf true", "call ModifyMaze.ModifyMazeData", "wait 0.1");
         Assert.Contains("Changes saved", Tips());
         var modified = Under<WebMapPreset>(sblp.contentM)[0];
-        Assert.Equal(tag + "-x|private", modified.titleText.text + "|" + modified.descriptionText.text);
+        Assert.Equal(tag + "-x|private & 1+1=2", modified.titleText.text + "|" + modified.descriptionText.text);
 
         Play.Do("call SelfBuiltLabyrinthPanel.LocalMaze", "call SelfBuiltMazeDataPreset.DeleteMaze");
         Assert.True(Play.Find<DefinitionBoxPanel>().gameObject.activeSelf);
