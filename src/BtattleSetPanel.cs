@@ -399,6 +399,7 @@ public class BtattleSetPanel : MonoBehaviour
 
         }
         //关闭当前面板
+        gc.cm.prohibitZoomLens = false;
         gameObject.SetActive(false);
         languagePanel.gameObject.SetActive(false);
 
@@ -592,6 +593,7 @@ public class BtattleSetPanel : MonoBehaviour
             case RuntimePlatform.WindowsEditor:
                 break;
         }
+        gc.cm.prohibitZoomLens = false;
         gameObject.SetActive(false);
     }
 

@@ -268,6 +268,9 @@ public class GemActionTests
         Assert.Equal("合成配方", GameObject.Find("btn_Recipes").GetComponent<UnityEngine.UI.Text>().text);
         Play.Do("call UIController.DisPlaySetPanel", "call BtattleSetPanel.SwitchLanguage 0");
         Assert.Equal("Recipes", GameObject.Find("btn_Recipes").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.False(Gc.cm.prohibitZoomLens, "closed by the language pick, the panel no longer locks the zoom");
+        Play.Do("call UIController.DisPlaySetPanel", "call BtattleSetPanel.WeChatShare");
+        Assert.False(Gc.cm.prohibitZoomLens, "nor once it hides for the share panel");
 
         PlaceRow(11, 0);
         Play.Do("call UIController.DisPlaySetPanel", "call BtattleSetPanel.RestartStart", "wait 0.1");
