@@ -204,9 +204,8 @@ public class CameraMobility : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// OSXPlayer is not listed here, so a macOS build takes the touch path.
 		if(Application .platform ==RuntimePlatform .WindowsPlayer || Application .platform ==RuntimePlatform .WindowsEditor
-            || Application.platform == RuntimePlatform.OSXEditor)
+            || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
         {
             ClearInformationPC();
             ClickGroundSelectionPC();

@@ -538,8 +538,7 @@ public class ClickMethod : MonoBehaviour
     {
         if (!isZoomLens) {
             // The outer platform check means this only runs on Windows or macOS, so the touch
-            // branch inside is never reached from here. Update also sends the macOS player to
-            // MobileTerminal, so mouse panning runs in the macOS editor and on Windows only.
+            // branch inside is never reached from here.
             if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
             {
 
@@ -799,7 +798,7 @@ public class ClickMethod : MonoBehaviour
     {
 
         
-        if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXEditor)
+        if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
         {
             ComputerTerminal();
 
