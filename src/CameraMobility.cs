@@ -184,11 +184,11 @@ public class CameraMobility : MonoBehaviour {
                 camZoomRecordValue = twoFingerDistance;
                 CamZoom(camZoomMVRecor);
             }
-            // Resetting when the first finger lifts stops the next pinch from comparing against a
-            // stale spread.
+            // Resetting when either finger of the pinch lifts stops the next pinch from comparing
+            // against a stale spread.
             if (Input.touchCount > 0)      //用来还原双指距离记录值  
             {
-                if (Input.GetTouch(0).phase == TouchPhase.Ended)  //Ended 标识位指在手指已经离开触屏   
+                if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.touchCount > 1 && Input.GetTouch(1).phase == TouchPhase.Ended)  //Ended 标识位指在手指已经离开触屏   
                 {
                     camZoomRecordValue = 0;
                 }

@@ -1083,9 +1083,9 @@ public class ClickMethod : MonoBehaviour
 
         if (Input.touchCount > 0)
         {
-            // Clearing zoomValue when the first touch ends makes the next pinch start from its own
-            // distance rather than the one from the last gesture.
-            if (Input.GetTouch(0).phase == TouchPhase.Ended)
+            // Clearing zoomValue when either finger of the pinch ends makes the next pinch start
+            // from its own distance rather than the one from the last gesture.
+            if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.touchCount > 1 && Input.GetTouch(1).phase == TouchPhase.Ended)
             {
                 zoomValue = 0;
             }
