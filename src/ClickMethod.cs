@@ -99,7 +99,7 @@ public class ClickMethod : MonoBehaviour
 
     }
     private void FinalJudgementPC() {
-        if (Input.GetMouseButtonUp(0) && !EventSystem.current.IsPointerOverGameObject())
+        if (Input.GetMouseButtonUp(0))
         {
             isMoveLens = false;
         }
