@@ -713,12 +713,12 @@ public class ClickMethod : MonoBehaviour
                                     }
                                 }
                             }
-                        }
-                        else
-                        {
-                            if (!isMoveLens)
+                            else
                             {
-                                gc.uic.DisplayTips(GameData.getText("143"), 0);
+                                if (!isMoveLens)
+                                {
+                                    gc.uic.DisplayTips(GameData.getText("143"), 0);
+                                }
                             }
                         }
                     }
