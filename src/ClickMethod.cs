@@ -811,9 +811,8 @@ public class ClickMethod : MonoBehaviour
 
         }
         
-        // The field of view follows size only while size is strictly between the bounds. A value
-        // sitting exactly on minSize or maxSize leaves the previous field of view in place.
-        if (size > minSize && size < maxSize)
+        // The field of view follows size while size is within the bounds, the bounds included.
+        if (size >= minSize && size <= maxSize)
         {
             clickCamera.fieldOfView = size;
         }
