@@ -887,8 +887,8 @@ public class ClickMethod : MonoBehaviour
                         }
                     }
                 }
-                gemTwinkle = false;
             }
+            gemTwinkle = false;
         }
 
     }
