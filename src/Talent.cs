@@ -240,14 +240,14 @@ public class Talent : MonoBehaviour
                 buttons[1].gameObject.SetActive(true);
                 buttons[2].gameObject.SetActive(true); 
                 notUnlockPanel.gameObject.SetActive(false);
+                talentUpgradePrice.gameObject.SetActive(true);
                 break;
             case 3:
                 buttons[0].gameObject.SetActive(false);
                 buttons[1].gameObject.SetActive(true);
                 buttons[2].gameObject.SetActive(false);
                 notUnlockPanel.gameObject.SetActive(false);
-                // Only state 3 hides the upgrade price; states 1 and 2 do not re-enable it, so it
-                // stays hidden once shown at max level.
+                // State 3 hides the upgrade price and state 2 shows it again.
                 talentUpgradePrice.gameObject.SetActive(false);
                 break;
         }
