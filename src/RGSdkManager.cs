@@ -122,7 +122,8 @@ public class RGSdkManager : MonoBehaviour
     private AndroidJavaObject GetCurrentAndroidJavaObject()
     {
         //实例化并设置game物体名称
-        return new AndroidJavaClass(className).CallStatic<AndroidJavaObject>("GetInstance",this.gameObject.name);      
+        using (AndroidJavaClass jc = new AndroidJavaClass(className))
+            return jc.CallStatic<AndroidJavaObject>("GetInstance",this.gameObject.name);      
     }
 
     /// <summary>
@@ -131,8 +132,8 @@ public class RGSdkManager : MonoBehaviour
     /// </summary>
     protected void CallSdkApi(string apiName, params object[] args)
     {
-        AndroidJavaObject jo = GetCurrentAndroidJavaObject();
-        jo.Call(apiName, args);
+        using (AndroidJavaObject jo = GetCurrentAndroidJavaObject())
+            jo.Call(apiName, args);
     }
 
     /// <summary>
@@ -140,8 +141,8 @@ public class RGSdkManager : MonoBehaviour
     /// </summary>
     protected T CallSdkApiReturn<T>(string apiName, params object[] args)
     {
-        AndroidJavaObject jo = GetCurrentAndroidJavaObject();
-        return jo.Call<T>(apiName, args); ;
+        using (AndroidJavaObject jo = GetCurrentAndroidJavaObject())
+            return jo.Call<T>(apiName, args); ;
     }
 
 
