@@ -74,12 +74,16 @@ public class WeChatShare : MonoBehaviour
             byte[] imageBytes = tex.EncodeToPNG();
 
             //压缩过程
-            byte[] skipTexture = ScaleTexture(tex, 100, 100).EncodeToPNG();
+            Texture2D skip = ScaleTexture(tex, 100, 100);
+            byte[] skipTexture = skip.EncodeToPNG();
+            Destroy(skip);
+            Destroy(tex);
 
             //调用安卓的方法
             AndroidJavaClass jc = new AndroidJavaClass(className);
             pluginObject = jc.CallStatic<AndroidJavaObject>("GetInstance", gameObject.name);
             pluginObject.Call("ShareImage", (int)scene, imageBytes);
+            jc.Dispose();
             uic.SharingDownloadPanel.gameObject.SetActive(false);
         }
         catch (Exception e)
