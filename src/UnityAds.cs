@@ -7,7 +7,7 @@ public class UnityAds : MonoBehaviour, IUnityAdsListener
     //  真机 广告后显示可发布的，（在可测试模式下显示为激活广播）
     private bool testMode = false;
     /// <summary>
-    /// Must be assigned before an ad finishes. It is called before isCache is reset.
+    /// Must be assigned before an ad finishes. It is called after isCache is reset.
     /// </summary>
     public Action adsFinished;
     /// <summary>
@@ -52,18 +52,18 @@ public class UnityAds : MonoBehaviour, IUnityAdsListener
             // Only a completed view counts; Skipped and Failed grant nothing.
             if(showResult == ShowResult.Finished)
             {
-                adsFinished();
                 //播放完毕，重置广告,确保始终缓存完整
                 isCache = false;
+                adsFinished();
             }           
             else if (showResult == ShowResult.Skipped)
             {
                 
             }
         }
-        catch 
+        catch (Exception e)
         {
-            
+            Debug.LogError(e);
         }
     }
     #endregion
