@@ -99,7 +99,7 @@ public class ClickMethod : MonoBehaviour
 
     }
     private void FinalJudgementPC() {
-        if (Input.GetMouseButtonUp(0) && !EventSystem.current.IsPointerOverGameObject())
+        if (Input.GetMouseButtonUp(0))
         {
             isMoveLens = false;
         }
@@ -538,8 +538,7 @@ public class ClickMethod : MonoBehaviour
     {
         if (!isZoomLens) {
             // The outer platform check means this only runs on Windows or macOS, so the touch
-            // branch inside is never reached from here. Update also sends the macOS player to
-            // MobileTerminal, so mouse panning runs in the macOS editor and on Windows only.
+            // branch inside is never reached from here.
             if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
             {
 
@@ -714,12 +713,12 @@ public class ClickMethod : MonoBehaviour
                                     }
                                 }
                             }
-                        }
-                        else
-                        {
-                            if (!isMoveLens)
+                            else
                             {
-                                gc.uic.DisplayTips(GameData.getText("143"), 0);
+                                if (!isMoveLens)
+                                {
+                                    gc.uic.DisplayTips(GameData.getText("143"), 0);
+                                }
                             }
                         }
                     }
@@ -799,7 +798,7 @@ public class ClickMethod : MonoBehaviour
     {
 
         
-        if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXEditor)
+        if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
         {
             ComputerTerminal();
 
@@ -812,9 +811,8 @@ public class ClickMethod : MonoBehaviour
 
         }
         
-        // The field of view follows size only while size is strictly between the bounds. A value
-        // sitting exactly on minSize or maxSize leaves the previous field of view in place.
-        if (size > minSize && size < maxSize)
+        // The field of view follows size while size is within the bounds, the bounds included.
+        if (size >= minSize && size <= maxSize)
         {
             clickCamera.fieldOfView = size;
         }
@@ -889,8 +887,8 @@ public class ClickMethod : MonoBehaviour
                         }
                     }
                 }
-                gemTwinkle = false;
             }
+            gemTwinkle = false;
         }
 
     }
@@ -1084,9 +1082,9 @@ public class ClickMethod : MonoBehaviour
 
         if (Input.touchCount > 0)
         {
-            // Clearing zoomValue when the first touch ends makes the next pinch start from its own
-            // distance rather than the one from the last gesture.
-            if (Input.GetTouch(0).phase == TouchPhase.Ended)
+            // Clearing zoomValue when either finger of the pinch ends makes the next pinch start
+            // from its own distance rather than the one from the last gesture.
+            if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.touchCount > 1 && Input.GetTouch(1).phase == TouchPhase.Ended)
             {
                 zoomValue = 0;
             }
