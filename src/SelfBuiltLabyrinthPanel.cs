@@ -110,8 +110,10 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
     public void OpenInterface(int id)
     {
         gameObject.SetActive(true);
-        // Clears items from every tab first, since all tabs share sbmdpS and wmpS.
+        // Clears items from every tab first, since all tabs share sbmdpS and wmpS, and drops the
+        // replies still pending for the tab it leaves.
         DestroyingLabyrinthPresupposition();
+        isGetUploadedMap = isGetDownloadMap = isGetWebMap = isAddMaze = false;
         foreach (var a in btns) a.sprite = choiceNotIcon;
         foreach (var a in texs) a.color = new Color(197f / 255f, 191f / 255f, 171f / 255f);
         btns[id].sprite = choiceIcon;
@@ -143,6 +145,7 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
                 // this value.
                 mapListPageNumber = 1;
                 GetWebMapList("gemtowerdefense3d", 10, 1, findContent.text);
+                noRecord.SetActive(false);
                 webMapCollection.gameObject.SetActive(true);
                 break;
         }
@@ -180,7 +183,7 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
     {
         var content = findContent.text;
         var getNetworkMapData = ApiManager.GetNetworkMapData("gemtowerdefense3d", 10, 1, content);
-        if (getNetworkMapData.Result)
+        if (getNetworkMapData != null && getNetworkMapData.Result)
         {
             RefreshNetworkMaze(getNetworkMapData);
             umc.DisplayTips(GameData.getText("500"));
@@ -241,11 +244,13 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
                 }
 
             var rect = contentW.GetComponent<RectTransform>();
-            // This path sizes rows at 110 units minus 5, while Update sizes the same online rows
-            // at 180.
-            rect.sizeDelta = new Vector2(0, wmpS.Count * 110 - 5);
+            rect.sizeDelta = new Vector2(0, wmpS.Count * 180);
             lodingImage.gameObject.SetActive(false);
             isGetWebMap = false;
+            // The search result is page 1: paging goes on from it, not from the list it replaces.
+            isAddMaze = false;
+            mapListPageNumber = 1;
+            IsHaveNextPage = getNetworkMapData.IsHaveNextPage;
         }
     }
 
@@ -310,18 +315,18 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs off the main thread. A thrown request leaves listGetUploadedMap null, so Update never
-    /// builds the list and the loading image stays visible.
+    /// Runs off the main thread. A failed request (null or thrown) stores a result without a List,
+    /// which Update shows as failed.
     /// </summary>
     private void GetUploadedMapData(int UserId)
     {
         try
         {
-            listGetUploadedMap = ApiManager.GetUploadMapData(UserId);
+            listGetUploadedMap = ApiManager.GetUploadMapData(UserId) ?? new GetUploadMapData();
         }
         catch
         {
-            // ignored
+            listGetUploadedMap = new GetUploadMapData();
         }
     }
 
@@ -336,11 +341,11 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
     {
         try
         {
-            listGetDownloadMap = ApiManager.GetDownloadNetworkMapData(UserId);
+            listGetDownloadMap = ApiManager.GetDownloadNetworkMapData(UserId) ?? new GetDownloadNetworkMapData();
         }
         catch
         {
-            // ignored
+            listGetDownloadMap = new GetDownloadNetworkMapData();
         }
     }
 
@@ -358,11 +363,11 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
     {
         try
         {
-            listGetWebMap = ApiManager.GetNetworkMapData(GameId, PageSize, PageNumber, Title);
+            listGetWebMap = ApiManager.GetNetworkMapData(GameId, PageSize, PageNumber, Title) ?? new GetNetworkMapData();
         }
         catch
         {
-            // ignored
+            listGetWebMap = new GetNetworkMapData();
         }
     }
 
@@ -427,8 +432,8 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
             isGetDownloadMap = false;
         }
 
-        // Runs only while no next-page request is pending; a first-page result arriving while
-        // isAddMaze is set is appended by the block below instead.
+        // Runs only while no next-page request is pending; a next-page result is appended by the
+        // block below instead.
         if (isGetWebMap && !isAddMaze && listGetWebMap != null && listGetWebMap.List != null)
         {
             foreach (var data in listGetWebMap.List)
@@ -483,15 +488,27 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
             isGetWebMap = false;
             isAddMaze = false;
         }
+
+        // A failed request ends the loading with the tip FindMaze shows for a failed search; a
+        // failed next page is asked for again by the next drag.
+        if ((isGetUploadedMap && listGetUploadedMap != null && listGetUploadedMap.List == null)
+            || (isGetDownloadMap && listGetDownloadMap != null && listGetDownloadMap.List == null)
+            || (isGetWebMap && listGetWebMap != null && listGetWebMap.List == null))
+        {
+            if (isAddMaze) mapListPageNumber--;
+            lodingImage.gameObject.SetActive(false);
+            isGetUploadedMap = isGetDownloadMap = isGetWebMap = isAddMaze = false;
+            umc.DisplayTips(GameData.getText("495"));
+        }
     }
 
     /// <summary>
-    /// Requests the next page only when the list has been dragged to the bottom (scrollbar value 0)
-    /// and the last response reported another page.
+    /// Requests the next page only when the list has been dragged to the bottom (scrollbar value 0),
+    /// the last response reported another page and no page of the list is still on its way.
     /// </summary>
     public void EndDrag()
     {
-        if (bar.value == 0 && IsHaveNextPage)
+        if (bar.value == 0 && IsHaveNextPage && !isGetWebMap)
         {
             mapListPageNumber++;
             // Set before the request starts so Update sends the result to the appending block.
