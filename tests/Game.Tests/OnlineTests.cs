@@ -234,14 +234,16 @@ public class OnlineTests
         var sblp = Play.Find<SelfBuiltLabyrinthPanel>();
         Play.Do("call SelfBuiltMazeDataPreset.UploadMaze", "call UploadMaze.UploadMazeData");
         Assert.Contains("Enter a maze title", Tips());
-        for (int i = 0; i <= 10; i++)
+        for (int i = 0; i <= 11; i++)
             Play.Do("call SelfBuiltMazeDataPreset.UploadMaze", "set UploadMaze.title " + tag + "-" + i, "set UploadMaze.describe d" + i, "call UploadMaze.UploadMazeData");
         Assert.Contains("Uploaded", Tips());
         Assert.False(Play.Find<UploadMaze>().gameObject.activeSelf);
 
+        Play.Do("call SelfBuiltLabyrinthPanel.UploadMaze", "call SelfBuiltLabyrinthPanel.DownloadMaze", "wait 0.1");
+        Assert.Empty(Under<WebMapPreset>(sblp.contentM)); // the uploaded tab's late reply is not built into the downloads
         Play.Do("call SelfBuiltLabyrinthPanel.UploadMaze", "wait 0.1");
         var mine = Under<WebMapPreset>(sblp.contentM);
-        Assert.Equal(11, mine.Length);
+        Assert.Equal(12, mine.Length);
         Assert.Equal(Play.Save.LabyrinthDataS[0].leng.ToString(), mine[0].lengthText.text);
         Play.Do("call WebMapPreset.ModifyMap", "set ModifyMaze.title " + tag + "-x", "set ModifyMaze.describe private",
             "set ModifyMaze.onShelf false", "set ModifyMaze.ofShelf true", "call ModifyMaze.ModifyMazeData", "wait 0.1");
@@ -260,11 +262,15 @@ public class OnlineTests
             "set SelfBuiltLabyrinthPanel.findContent " + tag, "call SelfBuiltLabyrinthPanel.NetworkMaze", "wait 0.1");
         sblp = Play.Find<SelfBuiltLabyrinthPanel>();
         Assert.Equal(10, Under<WebMapPreset>(sblp.contentW).Length);
-        Play.Do("set SelfBuiltLabyrinthPanel.bar 0", "call SelfBuiltLabyrinthPanel.EndDrag", "wait 0.1");
+        Play.Do("set SelfBuiltLabyrinthPanel.bar 0", "call SelfBuiltLabyrinthPanel.EndDrag", "call SelfBuiltLabyrinthPanel.EndDrag", "wait 0.1"); // twice before page 2 came
         var online = Under<WebMapPreset>(sblp.contentW);
-        Assert.Equal(10, online.Length);
-        Assert.Equal(Enumerable.Range(1, 10).Reverse().Select(i => tag + "-" + i), online.Select(r => r.titleText.text));
+        Assert.Equal(Enumerable.Range(1, 11).Reverse().Select(i => tag + "-" + i), online.Select(r => r.titleText.text));
+        Assert.Equal(2, sblp.mapListPageNumber);
         Assert.False(sblp.IsHaveNextPage);
+        Play.Do("call SelfBuiltLabyrinthPanel.FindMaze"); // the same text searched: page 1 again, rows 180 high, then page 2
+        Assert.Equal(10 * 180, sblp.contentW.GetComponent<RectTransform>().sizeDelta.y);
+        Play.Do("set SelfBuiltLabyrinthPanel.bar 0", "call SelfBuiltLabyrinthPanel.EndDrag", "wait 0.1");
+        Assert.Equal(11, Under<WebMapPreset>(sblp.contentW).Length);
         Play.Do("set SelfBuiltLabyrinthPanel.findContent " + tag + "-x", "call SelfBuiltLabyrinthPanel.FindMaze");
         Assert.Contains("No maze found", Tips());
         Play.Do("set SelfBuiltLabyrinthPanel.findContent " + tag + "-3", "call SelfBuiltLabyrinthPanel.FindMaze");
@@ -278,6 +284,15 @@ public class OnlineTests
         Play.Do("call WebMapPreset.UseMap", "call SelfBuiltLabyrinthPanel.ClosePanel", "call UIMainController.StartGamegScene false", "wait 0.5", "call UIController.PD");
         var marked = GemstoneController.gc.gst.Where(f => f.transform.Cast<Transform>().Any(t => t.name == "basePreset(Clone)"));
         Assert.Equal(new[] { 545 }, marked.Select(f => f.ID)); // A's one stone, tile (0, 0)
+        Assert.Equal("", Play.Errors);
+
+        string host = Environment.GetEnvironmentVariable("GAME_API_HOST"); // no server there: each list request fails
+        Environment.SetEnvironmentVariable("GAME_API_HOST", "http://127.0.0.1:1/gateway/api/");
+        try { Play.Boot(); } finally { Environment.SetEnvironmentVariable("GAME_API_HOST", host); }
+        foreach (var tab in new[] { "UploadMaze", "DownloadMaze", "NetworkMaze", "FindMaze" })
+            Play.Do("call SelfBuiltLabyrinthPanel." + tab, "wait 0.1");
+        Assert.False(Play.Find<SelfBuiltLabyrinthPanel>().lodingImage.activeSelf);
+        Assert.Equal(4, Tips().Split('|').Count(t => t == "No maze found"));
         Assert.Equal("", Play.Errors);
     }
 
