@@ -24,6 +24,8 @@ public class Challenge : MonoBehaviour
     // 页码
     private int PageNumberA = 1;
     private int PageNumberB = 1;
+    // 当前显示的页（0 参与的，1 创建的）
+    private int listId;
 
     public void OpenPanel()
     {
@@ -59,6 +61,7 @@ public class Challenge : MonoBehaviour
     public void SwichList(int id)
     {
         ClearData();
+        listId = id;
         foreach (var item in images)
         {
             item.sprite = sprites[0];
@@ -135,14 +138,22 @@ public class Challenge : MonoBehaviour
 
     void Update()
     {
+        // 切换页之前发出的请求，其结果不显示在新页
+        if (listId != 0) isDoneLoadDataA = false;
+        if (listId != 1) isDoneLoadDataB = false;
         if (isDoneLoadDataA)
         {
-            if (mjlr.Result&& mjlr.List.Count==0)
+            if (mjlr != null && mjlr.Result && (mjlr.List == null || mjlr.List.Count == 0))
             {
                 textC.gameObject.SetActive(true);
             }
+            if (mjlr == null || !mjlr.Result)
+            {
+                challengePanel.umc.DisplayTips(mjlr == null ? GameData.getText("386") : mjlr.ErrorMsg, 0);
+            }
             if (mjlr != null && mjlr.List != null)
             {
+                ClearData();
                 foreach (var item in mjlr.List)
                 {
                     ParticipatePreset participatePreset = Instantiate(this.participatePreset);
@@ -163,12 +174,17 @@ public class Challenge : MonoBehaviour
 
         if (isDoneLoadDataB)
         {
-            if (mclrl.Result && mclrl.List.Count == 0)
+            if (mclrl != null && mclrl.Result && (mclrl.List == null || mclrl.List.Count == 0))
             {
                 textC.gameObject.SetActive(true);
             }
+            if (mclrl == null || !mclrl.Result)
+            {
+                challengePanel.umc.DisplayTips(mclrl == null ? GameData.getText("386") : mclrl.ErrorMsg, 0);
+            }
             if (mclrl != null && mclrl.List != null)
             {
+                ClearData();
                 foreach (var item in mclrl.List)
                 {
                     CreatePreset createPreset = Instantiate(this.createPreset);
