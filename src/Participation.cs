@@ -56,9 +56,10 @@ public class Participation : MonoBehaviour
     {
         UserData userData = GlobalManager.getUserData();
         int? ChallengeID = null;
-        if (!string.IsNullOrEmpty(text.text))
+        int id;
+        if (int.TryParse(text.text, out id))
         {
-            ChallengeID =int.Parse(text.text);
+            ChallengeID = id;
         }
         if (userData == null)
         {
@@ -67,7 +68,7 @@ public class Participation : MonoBehaviour
         try
         {
             clr = ApiManager.ChallengeList(userData.UserId, userData.WaveMax, ChallengeID, 10, PageNumber);
-            print(clr.Result);
+            print(clr != null && clr.Result);
             isDoneLoadData = true;
         }
         catch (Exception e)
@@ -81,9 +82,13 @@ public class Participation : MonoBehaviour
     {
         if (isDoneLoadData)
         {
-            if (clr.Result&& clr.List.Count == 0)
+            if (clr != null && clr.Result && (clr.List == null || clr.List.Count == 0))
             {
                 tipsText.gameObject.SetActive(true);
+            }
+            if (clr == null || !clr.Result)
+            {
+                challengePanel.umc.DisplayTips(clr == null ? GameData.getText("386") : clr.ErrorMsg, 0);
             }
             if (clr != null && clr.List != null)
             {
