@@ -101,8 +101,7 @@ public class Establish : MonoBehaviour
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         if (!string.IsNullOrEmpty(people.text))
         {
-            peopleN = int.Parse(people.text);
-            if (peopleN < 1)
+            if (!int.TryParse(people.text, out peopleN) || peopleN < 1)
             {
                 challengePanel.umc.DisplayTips("人数不能小于0！", 0);
                 return;
@@ -110,8 +109,7 @@ public class Establish : MonoBehaviour
         }
         if (!string.IsNullOrEmpty(ticket.text))
         {
-            ticketN = int.Parse(ticket.text);
-            if (ticketN < 100)
+            if (!int.TryParse(ticket.text, out ticketN) || ticketN < 100)
             {
                 challengePanel.umc.DisplayTips("绿叶最少100！", 0);
                 return;
@@ -120,7 +118,7 @@ public class Establish : MonoBehaviour
         UserData userData = GlobalManager.getUserData();
         if (userData != null)
         {
-            int num = ticketN * peopleN;
+            long num = (long)ticketN * peopleN;
             if (userData.CurrencyBone < num)
             {
                 challengePanel.umc.DisplayTips("绿叶不足！", 0);
@@ -136,10 +134,10 @@ public class Establish : MonoBehaviour
                 timeDays = 7;
             }
             ChallengeResponse resultData= ApiManager.CreateChallenge(userData.UserId, peopleN, ticketN, password.text, limitN, timeDays, userData.WaveMax);
-            if (resultData.Result)
+            if (resultData != null && resultData.Result)
             {
                 // 显示绿叶
-                GemDataUser.gemDataUser.GreenLeafCoinDisPlay(-num);
+                GemDataUser.gemDataUser.GreenLeafCoinDisPlay((int)-num);
                 // 记录挑战ID
                 userData.ChallengeID = resultData.Id;
                 userData.ChallengeType = 1;
@@ -151,7 +149,7 @@ public class Establish : MonoBehaviour
                 challengePanel.umc.StartGamegScene(false);
             }else
             {
-                challengePanel.umc.DisplayTips(resultData.ErrorMsg, 0);
+                challengePanel.umc.DisplayTips(resultData == null ? GameData.getText("386") : resultData.ErrorMsg, 0);
             }
         }
     }
