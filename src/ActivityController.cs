@@ -25,22 +25,22 @@ public class ActivityController : MonoBehaviour
     public void CreateActitviryCode()
     {
         // Disabling the Button component blocks repeat clicks. It is re-enabled at once on a count
-        // of 0 or less, otherwise 2 seconds later.
+        // of 0 or less (an empty or non-numeric field counts as 0), otherwise 2 seconds later.
         btnCreate.enabled = false;
         int type = this.droDownType.value;
-        int count = System.Convert.ToInt32(this.infCount.text);
+        int.TryParse(this.infCount.text, out int count);
         if (count <= 0) { btnCreate.enabled = true; return; }
         // The code is random and not checked locally against earlier codes. Whether it was
         // accepted is whatever r.Result reports.
         int code = MathUtils.GetRandomNumber(100000,999999);
         ResponseBase r = ApiManager.AddPromotionAward(code.ToString(), type, count);
-        if (r.Result)
+        if (r != null && r.Result)
         {
             this.txtNumber.text = code.ToString();
         }
         else
         {
-            this.txtNumber.text = "错误" + r.ErrorMsg;
+            this.txtNumber.text = "错误" + (r != null ? r.ErrorMsg : GameData.getText("386"));
         }
 
         // The string must match the method name; renaming recover breaks this without a compile
