@@ -42,6 +42,8 @@ public class RecordPanel : MonoBehaviour
     private RankListResponse rlr;
     //加载数据更新进度条
     public bool isDoneLoadData = false;
+    //当前请求的榜单（RankColumn + RankCycle），显示本地记录时为空
+    private string currentRank;
     /// <summary>
     /// 打开排行榜
     /// </summary>
@@ -129,6 +131,7 @@ public class RecordPanel : MonoBehaviour
         // BeginInvoke runs updateData on a thread-pool thread, so it may touch only fields and
         // never Unity objects. Update does the UI work once isDoneLoadData is set.
         AsyncEventHandler handler = updateData;
+        currentRank = RankColumn + RankCycle;
         //进行异步调用
         IAsyncResult result = handler.BeginInvoke(UserId, GameId, RankColumn, RankCycle, null, null);
     }
@@ -145,7 +148,10 @@ public class RecordPanel : MonoBehaviour
         {
             // If this throws, isDoneLoadData stays false, so Update never clears the loading
             // image.
-            rlr = ApiManager.List(UserId, GameId, RankColumn, RankCycle, 6, 100);
+            RankListResponse response = ApiManager.List(UserId, GameId, RankColumn, RankCycle, 6, 100);
+            // A reply for a board the player has left (another board or the local records) is dropped.
+            if (currentRank != RankColumn + RankCycle) return;
+            rlr = response;
             //获取数据
             isDoneLoadData = true;
         }
@@ -164,8 +170,8 @@ public class RecordPanel : MonoBehaviour
             {
                 if (rlr.List != null)
                 {
-                    // Old rows are cleared here as well, so a reply that arrives after the player
-                    // has switched boards replaces the rows instead of adding to them.
+                    // Old rows are cleared here as well, so a second reply for the same board
+                    // replaces the rows instead of adding to them.
                     DestructionPreset();
                     int index = 0;
                     UserData userData = GlobalManager.getUserData();      //获取UserData数据
@@ -322,6 +328,10 @@ public class RecordPanel : MonoBehaviour
         rankingName.text = GameData.getText("157");
         rankingNumber.text = GameData.getText("37");
         RankingListBtns.gameObject.SetActive(false);
+        // An online reply still out, or not drawn yet, no longer replaces these rows.
+        currentRank = null;
+        isDoneLoadData = false;
+        lodingImage.gameObject.SetActive(false);
         UserData userData = GlobalManager.getUserData();      //获取UserData数据
         messageHintText.text = "";
         // Always three rows. Missing records show as placeholders, and a null record leaves the
