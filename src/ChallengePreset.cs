@@ -40,7 +40,7 @@ public class ChallengePreset : MonoBehaviour
                 return;
             }
             ResponseBase resultData = ApiManager.CreateChallengeBattle(userData.UserId, clm.Id);
-            if (resultData.Result)
+            if (resultData != null && resultData.Result)
             {
                 // 显示绿叶
                 GemDataUser.gemDataUser.GreenLeafCoinDisPlay(-clm.SingleStake);
@@ -55,7 +55,7 @@ public class ChallengePreset : MonoBehaviour
             }
             else
             {
-                challengePanel.umc.DisplayTips(resultData.ErrorMsg, 0);
+                challengePanel.umc.DisplayTips(resultData == null ? GameData.getText("386") : resultData.ErrorMsg, 0);
             }
         }
     }

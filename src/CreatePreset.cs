@@ -24,7 +24,7 @@ public class CreatePreset : MonoBehaviour {
         textE.text="密码：";
         if (!string.IsNullOrEmpty(mclm.Password))
         {
-            textE.text = mclm.Password;
+            textE.text += mclm.Password;
         }
         if (mclm.Opponent == 0)
         {
@@ -61,14 +61,14 @@ public class CreatePreset : MonoBehaviour {
         if (userData != null)
         {
             MyCreateDataResponse resultData= ApiManager.MyCreateData(userData.UserId, mclm.Id);
-            if (resultData.Result)
+            if (resultData != null && resultData.Result)
             {
                 challengePanel.settlementPanel.mcdr = resultData;
                 challengePanel.settlementPanel.OpenPanel();
             }
             else
             {
-                challengePanel.umc.DisplayTips(resultData.ErrorMsg, 0);
+                challengePanel.umc.DisplayTips(resultData == null ? GameData.getText("386") : resultData.ErrorMsg, 0);
             }
         }
     }

@@ -46,7 +46,7 @@ public class EndSettlementPanel : MonoBehaviour
         if (userData != null)
         {
             SettleResponse resultData = ApiManager.Settle(userData.UserId, mcdr.Id);
-            if (resultData.Result)
+            if (resultData != null && resultData.Result)
             {
                 int num = resultData.SingleStake * resultData.ChallengeCount + resultData.SettleCount;
                 //显示绿叶
@@ -56,7 +56,7 @@ public class EndSettlementPanel : MonoBehaviour
             }
             else
             {
-                challengePanel.umc.DisplayTips(resultData.ErrorMsg, 0);
+                challengePanel.umc.DisplayTips(resultData == null ? GameData.getText("386") : resultData.ErrorMsg, 0);
             }
         }
     }
