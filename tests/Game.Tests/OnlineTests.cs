@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -37,6 +38,15 @@ public class OnlineTests
         Play.Do("call GlobalManager.loadScene BattleScene2", "wait 0.02");
         Assert.Matches("^[0-9]{6}$", code);
         return code;
+    }
+
+    /// <summary>The commands with the server away (a closed port), then the server back.</summary>
+    static void Away(params string[] lines)
+    {
+        FieldInfo host = typeof(ApiManager).GetField("HOST", BindingFlags.NonPublic | BindingFlags.Static);
+        object online = host.GetValue(null);
+        host.SetValue(null, "http://127.0.0.1:1/gateway/api/");
+        try { Play.Do(lines); } finally { host.SetValue(null, online); }
     }
 
     static void Redeem(string code) =>
@@ -112,7 +122,8 @@ public class OnlineTests
             Assert.Equal(values.OrderByDescending(v => v), values);
             if (board <= 3) Assert.Equal("0", mine.textNumb.text); // the runs ended in the first wave
         }
-        Play.Do("call RecordPanel.LocalWavenumberRanking");
+        rp.WaveNumberRank(1); rp.LocalWavenumberRanking(); // two taps in one frame: the board's reply comes after the second
+        Play.Do("wait 0.1");
         var local = Under<RecordsPrfbae>(rp.content);
         Assert.Equal(3, local.Length);
         Assert.Equal(DateTime.Now.ToString("yyyy:MM:dd") + "|0000.00.00|0000.00.00", string.Join("|", local.Select(r => r.textTime.text)));
@@ -167,6 +178,7 @@ public class OnlineTests
         Assert.Contains("绿叶不足！", Tips()); // 20 x 100 > 1000
         Play.Do("set Establish.people 1", "set Establish.ticket 99", "call Establish.RecordingChallenges");
         Assert.Contains("绿叶最少100！", Tips());
+        Play.Do("set Establish.people 65536", "set Establish.ticket 65536", "call Establish.RecordingChallenges"); // 2^32 leaves, not 0
         Assert.Equal(0, Play.Save.ChallengeID);
         Play.Do("set Establish.people 1", "set Establish.ticket " + stake, "set Establish.password " + password, "call Establish.RecordingChallenges", "wait 0.5");
         Assert.Equal(1000 - stake, Play.Save.CurrencyBone);
@@ -212,7 +224,16 @@ public class OnlineTests
         Assert.Equal("", Play.Errors);
 
         Play.Boot(dir: creator); // the creator launches again: the challenge is done
-        Play.Do("call ChallengePanel.OpenPanel", "call ChallengePanel.SwicthPanel 2", "call Challenge.SwichDisplay 1", "wait 0.1");
+        Play.Do("call ChallengePanel.OpenPanel");
+        foreach (string list in new[] { "ChallengePanel.SwicthPanel 1", "ChallengePanel.SwicthPanel 2", "Challenge.SwichDisplay 1" })
+        {
+            Away("call " + list, "wait 0.1"); // each list, the server away: the loading hides, the tip says why
+            Assert.False(Play.Find<ChallengePanel>().loding.activeSelf, list);
+            Assert.Contains("No network connection", Tips());
+        }
+        Play.Find<ChallengePanel>().SwicthPanel(2); Play.Find<Challenge>().SwichDisplay(1); // in one frame: the joined list (empty) answers after the switch
+        Play.Do("wait 0.1");
+        Assert.False(Play.Find<Challenge>().textC.gameObject.activeSelf);
         Assert.Equal("已完成|赢/输/剩 1/0/0", Play.Find<CreatePreset>().textG.text + "|" + Play.Find<CreatePreset>().textJ.text);
         Play.Do("call CreatePreset.ClickPanel");
         Assert.Equal("200", Play.Find<EndSettlementPanel>().textB.text);
@@ -285,6 +306,8 @@ public class OnlineTests
     public void J16_GiftCodesAreMadeByTheOperatorAndFromDiamondsOrLeavesAndRedeemedByAnotherPlayer()
     {
         Play.Boot();
+        Play.Do("call GlobalManager.loadScene ActivityScene", "wait 0.02", "set ActivityController.infCount \"\"", "call ActivityController.CreateActitviryCode");
+        Assert.True(Play.Find<ActivityController>().btnCreate.enabled); // a cleared count: nothing made, the button back
         Redeem(OperatorCode(0, 3000));
         Redeem(OperatorCode(1, 3000));
         Assert.Equal(3000, Play.Save.CurrencyGem);
