@@ -61,12 +61,12 @@ public class ActivityController : MonoBehaviour
 
     public void Add50Number()
     {
-        // An empty field counts as 0 before adding.
+        // An empty or non-numeric field counts as 0 before adding.
         if(string.IsNullOrEmpty(this.infCount.text))
         {
             this.infCount.text = "0";
         }
-        int number = System.Convert.ToInt32(this.infCount.text);
+        int.TryParse(this.infCount.text, out int number);
         number += 50;
         this.infCount.text = number.ToString();
     }
@@ -77,7 +77,7 @@ public class ActivityController : MonoBehaviour
         {
             this.infCount.text = "0";
         }
-        int number = System.Convert.ToInt32(this.infCount.text);
+        int.TryParse(this.infCount.text, out int number);
         number += 100;
         this.infCount.text = number.ToString();
     }
@@ -92,7 +92,7 @@ public class ActivityController : MonoBehaviour
         {
             this.infCount.text = "0";
         }
-        int number = System.Convert.ToInt32(this.infCount.text);
+        int.TryParse(this.infCount.text, out int number);
         number += 1000;
         this.infCount.text = number.ToString();
     }
