@@ -38,7 +38,7 @@ public class ChallengeSettlementPanel : MonoBehaviour
         if (userData != null)
         {
             SettleResponse resultData = ApiManager.Settle(userData.UserId, mjdr.Id);
-            if (resultData.Result)
+            if (resultData != null && resultData.Result)
             {
                 int num = resultData.SingleStake + resultData.SettleCount;
                 //显示绿叶
@@ -48,7 +48,7 @@ public class ChallengeSettlementPanel : MonoBehaviour
             }
             else
             {
-                challengePanel.umc.DisplayTips(resultData.ErrorMsg, 0);
+                challengePanel.umc.DisplayTips(resultData == null ? GameData.getText("386") : resultData.ErrorMsg, 0);
             }
         }
     }

@@ -357,7 +357,7 @@ public class FailureInterface : MonoBehaviour
         {
             // .Result blocks the main thread until the upload finishes. The challenge is cleared
             // only when the upload succeeds, so a failed upload is retried on the next game over.
-            if (ApiManager.UploadScore(userData.UserId, userData.ChallengeID, score).Result)
+            if (ApiManager.UploadScore(userData.UserId, userData.ChallengeID, score)?.Result == true)
             {
                 userData.ChallengeID = 0;
                 GlobalManager.saveUserData(userData);

@@ -28,14 +28,14 @@ public class ParticipatePreset : MonoBehaviour {
         if (userData != null)
         {
             MyJoinDataResponse resultData = ApiManager.MyJoinData(userData.UserId, mjm.Id);
-            if (resultData.Result)
+            if (resultData != null && resultData.Result)
             {
                 challengePanel.challengeSettlementPanel.mjdr = resultData;
                 challengePanel.challengeSettlementPanel.OpenPanel();
             }
             else
             {
-                challengePanel.umc.DisplayTips(resultData.ErrorMsg, 0);
+                challengePanel.umc.DisplayTips(resultData == null ? GameData.getText("386") : resultData.ErrorMsg, 0);
             }
         }
     }

@@ -570,7 +570,7 @@ public class UIMainController : MonoBehaviour
             {
                 // Blocks on the upload; ChallengeID is cleared only if the upload reports success,
                 // so a failed upload is retried on the next enable.
-                if (ApiManager.UploadScore(userdata.UserId, userdata.ChallengeID, 0).Result)
+                if (ApiManager.UploadScore(userdata.UserId, userdata.ChallengeID, 0)?.Result == true)
                 {
                     userdata.ChallengeID = 0;
                     GlobalManager.saveUserData(userdata);

@@ -213,11 +213,23 @@ public class OnlineTests
         Play.Do("set ChallengePreset.inputField " + password, "call ChallengePreset.ClickPanel", "wait 0.5");
         Assert.Equal(800, Play.Save.CurrencyBone);
         Assert.Equal(2, Play.Save.ChallengeType);
-        PlayTheChallengeAndComeBack();
+        for (int x = 0; x < 5; x++) Place(x, 0);
+        Play.Do("tap 0 0", "call UIController.RetainGem", "wait 1");
+        Away("call BtattleSetPanel.ForcedEndGame", "wait 0.1", "call FailureInterface.StartAgain", "wait 0.5"); // the server away at the game over
+        Assert.Equal("", Play.Errors);
+        Assert.NotEqual(0, Play.Save.MazeMax); // the records are saved; the score waits for the next launch
+        Assert.NotEqual(0, Play.Save.ChallengeID);
+        Play.Boot(dir: Play.Dir);
+        Assert.Equal(0, Play.Save.ChallengeID);
+        Play.Do("call ChallengePanel.OpenPanel", "call ChallengePanel.SwicthPanel 2", "wait 0.1");
         Assert.Equal("挑战编号：" + id, Play.Find<ParticipatePreset>().textA.text);
+        Away("call ParticipatePreset.ClickPanel");
+        Assert.Contains("No network connection", Tips());
         Play.Do("call ParticipatePreset.ClickPanel");
         var csp = Play.Find<ChallengeSettlementPanel>();
         Assert.Equal("挑战失败|-200", csp.textA.text + "|" + csp.textD.text); // equal scores: the creator wins
+        Away("call ChallengeSettlementPanel.ClickPanel");
+        Assert.Contains("No network connection", Tips());
         Play.Do("call ChallengeSettlementPanel.ClickPanel", "wait 0.1");
         Assert.Equal(800, Play.Save.CurrencyBone); // 200 + (-200)
         Assert.Empty(Under<ParticipatePreset>(Play.Find<Challenge>().content));
