@@ -199,7 +199,7 @@ public class GameData
         }
         catch (Exception e)
         {
-
+            Debug.LogError(e);
         }
      
     }
