@@ -320,11 +320,9 @@ public class OnlineTests
         Assert.Equal(new[] { 545 }, marked.Select(f => f.ID)); // A's one stone, tile (0, 0)
         Assert.Equal("", Play.Errors);
 
-        string host = Environment.GetEnvironmentVariable("GAME_API_HOST"); // no server there: each list request fails
-        Environment.SetEnvironmentVariable("GAME_API_HOST", "http://127.0.0.1:1/gateway/api/");
-        try { Play.Boot(); } finally { Environment.SetEnvironmentVariable("GAME_API_HOST", host); }
+        Play.Boot();
         foreach (var tab in new[] { "UploadMaze", "DownloadMaze", "NetworkMaze", "FindMaze" })
-            Play.Do("call SelfBuiltLabyrinthPanel." + tab, "wait 0.1");
+            Away("call SelfBuiltLabyrinthPanel." + tab, "wait 0.1"); // each list request fails
         Assert.False(Play.Find<SelfBuiltLabyrinthPanel>().lodingImage.activeSelf);
         Assert.Equal(4, Tips().Split('|').Count(t => t == "No maze found"));
         Assert.Equal("", Play.Errors);
