@@ -25,14 +25,14 @@ public class GemInforPanel : MonoBehaviour
     private Gemstone gemstone;
     public System.Collections.Generic.List<int> displayArraya = new System.Collections.Generic.List<int>();
 
-    // Ë≤∫Áü≥‰ø°ÊÅØÂ±ïÁ§∫
+    // 貺石信息展示
     public void informationDisplay(Gemstone gem)
     {
         gemstone = gem;
         GemData gemData = GameData.getSingleData<GemData>(gem.ID);
         // Sprite path is "Gem/" plus the gem's data address; if nothing loads there the head image
         // gets a null sprite.
-        head.sprite = Resources.Load("Gem/" + gemData.Address, typeof(Sprite)) as Sprite;//Âõæ
+        head.sprite = Resources.Load("Gem/" + gemData.Address, typeof(Sprite)) as Sprite;//图
         string str = "";
         // The code prefix is added only when the gem has one, so uncoded gems start directly with
         // the title.
@@ -41,11 +41,11 @@ public class GemInforPanel : MonoBehaviour
             str = str + "【" + gem.Code + "】 ";
         }
         str = str + gem.Title + " " + GameData.getText("18") + gem.level + "";
-        grade.text = str;//Ë≤∫Áü≥ÂêçÁß∞„ÄÅÁºñÂè∑
+        grade.text = str;//貺石名称、编号
         // Attack text reads "total(base+bonuses)", for example 120(100+15+5); each bonus appears
         // in its own colour only when it is non-zero.
         str = GameData.getText("41") + gem.AttackForce.ToString() +
-                "(" + gem.AttackForceBase.ToString() + "";//ÊîªÂáªÂäõ
+                "(" + gem.AttackForceBase.ToString() + "";//攻击力
         if (gem.AttackForeAddition != 0f)
         {
             str += ("<color=#FF6250FF>+" + gem.AttackForeAddition.ToString() + "</color>");
@@ -69,20 +69,20 @@ public class GemInforPanel : MonoBehaviour
         if (gem.AttackSpeedAddition != 0)
         {
             attackSpeed.text = GameData.getText("42") + gem.AttackSpeed.ToString("f2") +
-            "(" + gem.AttackSpeedBase.ToString("f2") + "<color=#FF6250FF>+" + gem.AttackSpeedAddition.ToString("f2") + "</color>)";//ÊîªÈÄü
+            "(" + gem.AttackSpeedBase.ToString("f2") + "<color=#FF6250FF>+" + gem.AttackSpeedAddition.ToString("f2") + "</color>)";//攻速
         }
         else
         {
-            attackSpeed.text = GameData.getText("42") + gem.AttackSpeed.ToString("f2");//ÊîªÈÄü
+            attackSpeed.text = GameData.getText("42") + gem.AttackSpeed.ToString("f2");//攻速
         }
 
         // Range is scaled by 50 for display and rounded to whole numbers, so 2.5 shows as 125.
-        attackRange.text = string.Format(GameData.getText("363"), (gem.AttackRange * 50).ToString("f0"));//ÊîªÂáªËåÉÂõ¥
+        attackRange.text = string.Format(GameData.getText("363"), (gem.AttackRange * 50).ToString("f0"));//攻击范围
         // Categories 0, 1 and 2 have labels; any other value leaves str holding the finished
         // attack-force text.
         if (gem.AttackCategory == 0)
         {
-            str = GameData.getText("91");//ÊîªÂáªÁ±ªÂûã
+            str = GameData.getText("91");//攻击类型
         }
         if (gem.AttackCategory == 1)
         {
@@ -92,11 +92,11 @@ public class GemInforPanel : MonoBehaviour
         {
             str = GameData.getText("93");
         }
-        attackType.text = str;//ÊîªÂáªÁ±ªÂûã
+        attackType.text = str;//攻击类型
         str = GameData.getText("94") + gem.TotalKill.ToString();
         int num;
         // Every 10 kills adds 10%, capped at 90%, so 37 kills shows +30% and 150 kills shows +90%.
-        if (gem.TotalKill != 0)//ÊÄªÂáªÊùÄÊï∞
+        if (gem.TotalKill != 0)//总击杀数
         {
             int num1 = gem.TotalKill / 10;
             if (num1 > 9)
@@ -106,7 +106,7 @@ public class GemInforPanel : MonoBehaviour
             str = str + "(" + GameData.getText("95") + "+" + num1 * 10 + "%)";
         }
         lillUnit.text = str;
-        //ÊäÄËÉΩÊèèËø∞
+        //技能描述
         str = "";
         if (gem.AbilitysID != null && gem.AbilitysID.Length != 0)
         {
@@ -120,14 +120,14 @@ public class GemInforPanel : MonoBehaviour
                     str = str + "(" + gem.upperLimitGoldCoin + "/" + skill.Params[2] + ")";
                 }
             }
-            skillDesc.text = GameData.getText("96") + str;//ÊäÄËÉΩÊèèËø∞
+            skillDesc.text = GameData.getText("96") + str;//技能描述
         }
         else
         {
             skillDesc.text = GameData.getText("96") + "\n" + GameData.getText("99");
         }
         injuryStatistic.text = GameData.getText("97") + gem.TotalHurt.ToString();
-        //ÂêàÊàêÊù°‰ª∂
+        //合成条件
         System.Collections.Generic.List<TowerRecipeData> towerRecipeData = GameData.getAllData<TowerRecipeData>();
         // Only recipes with condition 0 are checked. The first one that uses this gem as a main
         // part sets the text and stops the loop; until then each miss writes the "none" text.
@@ -146,7 +146,7 @@ public class GemInforPanel : MonoBehaviour
         // Star tier is kills/10 capped at 9. Each star fills in thirds (0.3, 0.6, 1) before the
         // next one starts, so tier 4 is one full star and a third of the second. star1 needs at
         // least three images.
-        num = gem.TotalKill / 10;//Ë©≥Á¥∞Ë≥áË®äÈ°ØÁ§∫Á≠âÁ¥ö
+        num = gem.TotalKill / 10;//詳細資訊顯示等級
         if (num > 9)
         {
             num = 9;
@@ -226,7 +226,7 @@ public class GemInforPanel : MonoBehaviour
         }
         AttackModeDisplay();
     }
-    //ÊîªÂáªÊ®°ÂºèÂàáÊç¢‰∫ã‰ª∂
+    //攻击模式切换事件
     public void AttackModeModify()
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
@@ -267,7 +267,7 @@ public class GemInforPanel : MonoBehaviour
             }
         }
     }
-    //ÊîªÂáªÊ®°ÂºèÊòæÁ§∫Êõ¥Êñ∞
+    //攻击模式显示更新
     void AttackModeDisplay()
     {
         if (gemstone != null)
@@ -302,7 +302,7 @@ public class GemInforPanel : MonoBehaviour
             }
         }
     }
-    //ÂÖ≥Èó≠Ë≤∫Áü≥‰ø°ÊÅØÁöÑÈù¢ÊùøÈ°µÈù¢
+    //关闭貺石信息的面板页面
     public void ClosePanel()
     {
         gc.cm.prohibitZoomLens = false;

@@ -33,7 +33,7 @@ public class GreenLeaf : MonoBehaviour
     public Image discount;
     [System.NonSerialized]
     public ShopPanel sp;
-    //Ë∞ÉÁî®È°µÈù¢Ë¥≠‰π∞
+    //调用页面购买
     public void ConfirmCost()
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);

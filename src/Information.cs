@@ -26,7 +26,7 @@ public class Information : MonoBehaviour
 
     }
 
-    // Ë¥®ÈáèÊ¶ÇÁéáÁ≠âÁ∫ß‰ø°ÊÅØÁïåÈù¢ÊòæÁ§∫
+    // 质量概率等级信息界面显示
     public void ProbabilityDisplay(int leve)
     {
         // QualityData.Probability needs at least five entries, one per quality tier.
@@ -46,7 +46,7 @@ public class Information : MonoBehaviour
             uic.qualityPrice.gameObject.SetActive(false);
         }
     }
-    //ÂçáÁ∫ßÊåâÈíÆ
+    //升级按钮
     public void Probability()
     {
         // The level is raised before the check so the next level's price can be read. If gold
@@ -56,9 +56,9 @@ public class Information : MonoBehaviour
             gemGradeLevel++;
             QualityData q = GameData.getSingleData<QualityData>(gemGradeLevel);
             int Gol = q.Gold;
-            //ÂçáÁ∫ßÊ¶ÇÁéá‰ª∑Ê†º
+            //升级概率价格
             uic.improvingConsumption.text = Gol.ToString();
-            //Âà§Êñ≠ÈáëÂ∏ÅÊòØÂê¶Ë∂≥Â§ü
+            //判断金币是否足够
             if (uic.gc.goldCoin >= Gol)
             {
                 uic.GoldCoinDisPlay(-Gol);
@@ -71,7 +71,7 @@ public class Information : MonoBehaviour
                 level.text = gemGradeLevel.ToString();
                 if (gemGradeLevel < 10)
                 {
-                    //ÂçáÁ∫ßÊ¶ÇÁéá‰ª∑Ê†º
+                    //升级概率价格
                     uic.improvingConsumption.text = GameData.getSingleData<QualityData>(gemGradeLevel + 1).Gold.ToString();
                     // The tip is skipped when the level is 1, though after the increment above the
                     // level is at least 2.

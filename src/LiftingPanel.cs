@@ -78,21 +78,21 @@ public class LiftingPanel : MonoBehaviour
         // Rows are 130 high plus 40 padding, so 18 rows make content 2380 tall.
         content.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, goalth * 130 + 40);
     }
-    //ÂÖ≥Èó≠Á≤æÁÇºÈù¢Êùø
+    //关闭精炼面板
     public void ClossPanel()
     {
         gc.cm.prohibitZoomLens = false;
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         gameObject.SetActive(false);
     }
-    //ÊâìÂºÄÁ≤æÁÇºÈù¢Êùø
+    //打开精炼面板
     public void OpenPanel()
     {
         gc.cm.prohibitZoomLens = true;
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         gameObject.SetActive(true);
     }
-    //ÊâìÂºÄÈù¢ÊùøÂ∞±Âà∑Êñ∞Êï∞ÊçÆ
+    //打开面板就刷新数据
     private void OnEnable()
     {
         RefreshData();
@@ -128,7 +128,7 @@ public class LiftingPanel : MonoBehaviour
             }
         }
     }
-    //Âø´ÈÄüÊü•Êâæ
+    //快速查找
     public void FastSearch(int value)
     {
         // Each jump step scrolls 780 units, which equals six 130-high rows.

@@ -26,7 +26,7 @@ public class MazeSkin : MonoBehaviour
     public UIMainController umc;
     public Button adsBtn;
 
-    //Ë∞ÉÁî®È°µÈù¢Ë¥≠‰π∞
+    //调用页面购买
     public void ConfirmCost()
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
@@ -67,7 +67,7 @@ public class MazeSkin : MonoBehaviour
     }
 
     /// <summary>
-    /// ËÆæÁΩÆ‰∏çÂêåÁä∂ÊÄÅ‰∏ãÂïÜÂìÅÁöÑÊòæÁ§∫
+    /// 设置不同状态下商品的显示
     /// </summary>
     /// <param name="status"></param>
     public void StoneStatus(int status)
@@ -76,20 +76,20 @@ public class MazeSkin : MonoBehaviour
         switch (status)
         {
             case 1:
-                //Ê≤°‰π∞Ê†∑Âºè
+                //没买样式
                 goldCurrency.gameObject.SetActive(true);
                 introduce.gameObject.SetActive(false);
                 stoneStatus = 1;
                 break;
             case 2:
-                //ÂèØ‰ª•Ë£ÖÊâÆÁöÑÊòæÁ§∫
+                //可以装扮的显示
                 goldCurrency.gameObject.SetActive(false);
                 introduce.gameObject.SetActive(true);
                 introduce.text = GameData.getText("194");
                 stoneStatus = 2;
                 break;
             case 3:
-                //Â∑≤ÁªèË£ÖÊâÆÁöÑÊòæÁ§∫
+                //已经装扮的显示
                 goldCurrency.gameObject.SetActive(false);
                 introduce.gameObject.SetActive(true);
                 // Shown as equipped only when the active category is 1. Otherwise the text reads
@@ -107,7 +107,7 @@ public class MazeSkin : MonoBehaviour
         }
     }
 
-    //ÂπøÂëäË¥≠‰π∞
+    //广告购买
     public void AdsConfirmCost()
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);

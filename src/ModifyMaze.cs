@@ -44,7 +44,7 @@ public class ModifyMaze : MonoBehaviour
         }
     }
 
-    // ÂÖ≥Èó≠ÊÇ¨ÊµÆÊ°Ü
+    // 关闭悬浮框
     public void ClosePanel()
     {
         baskMask.gameObject.SetActive(false);
