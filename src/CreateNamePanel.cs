@@ -42,7 +42,7 @@ public class CreateNamePanel : MonoBehaviour
                 if (ifd.text.Length < 20)
                 {
                     int userid;
-                    if (ApiManager.Create(new RankCreateRequest{GameId="gemtowerdefense3d", UserName=ifd.text },out userid))
+                    if (ApiManager.Create(new RankCreateRequest{GameId=Consts.GAME_ID, UserName=ifd.text },out userid))
                     {
                         ClosePanel();
 

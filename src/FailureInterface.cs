@@ -222,11 +222,11 @@ public class FailureInterface : MonoBehaviour
                 //如果称号为空则不进行上传
                 if (userData.GemName != "")
                 {
-                    GlobalManager.recordData(userData.UserId, "RankWave", wave);
+                    GlobalManager.recordData(userData.UserId, Consts.RANK_WAVE, wave);
                 }
                 if (userData.GemName != "")
                 {
-                    GlobalManager.recordData(userData.UserId, "RankMaze", gc.leng);
+                    GlobalManager.recordData(userData.UserId, Consts.RANK_MAZE, gc.leng);
                 }
                 break;
             case GameMode.Match:

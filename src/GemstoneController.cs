@@ -3262,7 +3262,7 @@ public class GemstoneController : MonoBehaviour
     public void ExhibitionGameStartTime()
     {
         var userData = GlobalManager.getUserData();
-        this.uic.txtVersion.text = "v1.1.5.001 " + userData.GameStartTime;
+        this.uic.txtVersion.text = Consts.GAME_VERSION + " " + userData.GameStartTime;
     }
 
 

@@ -6,6 +6,6 @@ public class MakerPanel : MonoBehaviour
     public Text txtVersion;
     void Start()
     {
-        txtVersion.text = "v1.1.5.001";
+        txtVersion.text = Consts.GAME_VERSION;
     }
 }

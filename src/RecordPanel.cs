@@ -89,31 +89,31 @@ public class RecordPanel : MonoBehaviour
         {
             case 1:
                 RankingListBtnImagesDisplay(0);
-                getRankList(userData.UserId, "gemtowerdefense3d", "RankWave", 2);
+                getRankList(userData.UserId, Consts.GAME_ID, Consts.RANK_WAVE, 2);
                 messageHintText.text = GameData.getText("361");
                 break;
             case 2:
                 RankingListBtnImagesDisplay(1);
-                getRankList(userData.UserId, "gemtowerdefense3d", "RankWave", 1);
+                getRankList(userData.UserId, Consts.GAME_ID, Consts.RANK_WAVE, 1);
                 messageHintText.text = GameData.getText("362");
                 break;
             case 3:
                 RankingListBtnImagesDisplay(2);
-                getRankList(userData.UserId, "gemtowerdefense3d", "RankWave", 0);
+                getRankList(userData.UserId, Consts.GAME_ID, Consts.RANK_WAVE, 0);
                 break;
             case 4:
                 RankingListBtnImagesDisplay(3);
-                getRankList(userData.UserId, "gemtowerdefense3d", "RankMaze", 2);
+                getRankList(userData.UserId, Consts.GAME_ID, Consts.RANK_MAZE, 2);
                 messageHintText.text = GameData.getText("361");
                 break;
             case 5:
                 RankingListBtnImagesDisplay(4);
-                getRankList(userData.UserId, "gemtowerdefense3d", "RankMaze", 1);
+                getRankList(userData.UserId, Consts.GAME_ID, Consts.RANK_MAZE, 1);
                 messageHintText.text = GameData.getText("362");
                 break;
             case 6:
                 RankingListBtnImagesDisplay(5);
-                getRankList(userData.UserId, "gemtowerdefense3d", "RankMaze", 0);
+                getRankList(userData.UserId, Consts.GAME_ID, Consts.RANK_MAZE, 0);
                 break;
             default:
                 break;

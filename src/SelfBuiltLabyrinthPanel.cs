@@ -144,7 +144,7 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
                 // Paging restarts at page 1 with the current search text. EndDrag increments from
                 // this value.
                 mapListPageNumber = 1;
-                GetWebMapList("gemtowerdefense3d", 10, 1, findContent.text);
+                GetWebMapList(Consts.GAME_ID, Consts.PAGE_SIZE, 1, findContent.text);
                 noRecord.SetActive(false);
                 webMapCollection.gameObject.SetActive(true);
                 break;
@@ -182,7 +182,7 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
     public void FindMaze()
     {
         var content = findContent.text;
-        var getNetworkMapData = ApiManager.GetNetworkMapData("gemtowerdefense3d", 10, 1, content);
+        var getNetworkMapData = ApiManager.GetNetworkMapData(Consts.GAME_ID, Consts.PAGE_SIZE, 1, content);
         if (getNetworkMapData != null && getNetworkMapData.Result)
         {
             RefreshNetworkMaze(getNetworkMapData);
@@ -513,7 +513,7 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
             mapListPageNumber++;
             // Set before the request starts so Update sends the result to the appending block.
             isAddMaze = true;
-            GetWebMapList("gemtowerdefense3d", 10, mapListPageNumber, findContent.text);
+            GetWebMapList(Consts.GAME_ID, Consts.PAGE_SIZE, mapListPageNumber, findContent.text);
         }
     }
 

@@ -164,12 +164,12 @@ public class UIMainController : MonoBehaviour
         UserData userdata = GlobalManager.getUserData();
         // Any saved version string other than this one clears the saved run progress, so changing
         // the literal here discards every player's unfinished run once.
-        if ("v1.1.5.001" != userdata.VersionNumber)
+        if (Consts.GAME_VERSION != userdata.VersionNumber)
         {
             // The cleared progress is not saved here; it stays only in the in-memory user data
             // until a later save.
             userdata.progress = null;
-            userdata.VersionNumber = "v1.1.5.001";
+            userdata.VersionNumber = Consts.GAME_VERSION;
         }
     }
 
@@ -355,7 +355,7 @@ public class UIMainController : MonoBehaviour
     private void Start()
     {
         AdvertisingAwardsButton.gameObject.SetActive(false);
-        txtVersion.text = "v1.1.5.001";
+        txtVersion.text = Consts.GAME_VERSION;
         UserData userdata = GlobalManager.getUserData();
         if (userdata != null && gc != null)
         {
@@ -551,7 +551,7 @@ public class UIMainController : MonoBehaviour
             // The null check comes first, so a missing panel never triggers the request.
             if (bulletinBoardPanel != null && LanguageUtils.GetSystemLanguage() != LanguageCategory.Chinese)
             {
-                bulletinBoardPanel.nlrs = ApiManager.BulletinBoard("gemtowerdefense3d");
+                bulletinBoardPanel.nlrs = ApiManager.BulletinBoard(Consts.GAME_ID);
                 bulletinBoardPanel.DisplayPanel();
             }
         }
