@@ -195,7 +195,7 @@ public class EditingController : MonoBehaviour {
             {
                 // Legs are appended in order, so a shared waypoint appears once at the end of one
                 // leg and again at the start of the next.
-                List<Element> findPath = Navigate1.find(pathNodes[k], pathNodes[k + 1], elements);
+                List<Element> findPath = PathFinder.find(pathNodes[k], pathNodes[k + 1], elements);
                 if (findPath != null && findPath.Count > 0)
                 {
                     findPath.ForEach(element =>

@@ -629,7 +629,7 @@ public class GemstoneController : MonoBehaviour
         {
             for (int i = 0; i < list.Count - 1; i++)
             {
-                List<Element> tp = Navigate1.find(list[i], list[i + 1], elements);
+                List<Element> tp = PathFinder.find(list[i], list[i + 1], elements);
                 if (tp != null && tp.Count > 0)
                 {
                     tp.ForEach(a => {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-public class Navigate1
+public class PathFinder
 {
     private static List<Element> open = new List<Element>();
 
