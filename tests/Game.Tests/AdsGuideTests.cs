@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J26 ad boosts and ad rewards, J27 the share reward, J28 the beginner guide (issue 12).
+// Ad boosts and ad rewards, the share reward, the beginner guide.
 // No ad ever loads in the ad SDK's stand-in; only these tests' own calls to it (LoadRewardAdForTest,
 // FinishRewardAdForTest) make an ad ready or finished.
 [Collection("Play")]

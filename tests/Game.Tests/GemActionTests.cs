@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Issue 8, J20-J23: the actions on a selected gem, the recipe book and its purchases, the run's economy and the
+// The actions on a selected gem, the recipe book and its purchases, the run's economy and the
 // battle settings, driven through the start as a player; then the rules they rest on (recipes, upgrade levels,
 // evolve and swap without the gold, the probability lift's limit and roll). "seed n" fixes the gem rolls (seeds picked for the
 // gems named in each comment; tile (x, z) is column x+16, row z+16).
@@ -45,7 +45,7 @@ public class GemActionTests
         WaitFor(() => Gc.gs == GemstoneController.GameState.放置, 30);
     }
 
-    // J20 (1): R1 S1 Q1 T1 S1. The recipe button on R1 makes Bloodstone; in the wave it evolves for 50 gold, stops,
+    // R1 S1 Q1 T1 S1. The recipe button on R1 makes Bloodstone; in the wave it evolves for 50 gold, stops,
     // changes its attack mode and all gems' mode; a wall is removed; the gem swaps with a wall for 200 gold.
     [Fact]
     public void RecipeEvolveStopModesWallAndSwap()
@@ -85,7 +85,7 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J20 (2): R1 x2 (seed 51) -> +1 makes R2, which in the wave downgrades to R1; next round keeping an R1 (seed 3)
+    // R1 x2 (seed 51) -> +1 makes R2, which in the wave downgrades to R1; next round keeping an R1 (seed 3)
     // gives two R1, whose super-combine makes Star Ruby.
     [Fact]
     public void UpgradeDowngradeAndSuperCombine()
@@ -111,7 +111,7 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J20 (3): four R1 (seed 35) offer +1 and +2; +2 makes R3 and the rest turn to walls.
+    // Four R1 (seed 35) offer +1 and +2; +2 makes R3 and the rest turn to walls.
     [Fact]
     public void FourOfAKindUpgradesByTwo()
     {
@@ -125,7 +125,7 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J20 (5): at quality 10, T5 x2 (seed 0: P4 S4 T5 E3 T5) upgrade into Topaz 6; next round four Q4
+    // At quality 10, T5 x2 (seed 0: P4 S4 T5 E3 T5) upgrade into Topaz 6; next round four Q4
     // (seed 11847: Q4 Q4 Q4 E4 Q4) offer +2, which makes Aquamarine 6.
     [Fact]
     public void LevelFivePairAndFourLevelFoursReachLevelSix()
@@ -147,7 +147,7 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J20 (4): talents equipped: Independence Day (wave 1 places random gems), Quick Swap 25%, Cheap Evolution 6%.
+    // Talents equipped: Independence Day (wave 1 places random gems), Quick Swap 25%, Cheap Evolution 6%.
     // Random gems transform (the first two choices are Ruby and Sapphire) and make Bloodstone, which evolves for 47;
     // in the next placing the swap costs 150.
     [Fact]
@@ -191,7 +191,7 @@ public class GemActionTests
         u.EquiTalentsState[slot] = 2;
     }
 
-    // J21: the recipe book's pages; slates and series bought for 188 diamonds each; with slates the keep offers
+    // The recipe book's pages; slates and series bought for 188 diamonds each; with slates the keep offers
     // the Jade Slab recipe for E1+T1 (seed 0: P1 S1 T1 E1 T1); the series panel lists the level-1 set.
     [Fact]
     public void RecipeBookSlatesAndSeries()
@@ -218,7 +218,7 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J22: the quality level costs QualityData gold (30, then 60) and changes the odds; base HP costs 10, then 13;
+    // The quality level costs QualityData gold (30, then 60) and changes the odds; base HP costs 10, then 13;
     // the lift row (Ruby level 2, 50%, 50 gold) makes the next roll an R2 (seed 11 rolls 48).
     [Fact]
     public void QualityBaseHpAndLift()
@@ -243,7 +243,7 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J23 (1): speed x2, x4, pause, resume, x8, x1; the display toggles, music and sound are saved and the restarted
+    // Speed x2, x4, pause, resume, x8, x1; the display toggles, music and sound are saved and the restarted
     // run applies them (UpdateSettingsInformation); the language switch resets the label texts; back to the menu.
     [Fact]
     public void SpeedPauseSettingsLanguageRestartAndMenu()
@@ -287,7 +287,7 @@ public class GemActionTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J23 (2): a saved run continued at wave 11 (its attack boost ran out on the menu): the end button shows, restart asks first, 1000 quick restarts
+    // A saved run continued at wave 11 (its attack boost ran out on the menu): the end button shows, restart asks first, 1000 quick restarts
     // lock restarting for 5 minutes, and ending settles the run.
     [Fact]
     public void RestartConfirmLimitAndForcedEnd()

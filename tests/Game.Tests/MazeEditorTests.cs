@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J14: the maze editor, as a player drives it. Tile (x, z) has floor ID (z + 16) * 33 + x + 17.
+// The maze editor, as a player drives it. Tile (x, z) has floor ID (z + 16) * 33 + x + 17.
 [Collection("Play")]
 public class MazeEditorTests
 {

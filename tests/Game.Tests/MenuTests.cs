@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J4-J9, J12, J17: the main menu's own jobs, as a player drives them; then the rules they rest on.
+// The main menu's own jobs, as a player drives them; then the rules they rest on.
 [Collection("Play")]
 public class MenuTests
 {

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J3, J10, J11, J13, J14, J16: the online jobs through the game's own panels, against the server stand-in.
+// The online jobs through the game's own panels, against the server stand-in.
 // The server keeps its state for the whole test run, so each test names its players and mazes uniquely.
 [Collection("Play")]
 public class OnlineTests
@@ -61,7 +61,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J3_ANameIsMadeOnTheServerAndEachRefusalShowsItsTip()
+    public void ANameIsMadeOnTheServerAndEachRefusalShowsItsTip()
     {
         Play.Boot();
         string name = Unique("Al");
@@ -91,7 +91,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J10_GameOverUploadsAndTheBoardsShowEachCycleTheOwnRowTheRankLineAndTheLocalTop3()
+    public void GameOverUploadsAndTheBoardsShowEachCycleTheOwnRowTheRankLineAndTheLocalTop3()
     {
         string a = Unique("Wa"), b = Unique("Wb");
         foreach (string name in new[] { a, b })
@@ -131,7 +131,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J11_NoticesNewerThanNoticeCountShowInOrderOnlyForANonChineseSystem()
+    public void NoticesNewerThanNoticeCountShowInOrderOnlyForANonChineseSystem()
     {
         var ui = Thread.CurrentThread.CurrentUICulture;
         try
@@ -197,7 +197,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J13_AChallengeIsCreatedPlayedJoinedWithItsPasswordPlayedAndSettledByEachSide()
+    public void AChallengeIsCreatedPlayedJoinedWithItsPasswordPlayedAndSettledByEachSide()
     {
         string a = Unique("Ca"), password = Unique("p");
         int id = Created(a, 200, password);
@@ -256,7 +256,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J14_MazesAreUploadedModifiedListedPagedSearchedDownloadedAndDeleted()
+    public void MazesAreUploadedModifiedListedPagedSearchedDownloadedAndDeleted()
     {
         string a = Unique("Ma"), tag = Unique("T");
         Play.Boot();
@@ -329,7 +329,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J16_GiftCodesAreMadeByTheOperatorAndFromDiamondsOrLeavesAndRedeemedByAnotherPlayer()
+    public void GiftCodesAreMadeByTheOperatorAndFromDiamondsOrLeavesAndRedeemedByAnotherPlayer()
     {
         Play.Boot();
         Play.Do("call GlobalManager.loadScene ActivityScene", "wait 0.02", "set ActivityController.infCount \"\"", "call ActivityController.CreateActitviryCode");

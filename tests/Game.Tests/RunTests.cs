@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Issue 7: a whole run from the menu, as a player drives it (J1 J2 J18 J19 J24 J25), then the rules it rests on.
+// A whole run from the menu, as a player drives it, then the rules it rests on.
 [Collection("Play")]
 public class RunTests
 {
@@ -21,7 +21,7 @@ public class RunTests
         Play.Do("tap " + x + " " + z, "call UIController.RetainGem");
     }
 
-    // J1 (new run, continue), J18 (place, refused placement, keep), J19 (the wave): one run.
+    // New run, continue; place, refused placement, keep; the wave: one run.
     [Fact]
     public void NewRunPlacesKeepsPlaysAWaveAndContinues()
     {
@@ -83,7 +83,7 @@ public class RunTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J2: normal mode is refused until novice mode is done; novice starts; normal starts once novice is done.
+    // Normal mode is refused until novice mode is done; novice starts; normal starts once novice is done.
     [Fact]
     public void NormalModeWaitsForNovice()
     {
@@ -105,7 +105,7 @@ public class RunTests
         Assert.Equal("", Play.Errors);
     }
 
-    // J24 + J25: a named player's challenge run in normal mode is lost three times: revived for 2 and 4
+    // A named player's challenge run in normal mode is lost three times: revived for 2 and 4
     // diamonds, then the 8 are missing and the run is settled.
     [Fact]
     public void LostRunRevivesThenSettlesAndUploads()
