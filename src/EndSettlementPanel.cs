@@ -48,9 +48,9 @@ public class EndSettlementPanel : MonoBehaviour
             SettleResponse resultData = ApiManager.Settle(userData.UserId, mcdr.Id);
             if (resultData != null && resultData.Result)
             {
-                int num = resultData.SingleStake * resultData.ChallengeCount + resultData.SettleCount;
+                int greenLeaves = resultData.SingleStake * resultData.ChallengeCount + resultData.SettleCount;
                 //显示绿叶
-                GemDataUser.gemDataUser.GreenLeafCoinDisPlay(num);
+                GemDataUser.gemDataUser.GreenLeafCoinDisPlay(greenLeaves);
                 gameObject.SetActive(false);
                 challengePanel.challenge.SwichList(1);
             }
