@@ -145,11 +145,11 @@ public class Enemy : Unit
         {
             AudioUtils.PlayAudio(ClickMethod.onlyClickMethod.dieSource, ClickMethod.onlyClickMethod.cuttingAudios[7]);
             gc.uic.enemf.MonsterNumber();
-            var random = GlobalManager.getUserData();
+            var userData = GlobalManager.getUserData();
             // Gold is multiplied by 1 plus the talent bonus. For example, gold 10 with a bonus of
             // 0.5 gives 15.
-            gc.uic.GoldCoinDisPlay((int)(gold * (1 + random.talentsAdd[3])));
-            gc.ProjectileDisplayGold("+" + (int)(gold * (1 + random.talentsAdd[3])), new Color32(200, 176, 0, 255), null, transform.position);
+            gc.uic.GoldCoinDisPlay((int)(gold * (1 + userData.talentsAdd[3])));
+            gc.ProjectileDisplayGold("+" + (int)(gold * (1 + userData.talentsAdd[3])), new Color32(200, 176, 0, 255), null, transform.position);
             gc.enemySet.Remove(this);
             if (sign != null)
             {
@@ -201,10 +201,10 @@ public class Enemy : Unit
     }
     public void SceneInceaseAttack()
     {
-        var random = GlobalManager.getUserData();
-        if (random.talentsAdd[20] != 0)
+        var userData = GlobalManager.getUserData();
+        if (userData.talentsAdd[20] != 0)
         {
-            AttackForeAddScen = (int)(AttackForceBase * random.talentsAdd[20]);
+            AttackForeAddScen = (int)(AttackForceBase * userData.talentsAdd[20]);
         }
         else
         {
