@@ -255,9 +255,8 @@ public class Gemstone : Unit
     /// </summary>
     public void GemAttackSpeedAnimator()
     {
-        float f = (float)AttackSpeed;
         //加速
-        animator.speed = f;
+        animator.speed = (float)AttackSpeed;
     }
     /// <summary>
     /// 击杀怪物总数增加攻击力
@@ -268,12 +267,12 @@ public class Gemstone : Unit
         // repeatedly does not stack. Every 10 kills adds 10% of base attack, capped at 90%. For
         // example, 35 kills with base 100 gives a bonus of 30.
         AttackForce -= AttackForeAddKill;
-        int random = TotalKill / 10;
-        if (random > 9)
-            random = 9;
-        float rnm = AttackForceBase * random * 0.1f;
+        int killTier = TotalKill / 10;
+        if (killTier > 9)
+            killTier = 9;
+        float killBonus = AttackForceBase * killTier * 0.1f;
 
-        AttackForeAddKill = (int)rnm;
+        AttackForeAddKill = (int)killBonus;
         AttackForce += AttackForeAddKill;
     }
     /// <summary>
@@ -293,10 +292,10 @@ public class Gemstone : Unit
         // Removes and recomputes the bonus so it is idempotent. The bonus is base attack times the
         // global addition plus the series addition.
         AttackForce -= AttackForeAddSeries;
-        float n = 0;
-        n += AttackForceBase * GlobalManager.GemAllAddition;
-        n += AttackForceBase * GlobalManager.GemSeriesAddition[GemSeriesID];
-        AttackForeAddSeries = (int)n;
+        float seriesBonus = 0;
+        seriesBonus += AttackForceBase * GlobalManager.GemAllAddition;
+        seriesBonus += AttackForceBase * GlobalManager.GemSeriesAddition[GemSeriesID];
+        AttackForeAddSeries = (int)seriesBonus;
         AttackForce += AttackForeAddSeries;
     }
     /// <summary>
@@ -309,17 +308,17 @@ public class Gemstone : Unit
         // unbuffed base and the result is then folded back into the base.
         AttackForce -= AttackForeAddScen;
         AttackForceBase -= AttackForeAddScen;
-        float rnn = (AttackForceBase * (userData.talentsAdd[1] + userData.AttackPowerLevel / 100f));
+        float talentBonus = (AttackForceBase * (userData.talentsAdd[1] + userData.AttackPowerLevel / 100f));
 
 
         foreach (var ag in gc.talentGem)
         {
             if (ag.ID == ID)
-                rnn += ag.AttackAdd;
+                talentBonus += ag.AttackAdd;
             else if (starClassID != 0 && ag.ID == GlobalManager.GetGemModelID(this.ID, 2)) 
-                rnn += ag.AttackAdd;
+                talentBonus += ag.AttackAdd;
         }
-        AttackForeAddScen = (int)rnn;
+        AttackForeAddScen = (int)talentBonus;
         AttackForce += AttackForeAddScen;
         AttackForceBase += AttackForeAddScen;
     }
@@ -350,46 +349,46 @@ public class Gemstone : Unit
     }
 
     /// <summary>
-    /// enem picks the sort key: 0 is none, 1 is Step (route progress) and 2 is Life. gem picks the
+    /// sortKey picks the sort key: 0 is none, 1 is Step (route progress) and 2 is Life. sortOrder picks the
     /// order: 1 is descending and 2 is ascending. So "front" means highest Step first, and "lowest
     /// health" means smallest Life first.
     /// </summary>
-    private void MonsterOrderModification(int enem, int gem)
+    private void MonsterOrderModification(int sortKey, int sortOrder)
     {
         gemModes.Clear();
         for (int i = 0; i < enemy.Count; i++)
         {
-            switch (enem)
+            switch (sortKey)
             {
                 case 0:
                 default:
-                    enemyAttribute ea = new enemyAttribute();
-                    ea.attribute = 0;
-                    ea.id = i;
-                    gemModes.Add(ea);
+                    enemyAttribute entry = new enemyAttribute();
+                    entry.attribute = 0;
+                    entry.id = i;
+                    gemModes.Add(entry);
                     break;
                 case 1:
-                    enemyAttribute ea1 = new enemyAttribute();
+                    enemyAttribute stepEntry = new enemyAttribute();
                     if (enemy[i] != null)
-                        ea1.attribute = enemy[i].Step;
+                        stepEntry.attribute = enemy[i].Step;
                     else
-                        ea1.attribute = 0;
-                    ea1.id = i;
-                    gemModes.Add(ea1);
+                        stepEntry.attribute = 0;
+                    stepEntry.id = i;
+                    gemModes.Add(stepEntry);
                     break;
                 case 2:
-                    enemyAttribute ea2 = new enemyAttribute();
+                    enemyAttribute lifeEntry = new enemyAttribute();
                     if (enemy[i] != null)
-                        ea2.attribute = enemy[i].Life;
+                        lifeEntry.attribute = enemy[i].Life;
                     else
-                        ea2.attribute = 0;
-                    ea2.id = i;
-                    gemModes.Add(ea2);
+                        lifeEntry.attribute = 0;
+                    lifeEntry.id = i;
+                    gemModes.Add(lifeEntry);
                     break;
             }
         }
 
-        switch (gem)
+        switch (sortOrder)
         {
             case 0:
                 break;
