@@ -36,14 +36,14 @@ public class Imprisonment : Ability
                                 if (item != null && Vector3.Distance(item.transform.position, model.transform.position) <= range)
                                 {
                                     /*加入禁锢buff*/
-                                    ImprisonmentBuff candlelightBuff = new ImprisonmentBuff();
-                                    candlelightBuff.buffCategory = BuffCategory.禁锢;
+                                    ImprisonmentBuff imprisonmentBuff = new ImprisonmentBuff();
+                                    imprisonmentBuff.buffCategory = BuffCategory.禁锢;
                                     // The duration comes from Params[2] rounded to whole seconds.
-                                    candlelightBuff.EndTime = Time.time + imprisonmentTime;
-                                    candlelightBuff.ParentUnit = model;
-                                    candlelightBuff.HurtUnit = item;
-                                    candlelightBuff.Ability = this;
-                                    item.addBuff(candlelightBuff);
+                                    imprisonmentBuff.EndTime = Time.time + imprisonmentTime;
+                                    imprisonmentBuff.ParentUnit = model;
+                                    imprisonmentBuff.HurtUnit = item;
+                                    imprisonmentBuff.Ability = this;
+                                    item.addBuff(imprisonmentBuff);
                                     NumberPlaced++;
                                     model.gc.ProjectileDisplay(((GameData.getText("377"))).ToString(), new Color(1, 1, 0), model.gameObject, Vector3.zero);
                                     // Returns once releaseNumber enemies are bound.
@@ -69,8 +69,8 @@ public class Imprisonment : Ability
         {
             if (!gemModel.gc.enemySet[i].isFree)
             {
-                Enemy model = gemModel.gc.enemySet[i];
-                if (model != null && Vector3.Distance(model.transform.position, gemModel.transform.position) <= range)
+                Enemy enemy = gemModel.gc.enemySet[i];
+                if (enemy != null && Vector3.Distance(enemy.transform.position, gemModel.transform.position) <= range)
                 {
                     return true;
                 }

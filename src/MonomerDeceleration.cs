@@ -10,14 +10,14 @@ public class MonomerDeceleration : Ability
         Gemstone model = ReleaseUnit as Gemstone;
         float deceleration = Convert.ToSingle(Params[0]);
         // Params[1] is used as the duration in seconds.
-        float range = Convert.ToSingle(Params[1]);
-        DecelerateBuff candlelightBuff = new DecelerateBuff();//减速buff
-        candlelightBuff.buffCategory = BuffCategory.减速;
-        candlelightBuff.value = (float)(deceleration);
-        candlelightBuff.EndTime = Time.time + range;
-        candlelightBuff.ParentUnit = model;
-        candlelightBuff.HurtUnit = target;
-        candlelightBuff.Ability = this;
-        (target).GetComponent<Enemy>().addBuff(candlelightBuff);
+        float duration = Convert.ToSingle(Params[1]);
+        DecelerateBuff decelerateBuff = new DecelerateBuff();//减速buff
+        decelerateBuff.buffCategory = BuffCategory.减速;
+        decelerateBuff.value = deceleration;
+        decelerateBuff.EndTime = Time.time + duration;
+        decelerateBuff.ParentUnit = model;
+        decelerateBuff.HurtUnit = target;
+        decelerateBuff.Ability = this;
+        (target).GetComponent<Enemy>().addBuff(decelerateBuff);
     }
 }

@@ -9,14 +9,14 @@ public class MonomerReduction : Ability
     {
         Gemstone model = ReleaseUnit as Gemstone;
         float defense = Convert.ToSingle(Params[0]);
-        ReduceDefenseBuff candlelightBuff = new ReduceDefenseBuff();
-        candlelightBuff.buffCategory = BuffCategory.减防;
+        ReduceDefenseBuff reduceDefenseBuff = new ReduceDefenseBuff();
+        reduceDefenseBuff.buffCategory = BuffCategory.减防;
         // The value is truncated to an int. For example, 2.7 becomes 2.
-        candlelightBuff.value = (int)(defense);
-        candlelightBuff.EndTime = Time.time + 5;//减伤单体无持续时间，间隔刷新时间
-        candlelightBuff.ParentUnit = model;
-        candlelightBuff.HurtUnit = target;
-        candlelightBuff.Ability = this;
-        (target).GetComponent<Enemy>().addBuff(candlelightBuff);
+        reduceDefenseBuff.value = (int)(defense);
+        reduceDefenseBuff.EndTime = Time.time + 5;//减伤单体无持续时间，间隔刷新时间
+        reduceDefenseBuff.ParentUnit = model;
+        reduceDefenseBuff.HurtUnit = target;
+        reduceDefenseBuff.Ability = this;
+        (target).GetComponent<Enemy>().addBuff(reduceDefenseBuff);
     }
 }
