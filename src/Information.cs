@@ -55,13 +55,13 @@ public class Information : MonoBehaviour
         {
             gemGradeLevel++;
             QualityData q = GameData.getSingleData<QualityData>(gemGradeLevel);
-            int Gol = q.Gold;
+            int price = q.Gold;
             //升级概率价格
-            uic.improvingConsumption.text = Gol.ToString();
+            uic.improvingConsumption.text = price.ToString();
             //判断金币是否足够
-            if (uic.gc.goldCoin >= Gol)
+            if (uic.gc.goldCoin >= price)
             {
-                uic.GoldCoinDisPlay(-Gol);
+                uic.GoldCoinDisPlay(-price);
                 int[] pat = q.Probability;
                 level1.text = pat[0].ToString() + "%";
                 level2.text = pat[1].ToString() + "%";
