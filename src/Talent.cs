@@ -133,7 +133,7 @@ public class Talent : MonoBehaviour
         }
         else
         {
-            talentPanel.umc.DisplayTips((string)GameData.getText("301"), 0.0f);
+            talentPanel.umc.DisplayTips(GameData.getText("301"), 0.0f);
         }
     }
 
