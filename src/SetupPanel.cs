@@ -139,7 +139,7 @@ public class SetupPanel : MonoBehaviour
         MusicSwitchDisplay();
         SoundSwitchDisplay();
         panel.gameObject.SetActive(true);
-        switch ((int) GlobalManager.getUserData().Language)
+        switch (GlobalManager.getUserData().Language)
         {
             case 0:
                 languageText.text = "English";
@@ -346,14 +346,14 @@ public class SetupPanel : MonoBehaviour
 
         GlobalManager.saveUserData(u);
 
-        I18NText[] ll = FindObjectsOfType<I18NText>();
+        I18NText[] texts = FindObjectsOfType<I18NText>();
         panel.gameObject.SetActive(false);
 
-        if (ll != null && ll.Length != 0)
+        if (texts != null && texts.Length != 0)
         {
-            foreach (I18NText l in ll)
+            foreach (I18NText text in texts)
             {
-                l.Reset();
+                text.Reset();
             }
         }
 
