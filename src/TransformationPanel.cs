@@ -54,27 +54,27 @@ public class TransformationPanel : MonoBehaviour
         List<GemData> gemDatas = GameData.getAllData<GemData>();//读取宝石表
         TransformationData transformationData = GameData.getSingleData<TransformationData>(gemleveID);//传入gemLevID,读取变换表
 
-        Sprite ska = null;//寻找贴图
+        Sprite icon = null;//寻找贴图
 
         // An empty DataInformation leaves the panel with no options.
         for (int i = 0; i < transformationData.DataInformation.Length; i++)
         {
             GemData gemData = GameData.getSingleData<GemData>(transformationData.DataInformation[i]);//读取出宝石对应指定位置的表格
 
-            ConversionPresupposition cp1 = Instantiate(cp, content.transform.position, Quaternion.identity);//生成
-            cp1.transform.SetParent(content.transform, false);//设置父对象
+            ConversionPresupposition option = Instantiate(cp, content.transform.position, Quaternion.identity);//生成
+            option.transform.SetParent(content.transform, false);//设置父对象
 
             // First throws when no icon's name equals gemData.Address, so every Address in the gem
             // table needs a matching sprite in gemIcons.
-            ska = gc.uic.gemIcons.First(a => a.name == gemData.Address);//按名字查找对应贴图
-            if (ska != null)
+            icon = gc.uic.gemIcons.First(a => a.name == gemData.Address);//按名字查找对应贴图
+            if (icon != null)
             {
-                cp1.gemIcon.sprite = ska;
+                option.gemIcon.sprite = icon;
             }
-            cp1.gemName.text = "[" + gemData.Code + "]" + gemData.Title;
-            cp1.tfp = this;
-            cp1.gdID = gemData.ID;
-            cps.Add(cp1);
+            option.gemName.text = "[" + gemData.Code + "]" + gemData.Title;
+            option.tfp = this;
+            option.gdID = gemData.ID;
+            cps.Add(option);
         }
     }
 
@@ -100,8 +100,8 @@ public class TransformationPanel : MonoBehaviour
     {
         UserData u = GlobalManager.getUserData();
         // Places the new gem on the same groundCurrent tile that RemoveGems clears.
-        Gemstone gemstone1 = gc.LocationGeneratesGemstones(id, GemstoneController.groundCurrent);
-        gc.gemstone.Add(gemstone1);
+        Gemstone newGemstone = gc.LocationGeneratesGemstones(id, GemstoneController.groundCurrent);
+        gc.gemstone.Add(newGemstone);
         gc.GuidancePreset(gc.uic.lines[0]);
         gc.RefreshGemstoneStatus(u.ISBuyingSlates);
     }
