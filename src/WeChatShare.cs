@@ -74,9 +74,9 @@ public class WeChatShare : MonoBehaviour
             byte[] imageBytes = tex.EncodeToPNG();
 
             //压缩过程
-            Texture2D skip = ScaleTexture(tex, 100, 100);
-            byte[] skipTexture = skip.EncodeToPNG();
-            Destroy(skip);
+            Texture2D thumbnail = ScaleTexture(tex, 100, 100);
+            byte[] thumbnailBytes = thumbnail.EncodeToPNG();
+            Destroy(thumbnail);
             Destroy(tex);
 
             //调用安卓的方法
@@ -104,7 +104,7 @@ public class WeChatShare : MonoBehaviour
         {
             // px walks the target row by row; px / targetWidth is integer division, so it gives
             // the row.
-            rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * ((float)Mathf.Floor(px / targetWidth)));
+            rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * (Mathf.Floor(px / targetWidth)));
         }
         result.SetPixels(rpixels, 0);
         result.Apply();
