@@ -39,7 +39,7 @@ public class WelfarePanel : MonoBehaviour
 
     public Image welfareTipsImage;//福利页面中的小红点
 
-    private int disIDC;//可使用宽度的关卡数
+    private int visibleImageCount;//可使用宽度的关卡数
 
     private int drawType;//抽奖的类型：0=钻石、1=绿叶币
     private int drawCount;//抽奖的数量
@@ -184,7 +184,7 @@ public class WelfarePanel : MonoBehaviour
             wefareMasks[4].SetActive(true);
         }
 
-        disIDC = 0;
+        visibleImageCount = 0;
         // Offline status overrides the limit panel shown above.
         if (Application.internetReachability == NetworkReachability.NotReachable)//没有相连接上网络
         {
@@ -199,9 +199,9 @@ public class WelfarePanel : MonoBehaviour
         for (int i = 0; i < wefareImgs.Count; i++)
         {
             if (wefareImgs[i].activeInHierarchy)
-                disIDC++;
+                visibleImageCount++;
         }
-        content.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, disIDC * 123.5f);
+        content.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, visibleImageCount * 123.5f);
 
         RefreshDisplay();
     }
@@ -310,38 +310,38 @@ public class WelfarePanel : MonoBehaviour
         // The int overload excludes the max, giving 201 outcomes from 0 to 200. The bands hold 51,
         // 50, 35, 35, 10, 10, 5 and 5 values, so 10 diamonds comes up about 25% of the time and
         // 300 leaf coins about 2.5%.
-        int ocountDrawCount = Random.Range(0, 201);
-        if (ocountDrawCount <= 50)//0,50
+        int roll = Random.Range(0, 201);
+        if (roll <= 50)//0,50
         {
             drawType = 0;
             drawCount = 10;//10钻石
         }
-        else if (ocountDrawCount <= 100)
+        else if (roll <= 100)
         {
             drawType = 1;
             drawCount = 30;//30绿叶币
         }
-        else if (ocountDrawCount <= 135)
+        else if (roll <= 135)
         {
             drawType = 0;
             drawCount = 20;//20钻石
         }
-        else if (ocountDrawCount <= 170)
+        else if (roll <= 170)
         {
             drawType = 1;
             drawCount = 60;//60绿叶币
         }
-        else if (ocountDrawCount <= 180)
+        else if (roll <= 180)
         {
             drawType = 0;
             drawCount = 50;//50钻石
         }
-        else if (ocountDrawCount <= 190)
+        else if (roll <= 190)
         {
             drawType = 1;
             drawCount = 150;//150绿叶币
         }
-        else if (ocountDrawCount <= 195)
+        else if (roll <= 195)
         {
             drawType = 0;
             drawCount = 100;//100钻石
