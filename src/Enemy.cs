@@ -241,7 +241,7 @@ public class Enemy : Unit
         // Attack falls as health falls. The threshold is stored at 0.8 of the current loss, so the
         // next update needs further damage. For example, at half health it sets hpRate to 0.4 and
         // cuts the remaining attack by 40%.
-        var hpr = 1 - (float)Life / (float)LifeBase;
+        var hpr = 1 - (float)Life / LifeBase;
         if (Life > 0 && hpr >= hpRate)
         {
             hpRate = hpr * 0.8f;
