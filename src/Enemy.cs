@@ -145,11 +145,11 @@ public class Enemy : Unit
         {
             AudioUtils.PlayAudio(ClickMethod.onlyClickMethod.dieSource, ClickMethod.onlyClickMethod.cuttingAudios[7]);
             gc.uic.enemf.MonsterNumber();
-            var random = GlobalManager.getUserData();
+            var userData = GlobalManager.getUserData();
             // Gold is multiplied by 1 plus the talent bonus. For example, gold 10 with a bonus of
             // 0.5 gives 15.
-            gc.uic.GoldCoinDisPlay((int)(gold * (1 + random.talentsAdd[3])));
-            gc.ProjectileDisplayGold("+" + (int)(gold * (1 + random.talentsAdd[3])), new Color32(200, 176, 0, 255), null, transform.position);
+            gc.uic.GoldCoinDisPlay((int)(gold * (1 + userData.talentsAdd[3])));
+            gc.ProjectileDisplayGold("+" + (int)(gold * (1 + userData.talentsAdd[3])), new Color32(200, 176, 0, 255), null, transform.position);
             gc.enemySet.Remove(this);
             if (sign != null)
             {
@@ -201,10 +201,10 @@ public class Enemy : Unit
     }
     public void SceneInceaseAttack()
     {
-        var random = GlobalManager.getUserData();
-        if (random.talentsAdd[20] != 0)
+        var userData = GlobalManager.getUserData();
+        if (userData.talentsAdd[20] != 0)
         {
-            AttackForeAddScen = (int)(AttackForceBase * random.talentsAdd[20]);
+            AttackForeAddScen = (int)(AttackForceBase * userData.talentsAdd[20]);
         }
         else
         {
@@ -241,7 +241,7 @@ public class Enemy : Unit
         // Attack falls as health falls. The threshold is stored at 0.8 of the current loss, so the
         // next update needs further damage. For example, at half health it sets hpRate to 0.4 and
         // cuts the remaining attack by 40%.
-        var hpr = 1 - (float)Life / (float)LifeBase;
+        var hpr = 1 - (float)Life / LifeBase;
         if (Life > 0 && hpr >= hpRate)
         {
             hpRate = hpr * 0.8f;
