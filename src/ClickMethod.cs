@@ -543,17 +543,17 @@ public class ClickMethod : MonoBehaviour
 
                 if (Input.GetMouseButton(0))
                 {
-                    bool boolt = false;
+                    bool pointerOffUI = false;
                     if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
                     {
-                        boolt = !EventSystem.current.IsPointerOverGameObject();
+                        pointerOffUI = !EventSystem.current.IsPointerOverGameObject();
                     }
                     else
                     {
-                        boolt = !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+                        pointerOffUI = !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
                     }
 
-                    if (boolt)
+                    if (pointerOffUI)
                     {
                         if (Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0)
                         {
@@ -579,16 +579,16 @@ public class ClickMethod : MonoBehaviour
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                bool boolt = false;
+                bool pointerOffUI = false;
                 if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
                 {
-                    boolt = !EventSystem.current.IsPointerOverGameObject();
+                    pointerOffUI = !EventSystem.current.IsPointerOverGameObject();
                 }
                 else
                 {
-                    boolt = !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+                    pointerOffUI = !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
                 }
-                if (boolt)
+                if (pointerOffUI)
                 {
                     if (Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0)
                     {
@@ -960,16 +960,16 @@ public class ClickMethod : MonoBehaviour
             {
                 if (Input.GetTouch(1).phase == TouchPhase.Moved)
                 {
-                    Vector2 newL = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
-                    if (newL.x!=0||newL.y!=0)
+                    Vector2 axisDelta = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
+                    if (axisDelta.x!=0||axisDelta.y!=0)
                     {
                         isClickBUtton = false;
-                        rotationBaseNumber += newL;
+                        rotationBaseNumber += axisDelta;
                         // Rotation is applied only while the accumulated x stays strictly inside 0
                         // to UpperBoundRotation.x. Leaving the y range snaps the whole base to the
                         // upper bound.
                         if (rotationBaseNumber.x < UpperBoundRotation.x && rotationBaseNumber.x > 0)
-                            TransverseCamera(newL.x);
+                            TransverseCamera(axisDelta.x);
                         else
                         {
                             if (!(rotationBaseNumber.y < UpperBoundRotation.y) || !(rotationBaseNumber.y > 0))
@@ -997,12 +997,12 @@ public class ClickMethod : MonoBehaviour
             lateralRotation = rotationBaseNumber.x;
             longitudinalRotation = rotationBaseNumber.y;
 
-            Vector2 child = (Input.GetTouch(0).position + Input.GetTouch(1).position) / 2;
+            Vector2 midpoint = (Input.GetTouch(0).position + Input.GetTouch(1).position) / 2;
 
             // lastPos keeps the previous midpoint between calls. On the first two-finger frame it
             // still holds a stale value, so the first delta can be large before clamping.
-            Vector2 second = child - lastPos;
-            lateralRotation += second.x;
+            Vector2 delta = midpoint - lastPos;
+            lateralRotation += delta.x;
             // Both rotation angles are clamped to 0 through UpperBoundRotation before being stored
             // back in rotationBaseNumber.
             if (lateralRotation > UpperBoundRotation.x)
@@ -1014,7 +1014,7 @@ public class ClickMethod : MonoBehaviour
                 lateralRotation = 0;
             }
 
-            longitudinalRotation += second.y;
+            longitudinalRotation += delta.y;
             if (longitudinalRotation > UpperBoundRotation.y)
             {
                 longitudinalRotation = UpperBoundRotation.y;
@@ -1028,7 +1028,7 @@ public class ClickMethod : MonoBehaviour
 
             TransverseCamera(lateralRotation);
             rotationBaseNumber = new Vector2(lateralRotation, longitudinalRotation);
-            lastPos = child;
+            lastPos = midpoint;
         }
 
     }
@@ -1109,7 +1109,7 @@ public class ClickMethod : MonoBehaviour
    
     //宝石闪烁
     [System.NonSerialized]
-    List<GameObject> abs = new List<GameObject>();
+    List<GameObject> twinkleObjects = new List<GameObject>();
     bool openTwinkle = true;
     float itemTwinkle = 0.7f;
 
@@ -1119,9 +1119,9 @@ public class ClickMethod : MonoBehaviour
         // Before switching targets, every object from the previous selection is shown again;
         // otherwise a gem caught in its hidden phase would stay invisible after the selection
         // moves.
-        if (abs.Count > 0)
+        if (twinkleObjects.Count > 0)
         {
-            foreach (var ag in abs)
+            foreach (var ag in twinkleObjects)
             {
                 if (ag != null)
                 {
@@ -1129,7 +1129,7 @@ public class ClickMethod : MonoBehaviour
                 }
             }
         }
-        abs.Clear();
+        twinkleObjects.Clear();
         // A gem with more than one child blinks through the children of its Gemstone.ab object;
         // otherwise the whole gem object is toggled. floor.gem must be non-null here, so callers
         // pass only floors that hold a gem or a wall.
@@ -1137,19 +1137,19 @@ public class ClickMethod : MonoBehaviour
         {
             for (int i = 0; i < floor.gem.GetComponent<Gemstone>().ab.transform.childCount; i++)
             {
-                abs.Add(floor.gem.GetComponent<Gemstone>().ab.transform.GetChild(i).gameObject);
+                twinkleObjects.Add(floor.gem.GetComponent<Gemstone>().ab.transform.GetChild(i).gameObject);
             }
         }
         else
         {
-            abs.Add(floor.gem.transform.gameObject);
+            twinkleObjects.Add(floor.gem.transform.gameObject);
         }
     }
 
     bool stopTwinkle;
     public void GemTwinkle()
     {
-        if (abs.Count > 0)
+        if (twinkleObjects.Count > 0)
         {
             if (gemTwinkle)
             {
@@ -1161,7 +1161,7 @@ public class ClickMethod : MonoBehaviour
                 itemTwinkle += Time.deltaTime;
                 if (itemTwinkle > 0.7f && openTwinkle)
                 {
-                    foreach (var ag in abs)
+                    foreach (var ag in twinkleObjects)
                     {
                         if (ag != null)
                         {
@@ -1173,7 +1173,7 @@ public class ClickMethod : MonoBehaviour
                 }
                 if (itemTwinkle > 0.7f && !openTwinkle)
                 {
-                    foreach (var ag in abs)
+                    foreach (var ag in twinkleObjects)
                     {
                         if (ag != null)
                         {
@@ -1190,9 +1190,9 @@ public class ClickMethod : MonoBehaviour
                 // blinked object visible instead of frozen in whichever phase it was in.
                 if (stopTwinkle)
                 {
-                    if (abs.Count > 0)
+                    if (twinkleObjects.Count > 0)
                     {
-                        foreach (var ag in abs)
+                        foreach (var ag in twinkleObjects)
                         {
                             if (ag != null)
                             {
