@@ -112,8 +112,7 @@ public class CanvasUI : MonoBehaviour
 
         // modifLabyrinthID must be a valid index into LabyrinthDataS. The current name of the maze
         // being edited is shown.
-        string a = userData.LabyrinthDataS[GlobalManager.modifLabyrinthID].name;
-        displayMazeName.text = a;
+        displayMazeName.text = userData.LabyrinthDataS[GlobalManager.modifLabyrinthID].name;
     }
 
 
@@ -179,13 +178,13 @@ public class CanvasUI : MonoBehaviour
 
     }
 
-    public void DisplayTips(string aa)
+    public void DisplayTips(string tipText)
     {
         // Each call creates a new Tips under this canvas. Passing false keeps its UI layout
         // relative to the canvas.
         Tips tips = Instantiate(this.tips);
         tips.transform.SetParent(transform, false);
-        tips.tips = aa;
+        tips.tips = tipText;
         tips.isMove = true;
 
     }
