@@ -39,15 +39,15 @@ public class CreateGrid : MonoBehaviour
                 // checkerboard.
                 if (ID % 2 == 0)
                 {
-                    GameObject gs1 = Instantiate(gridMapA, transform);
-                    gs1.transform.parent = g.transform;
-                    gs1.transform.localPosition = new Vector3(0f, -0.49f, 0);
+                    GameObject gridMap = Instantiate(gridMapA, transform);
+                    gridMap.transform.parent = g.transform;
+                    gridMap.transform.localPosition = new Vector3(0f, -0.49f, 0);
                 }
                 else
                 {
-                    GameObject gs1 = Instantiate(gridMapB, transform);
-                    gs1.transform.parent = g.transform;
-                    gs1.transform.localPosition = new Vector3(0f, -0.49f, 0);
+                    GameObject gridMap = Instantiate(gridMapB, transform);
+                    gridMap.transform.parent = g.transform;
+                    gridMap.transform.localPosition = new Vector3(0f, -0.49f, 0);
                 }
             }
         }
