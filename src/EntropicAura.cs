@@ -15,14 +15,14 @@ public class EntropicAura : Ability
         {
             if (Vector3.Distance(item.transform.position, model.transform.position) <= attackRange)
             {
-                DecelerateBuff candlelightBuff = new DecelerateBuff();//减速buff
-                candlelightBuff.buffCategory = BuffCategory.减速;
-                candlelightBuff.value = (float)(deceleration);
-                candlelightBuff.EndTime = Time.time + 0.5f;
-                candlelightBuff.ParentUnit = model;
-                candlelightBuff.HurtUnit = item;
-                candlelightBuff.Ability = this;
-                item.GetComponent<Enemy>().addBuff(candlelightBuff);
+                DecelerateBuff decelerateBuff = new DecelerateBuff();//减速buff
+                decelerateBuff.buffCategory = BuffCategory.减速;
+                decelerateBuff.value = deceleration;
+                decelerateBuff.EndTime = Time.time + 0.5f;
+                decelerateBuff.ParentUnit = model;
+                decelerateBuff.HurtUnit = item;
+                decelerateBuff.Ability = this;
+                item.GetComponent<Enemy>().addBuff(decelerateBuff);
             }
         }
     }
