@@ -71,8 +71,8 @@ public class EnemyWave : MonoBehaviour
     public void Wavenumber() 
     {
         gc.MonsterSpecies(gc.wave);
-        var ps = GameData.getSingleData<EnemyNameData>(gc.currentEnemyID);
-        string str = ps.EnemyName;
+        var enemyNameData = GameData.getSingleData<EnemyNameData>(gc.currentEnemyID);
+        string str = enemyNameData.EnemyName;
         monsterDisplay.text = GameData.getText("208") + gc.wave.ToString() + " " + str;
         monsterNumber.value = 1;
     }
@@ -84,8 +84,8 @@ public class EnemyWave : MonoBehaviour
         // empty.
         if (gc.currentEnemyID>0)
         {
-            var ps = GameData.getSingleData<EnemyNameData>(gc.currentEnemyID);
-            str = ps.EnemyName;
+            var enemyNameData = GameData.getSingleData<EnemyNameData>(gc.currentEnemyID);
+            str = enemyNameData.EnemyName;
         }
         monsterDisplay.text = GameData.getText("208") + gc.wave.ToString() + " " + str;
         currentMosterNUmber = gc.enmNumber;
@@ -101,7 +101,7 @@ public class EnemyWave : MonoBehaviour
     public void MonsterNumber() 
     {
         currentMosterNUmber--;
-        monsterNumber.value = (float)currentMosterNUmber / (float)currentMosterNUmberBase;
+        monsterNumber.value = (float)currentMosterNUmber / currentMosterNUmberBase;
     }
 
     // Update is called once per frame
