@@ -242,10 +242,10 @@ public class FailureInterface : MonoBehaviour
     IEnumerator RefreshTime()
     {
         //每天刷新
-        int tempTime = System.Convert.ToInt32(System.DateTime.Now.ToString("yyyyMMdd"));
+        int today = System.Convert.ToInt32(System.DateTime.Now.ToString("yyyyMMdd"));
         // The date is compared as a yyyyMMdd integer, so a later day is always numerically
         // greater. This refresh runs at most once per day per welfareTime.
-        if (GlobalManager.welfareTime < tempTime)
+        if (GlobalManager.welfareTime < today)
         {
            
             var user = GlobalManager.getUserData();
