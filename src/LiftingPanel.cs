@@ -22,7 +22,7 @@ public class LiftingPanel : MonoBehaviour
         List<GemProbabilityModelData> gemProbabilityModelDatas = GameData.getAllData<GemProbabilityModelData>();
         List<GemData> GemDatas = GameData.getAllData<GemData>();
         UserData userData = GlobalManager.getUserData();
-        int goalth = 0;
+        int rowCount = 0;
         Sprite spr;
         foreach (GemCategoryData gcd in gemCategoryDatas)
         {
@@ -71,12 +71,12 @@ public class LiftingPanel : MonoBehaviour
                         pro.gemGroud.text = GroudValue.ToString();
                     }
                     Probabilitys.Add(pro);
-                    goalth++;
+                    rowCount++;
                 }
             }
         }
         // Rows are 130 high plus 40 padding, so 18 rows make content 2380 tall.
-        content.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, goalth * 130 + 40);
+        content.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, rowCount * 130 + 40);
     }
     //关闭精炼面板
     public void ClossPanel()
