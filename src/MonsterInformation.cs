@@ -50,33 +50,33 @@ public class MonsterInformation : MonoBehaviour
 
             // Current minus base defence. A positive gap shows a green "+n", a negative one shows
             // in red with its own minus sign. For example, 12 against a base of 10 shows "10+2".
-            int ae = enem.Defense - enem.DefenseBase;
-            if (ae > 0)
+            int defenseGap = enem.Defense - enem.DefenseBase;
+            if (defenseGap > 0)
             {
-                defense.text = enem.DefenseBase.ToString("f0") + "<color=#00FF00>+" + ae.ToString("f0") + "</color>";
+                defense.text = enem.DefenseBase.ToString("f0") + "<color=#00FF00>+" + defenseGap.ToString("f0") + "</color>";
             }
-            else if (ae == 0)
+            else if (defenseGap == 0)
             {
                 defense.text = enem.DefenseBase.ToString("f0");
             }
             else
             {
 
-                defense.text = enem.DefenseBase.ToString("f0") + "<color=#FF0000>" + ae.ToString("f0") + "</color>";
+                defense.text = enem.DefenseBase.ToString("f0") + "<color=#FF0000>" + defenseGap.ToString("f0") + "</color>";
             }
-            int ab = enem.MoveSpeed - enem.MoveSpeedBase;
-            if (ab > 0)
+            int speedGap = enem.MoveSpeed - enem.MoveSpeedBase;
+            if (speedGap > 0)
             {
-                speed.text = enem.MoveSpeedBase.ToString("f0") + "<color=#00FF00>+" + ab.ToString("f0") + "</color>";
+                speed.text = enem.MoveSpeedBase.ToString("f0") + "<color=#00FF00>+" + speedGap.ToString("f0") + "</color>";
             }
-            else if (ab == 0)
+            else if (speedGap == 0)
             {
                 speed.text = enem.MoveSpeedBase.ToString("f0");
             }
             else
             {
 
-                speed.text = enem.MoveSpeedBase.ToString("f0") + "<color=#FF0000>" + ab.ToString("f0") + "</color>";
+                speed.text = enem.MoveSpeedBase.ToString("f0") + "<color=#FF0000>" + speedGap.ToString("f0") + "</color>";
             }
 
             gold.text = enem.gold.ToString();
