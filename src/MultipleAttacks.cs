@@ -7,8 +7,8 @@ public class MultipleAttacks : Ability
     public override void Executive()
     {
         Gemstone model =ReleaseUnit as Gemstone;
-        float releaseChance = Convert.ToSingle(Params[0]);
+        float attackCount = Convert.ToSingle(Params[0]);
         // Truncates Params[0] to a whole attack count. For example, 2.9 gives 2.
-        model.AttackCountBase = (int)releaseChance;
+        model.AttackCountBase = (int)attackCount;
     }
 }
