@@ -133,7 +133,7 @@ public class RecordPanel : MonoBehaviour
         AsyncEventHandler handler = updateData;
         currentRank = RankColumn + RankCycle;
         //进行异步调用
-        IAsyncResult result = handler.BeginInvoke(UserId, GameId, RankColumn, RankCycle, null, null);
+        handler.BeginInvoke(UserId, GameId, RankColumn, RankCycle, null, null);
     }
     /// <summary>
     /// 加载数据
@@ -393,15 +393,15 @@ public class RecordPanel : MonoBehaviour
     {
         //获取UserData
         UserData userData = GlobalManager.getUserData();
-        List<RecordContent> rc = new List<RecordContent>();
-        RecordContent _re = new RecordContent();
+        List<RecordContent> records = new List<RecordContent>();
+        RecordContent record = new RecordContent();
         //把原来的赋值给一个加进去的list
-        rc = userData.RecordS;
-        _re.rexordTime = time;
-        _re.rexordWave = wave;
-        rc.Add(_re);
+        records = userData.RecordS;
+        record.rexordTime = time;
+        record.rexordWave = wave;
+        records.Add(record);
         //对欲排行榜进行排序
-        userData.RecordS = SortReccords(rc);
+        userData.RecordS = SortReccords(records);
         //保存数据
         GlobalManager.saveUserData(userData);
     }
