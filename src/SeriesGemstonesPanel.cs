@@ -36,49 +36,49 @@ public class SeriesGemstonesPanel : MonoBehaviour
             serIDs.Add(gc.serGemIDs[ser,j]);
         }
 
-        string Names = Data.GemSeriesName + ":";
+        string text = Data.GemSeriesName + ":";
         //名字的判定
         int colorCount = 0;
         for (int i =0; i< Data.SeriesGemIDs.Length;i++)
         {
             if(serIDs.Contains(Data.SeriesGemIDs[i]))
             {
-                Names = Names + "<color=#FF5A39>" + Data.SeriesGemCodes[i] + "</color>";
+                text = text + "<color=#FF5A39>" + Data.SeriesGemCodes[i] + "</color>";
                 ++colorCount;
             }
             else
             {
-                Names = Names + Data.SeriesGemCodes[i];
+                text = text + Data.SeriesGemCodes[i];
             }
             if(i<Data.SeriesGemIDs.Length-1)
             {
-                Names = Names + ",";
+                text = text + ",";
             }
         }
-        name.text = Names;
+        name.text = text;
         //数量的判定
         if (colorCount < 4)
         {
-            Names = GameData.getText("295") + "<color=#FF5A39>" + colorCount + "</color>" + "/4";
+            text = GameData.getText("295") + "<color=#FF5A39>" + colorCount + "</color>" + "/4";
         }
         // At four or more the target becomes eight, so five stones show "5/8".
         if (colorCount >=4)
         {
-            Names = GameData.getText("295")+ "<color=#FF5A39>" + colorCount + "</color>" + "/8";
+            text = GameData.getText("295")+ "<color=#FF5A39>" + colorCount + "</color>" + "/8";
         }
-        number.text = Names;
+        number.text = text;
         //信息判定
-        Names = GameData.getText("296") + GameData.getText("294");
+        text = GameData.getText("296") + GameData.getText("294");
         if(colorCount>=4)
         {
-            Names = GameData.getText("296")+string.Format(GameData.getText("291"), Data.SeriesHurt[0] * 100f);
+            text = GameData.getText("296")+string.Format(GameData.getText("291"), Data.SeriesHurt[0] * 100f);
         }
         // Eight stones replace the four-stone text; only one bonus line shows.
         if(colorCount>= 8)
         {
-            Names = GameData.getText("296") + string.Format(GameData.getText("293"), Data.ALLHurt[1] * 100f);
+            text = GameData.getText("296") + string.Format(GameData.getText("293"), Data.ALLHurt[1] * 100f);
         }
-        infor.text = Names;
+        infor.text = text;
     }
     public void SeriesRefreshData()
     {
