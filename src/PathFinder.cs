@@ -71,38 +71,38 @@ public class PathFinder
 
             List<Element> childs = current.getChild(set, end);
 
-            foreach (Element temp in childs)
+            foreach (Element child in childs)
             {
 
-                float f = temp.CurrentG + temp.H;
+                float f = child.CurrentG + child.H;
 
-                bool inc = inClose(temp);
+                bool inc = inClose(child);
 
                 if (!inc)
                 {
 
-                    bool ino = inOpen(temp);
+                    bool ino = inOpen(child);
 
                     if (!ino && !inc)
                     {
 
-                        temp.F = f;
+                        child.F = f;
 
-                        temp.parent = current;
+                        child.parent = current;
 
-                        temp.G = temp.CurrentG;
+                        child.G = child.CurrentG;
 
-                        open.Add(temp);
+                        open.Add(child);
 
                     }
-                    else if (ino && f < temp.F)
+                    else if (ino && f < child.F)
                     {
 
-                        temp.F = f;
+                        child.F = f;
 
-                        temp.G = temp.CurrentG;
+                        child.G = child.CurrentG;
 
-                        temp.parent = current;
+                        child.parent = current;
                     }
                 }
 
