@@ -10,12 +10,12 @@ public class SacrificeBuff : Buff
 
     public override void removeFrom(Unit unit)
     {
-        Enemy m_enemy = unit.GetComponent<Enemy>();
+        Enemy enemy = unit.GetComponent<Enemy>();
         // The tint is cleared only if it is still red, so a tint set later by another buff is
         // kept.
-        if (m_enemy.enemymodel.GetComponent<Renderer>().material.GetColor("_MainColor") == Color.red)
+        if (enemy.enemymodel.GetComponent<Renderer>().material.GetColor("_MainColor") == Color.red)
         {
-            m_enemy.enemymodel.GetComponent<Renderer>().material.SetColor("_MainColor", Color.white);
+            enemy.enemymodel.GetComponent<Renderer>().material.SetColor("_MainColor", Color.white);
         }
     }
 }

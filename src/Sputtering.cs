@@ -16,16 +16,16 @@ public class Sputtering : Ability
         gemModel.gc.ImplementEffects(target.transform, Range);
         for (int i = 0; i < gemModel.gc.enemySet.Count; i++)
         {
-            Enemy m_enemy = gemModel.gc.enemySet[i];
-            if (m_enemy != null && Vector3.Distance(m_enemy.transform.position, target.transform.position) <= Range && m_enemy != target && m_enemy.Life>0)
+            Enemy enemy = gemModel.gc.enemySet[i];
+            if (enemy != null && Vector3.Distance(enemy.transform.position, target.transform.position) <= Range && enemy != target && enemy.Life>0)
             {
-                m_enemy.physicsAttack((int)(HarmProportion * gemModel.AttackForce), gemModel);
+                enemy.physicsAttack((int)(HarmProportion * gemModel.AttackForce), gemModel);
 
-                if (m_enemy != null)
+                if (enemy != null)
                 {
                     // Steps back when the hit kills or destroys the enemy, relying on its removal
                     // from enemySet so the next enemy is not skipped.
-                    if (m_enemy.Life <= 0)
+                    if (enemy.Life <= 0)
                     {
                         i--;
                     }
