@@ -214,11 +214,10 @@ public class Element
 
     //通过坐标点击地块
     public static Element pointInFloor(float x, float y, Element[,] elements, float sWidth, float  sHeight){
-        Element[,] A = elements;
-        int Hb = A.GetUpperBound(0); int Wb = A.GetUpperBound(1);
-        for (int i = A.GetLowerBound(0); i <= Hb; i++) {
-            for (int j = A.GetLowerBound(1); j <= Wb; j++) {
-                Element el = A[i, j];
+        int Hb = elements.GetUpperBound(0); int Wb = elements.GetUpperBound(1);
+        for (int i = elements.GetLowerBound(0); i <= Hb; i++) {
+            for (int j = elements.GetLowerBound(1); j <= Wb; j++) {
+                Element el = elements[i, j];
                 if( x >= el.positionX - sWidth / 2 &&
                     x <= el.positionX + sWidth / 2 &&
                     y >= el.positionY -  sHeight / 2 && 
