@@ -148,7 +148,7 @@ public class RecordPanel : MonoBehaviour
         {
             // If this throws, isDoneLoadData stays false, so Update never clears the loading
             // image.
-            RankListResponse response = ApiManager.List(UserId, GameId, RankColumn, RankCycle, 6, 100);
+            RankListResponse response = ApiManager.List(UserId, GameId, RankColumn, RankCycle, Consts.RANK_VERSION, 100);
             // A reply for a board the player has left (another board or the local records) is dropped.
             if (currentRank != RankColumn + RankCycle) return;
             rlr = response;
