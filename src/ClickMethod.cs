@@ -897,9 +897,9 @@ public class ClickMethod : MonoBehaviour
     {
         if (floor != null)
         {
-            foreach (GameObject par in gc.stoneAggregate)
+            foreach (GameObject stone in gc.stoneAggregate)
             {
-                if (par.transform.parent.GetComponent<Floor>() == floor)
+                if (stone.transform.parent.GetComponent<Floor>() == floor)
                 {
 
                     AddFlicker(floor);
@@ -913,7 +913,7 @@ public class ClickMethod : MonoBehaviour
         else
         {
 
-            foreach (GameObject par in gc.stoneAggregate)
+            foreach (GameObject stone in gc.stoneAggregate)
             {
                 // With floor null, AddFlicker dereferences floor.gem, so this branch only
                 // completes when gc.stoneAggregate is empty.
