@@ -63,9 +63,9 @@ public class CreateGrid : MonoBehaviour
     /// </summary>
     public bool TaFilled(int ID)
     {
-        GridState.PlacementTileState s = GridState.PlacementTileState.Empty;
-        if (ID > 0 && ID < numberGrids.x * (numberGrids.y - 1) && gst[ID].pts == s && gst[ID - 1].pts == s
-           && gst[ID + (int)numberGrids.x - 1].pts == s && gst[ID + (int)numberGrids.x].pts == s)
+        GridState.PlacementTileState empty = GridState.PlacementTileState.Empty;
+        if (ID > 0 && ID < numberGrids.x * (numberGrids.y - 1) && gst[ID].pts == empty && gst[ID - 1].pts == empty
+           && gst[ID + (int)numberGrids.x - 1].pts == empty && gst[ID + (int)numberGrids.x].pts == empty)
         {
             return true;
         }
