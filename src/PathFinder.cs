@@ -76,14 +76,14 @@ public class PathFinder
 
                 float f = child.CurrentG + child.H;
 
-                bool inc = inClose(child);
+                bool isClosed = inClose(child);
 
-                if (!inc)
+                if (!isClosed)
                 {
 
-                    bool ino = inOpen(child);
+                    bool isOpen = inOpen(child);
 
-                    if (!ino && !inc)
+                    if (!isOpen && !isClosed)
                     {
 
                         child.F = f;
@@ -95,7 +95,7 @@ public class PathFinder
                         open.Add(child);
 
                     }
-                    else if (ino && f < child.F)
+                    else if (isOpen && f < child.F)
                     {
 
                         child.F = f;
