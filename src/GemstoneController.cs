@@ -60,9 +60,9 @@ public class GemstoneController : MonoBehaviour
 
     public List<GameObject> groundS = new List<GameObject>(); 
     [System.NonSerialized]
-    public int goldCoin = 400;
+    public int goldCoin = Consts.START_COIN_COUNT;
     [System.NonSerialized]
-    public int baseBloodVolume = 30;
+    public int baseBloodVolume = Consts.BASAL_BLOOD_VOLUME;
     [System.NonSerialized]
     public Vector3 increaseProbability = new Vector3(0, 0, 0);
 
@@ -493,9 +493,9 @@ public class GemstoneController : MonoBehaviour
         var user = GlobalManager.getUserData();
         // Starting gold is 400 plus the Gold talent bonus. RefreshTalentBonus must run first so
         // that bonus is current.
-        goldCoin = (int)user.talentsAdd[(int)GeniusType.Gold] + 400;
+        goldCoin = (int)user.talentsAdd[(int)GeniusType.Gold] + Consts.START_COIN_COUNT;
         this.uic.goldNumber.text = goldCoin.ToString();
-        baseBloodVolume = 30;
+        baseBloodVolume = Consts.BASAL_BLOOD_VOLUME;
         this.uic.baseHp.text = baseBloodVolume.ToString();
         this.placeGround = false;
         this.ReadGemstoneProgressID = 0;
@@ -2071,11 +2071,11 @@ public class GemstoneController : MonoBehaviour
         gemstone.Clear();
         stoneAggregate.Clear();
 
-        baseBloodVolume = 30;
+        baseBloodVolume = Consts.BASAL_BLOOD_VOLUME;
         uic.baseLiftingTimes = 0;
-        goldCoin = (int)userData.talentsAdd[(int)GeniusType.Gold] + 400;
+        goldCoin = (int)userData.talentsAdd[(int)GeniusType.Gold] + Consts.START_COIN_COUNT;
         // Each round gives 5 stones plus the Mobilization talent.
-        numberStones = 5 + (int)userData.talentsAdd[(int)GeniusType.Mobilization];
+        numberStones = Consts.BASE_PLACEMENT_NUMBER + (int)userData.talentsAdd[(int)GeniusType.Mobilization];
         numberStonesBase = numberStones;
 
         uic.goldNumber.text = goldCoin.ToString();
