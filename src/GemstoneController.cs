@@ -989,7 +989,7 @@ public class GemstoneController : MonoBehaviour
         var oldHp = getMonsterLifeSingleValue() * 0.9f;
         // Total HP is 15 x 90% of the single value, scaled by 100/speed. Example: wave 10 (500),
         // speed 100, 16 monsters gives 6750 total and 421 each.
-        var baseHp = 15 * (float)oldHp * ((float)diffratio / (float)moveSpeed);
+        var baseHp = 15 * oldHp * ((float)diffratio / (float)moveSpeed);
         if (monsterMoveCategory == (int)MoveCategory.Land)
         {
             enmHp = (long)baseHp / monsterCount;
@@ -2846,7 +2846,7 @@ public class GemstoneController : MonoBehaviour
                 if (userData.monsterAttributes[6] == this.wave)
                 {
                     enmNumber = (int)userData.monsterAttributes[0];
-                    enmHp = (long)userData.monsterAttributes[1];
+                    enmHp = userData.monsterAttributes[1];
                     enmSpeed = (int)userData.monsterAttributes[2];
                     enmAttack = (int)userData.monsterAttributes[3];
                     enmGold = (int)userData.monsterAttributes[4];
