@@ -167,8 +167,8 @@ public class GemstoneController : MonoBehaviour
     private List<int> towerIds;
     private List<int> ass = new List<int>();
     private int isAss;
-    private float i;
-    private float t;
+    private float spawnTimer;
+    private float spawnDelay;
     [System.NonSerialized]
     public int leng;
     private int ston;
@@ -1173,7 +1173,7 @@ public class GemstoneController : MonoBehaviour
         monster.CampCategory = CampCategory.Enemy;
         monster.UnitIsBoss = this.enmBoss;
         // Alternates fly and ground by the spawn timer field, which is reset to 0 below.
-        if (i % (2) == 0)
+        if (spawnTimer % (2) == 0)
         {
             monster.MoveCategory = MoveCategory.Fly;
         }
@@ -1191,8 +1191,8 @@ public class GemstoneController : MonoBehaviour
         monster.DefenseBase = 10;
         enmNumber--;
         this.enemySet.Add(monster);
-        i = 0f;
-        t = 0f;
+        spawnTimer = 0f;
+        spawnDelay = 0f;
         this.gs = GemstoneController.GameState.出怪中;
     }
 
@@ -1877,9 +1877,9 @@ public class GemstoneController : MonoBehaviour
     {
         // Spawn timer. A fresh threshold from 0.5 to 1.5 s is rolled every frame, and a monster
         // spawns once the time accumulated since the last spawn reaches it.
-        i += Time.deltaTime;
-        t = UnityEngine.Random.Range(0.5f, 1.5f);
-        if (enmNumber > 0 && i >= t)
+        spawnTimer += Time.deltaTime;
+        spawnDelay = UnityEngine.Random.Range(0.5f, 1.5f);
+        if (enmNumber > 0 && spawnTimer >= spawnDelay)
         {
 
             GameObject monsterModel = null;
@@ -1945,8 +1945,8 @@ public class GemstoneController : MonoBehaviour
 
             this.enmNumber--;
             this.enemySet.Add(monster);
-            i = 0f;
-            t = 0f;
+            spawnTimer = 0f;
+            spawnDelay = 0f;
         }
     }
 
