@@ -165,8 +165,8 @@ public class GemstoneController : MonoBehaviour
     [System.NonSerialized]
     public List<TalentGemAdd> talentGem = new List<TalentGemAdd>(); //这一轮对塔的加成
     private List<int> towerIds;
-    private List<int> ass = new List<int>();
-    private int isAss;
+    private List<int> auxiliaryIds = new List<int>();
+    private int auxiliaryCount;
     private float spawnTimer;
     private float spawnDelay;
     [System.NonSerialized]
@@ -1607,16 +1607,16 @@ public class GemstoneController : MonoBehaviour
                     }
                     else
                     {
-                        ass.Clear();
-                        foreach (var assid in towerRec.partsAuxiliaryID)
+                        auxiliaryIds.Clear();
+                        foreach (var auxiliaryId in towerRec.partsAuxiliaryID)
                         {
-                            if (IDs.Contains(assid) && !(ass.Contains(assid)))
+                            if (IDs.Contains(auxiliaryId) && !(auxiliaryIds.Contains(auxiliaryId)))
                             {
-                                ass.Add(assid);
+                                auxiliaryIds.Add(auxiliaryId);
                             }
                         }
 
-                        if (ass.Count != 0)
+                        if (auxiliaryIds.Count != 0)
                         {
                             foreach (var gem in combines)
                             {
@@ -1628,7 +1628,7 @@ public class GemstoneController : MonoBehaviour
                                     towerIds.Clear();
                                     getCombine.Add(gem);
                                     towerIds.Add(gem.ID);
-                                    isAss = (int)StatusType.Off;
+                                    auxiliaryCount = (int)StatusType.Off;
                                     foreach (var gemCombine in combines)
                                     {
 
@@ -1640,11 +1640,11 @@ public class GemstoneController : MonoBehaviour
                                         }
 
                                         // Adds at most one auxiliary gem to each combination.
-                                        if (!(towerIds.Contains(gemCombine.ID)) && towerRec.partsAuxiliaryID.Contains(gemCombine.ID) && isAss == (int)StatusType.Off)
+                                        if (!(towerIds.Contains(gemCombine.ID)) && towerRec.partsAuxiliaryID.Contains(gemCombine.ID) && auxiliaryCount == (int)StatusType.Off)
                                         {
                                             getCombine.Add(gemCombine);
                                             towerIds.Add(gemCombine.ID);
-                                            isAss++;
+                                            auxiliaryCount++;
                                         }
 
                                     }
@@ -1663,7 +1663,7 @@ public class GemstoneController : MonoBehaviour
                                     towerIds.Clear();
                                     getCombine.Add(gem);
                                     towerIds.Add(gem.ID);
-                                    isAss = (int)StatusType.Off;
+                                    auxiliaryCount = (int)StatusType.Off;
                                     foreach (var gemCombine in combines)
                                     {
 
@@ -1673,11 +1673,11 @@ public class GemstoneController : MonoBehaviour
                                             towerIds.Add(gemCombine.ID);
                                         }
 
-                                        if (!(towerIds.Contains(gemCombine.ID)) && towerRec.partsMainID.Contains(gemCombine.ID) && isAss == (int)StatusType.Off && gemCombine.ID == gem.ID)
+                                        if (!(towerIds.Contains(gemCombine.ID)) && towerRec.partsMainID.Contains(gemCombine.ID) && auxiliaryCount == (int)StatusType.Off && gemCombine.ID == gem.ID)
                                         {
                                             getCombine.Add(gemCombine);
                                             towerIds.Add(gemCombine.ID);
-                                            isAss++;
+                                            auxiliaryCount++;
                                         }
 
                                     }
