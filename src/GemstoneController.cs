@@ -1497,10 +1497,10 @@ public class GemstoneController : MonoBehaviour
         // For each basic recipe, a match needs one gem of every distinct main ID, counting only
         // basic-shape gems. Each ingredient gem then gets a combination made of itself plus the
         // first gem of each other required ID.
-        List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
+        List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
         towerIds = new List<int>();
 
-        foreach (var towerRec in gemData)
+        foreach (var towerRec in towerRecipes)
         {
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Basic)
             {
@@ -1554,7 +1554,7 @@ public class GemstoneController : MonoBehaviour
     /// </summary>
     public void SyntheticSlate(List<Gemstone> combines)
     {
-        List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
+        List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
         // Assisted recipes. The main parts must all be present, as in RetainGem. When
         // assistedSynthesis is nonzero, at least one auxiliary ID must also be present.
         List<int> IDs = new List<int>();
@@ -1562,7 +1562,7 @@ public class GemstoneController : MonoBehaviour
         {
             IDs.Add(gem.ID);
         }
-        foreach (var towerRec in gemData)
+        foreach (var towerRec in towerRecipes)
         {
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Assisted)
             {
@@ -3172,9 +3172,9 @@ public class GemstoneController : MonoBehaviour
 
     public string JudgingSyntheticInformation(Gemstone gs)
     {
-        List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
+        List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
 
-        foreach (var towerRec in gemData)
+        foreach (var towerRec in towerRecipes)
         {
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Basic)
             {
@@ -3213,11 +3213,11 @@ public class GemstoneController : MonoBehaviour
     /// <param name="listID">宝石ID</param>
     public string SimpleSyntheticJudgement(string gem, List<int> listID)
     {
-        List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
+        List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
         int sum = 0;
         List<int> ids = new List<int>();
 
-        foreach (var towerRec in gemData)
+        foreach (var towerRec in towerRecipes)
         {
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Basic)
             {
