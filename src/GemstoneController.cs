@@ -1153,20 +1153,20 @@ public class GemstoneController : MonoBehaviour
     /// <summary>
     /// 测试用具  按ID刷出怪
     /// </summary>
-    public void TestCreateEnms(int ID, Text ttt)
+    public void TestCreateEnms(int ID, Text hpText)
     {
-        var hpCount = int.Parse(ttt.text);
+        var hpCount = int.Parse(hpText.text);
 
 
         var monster = Instantiate(enmG[ID], turningPointSet[0].transform.position, Quaternion.identity).GetComponent<Enemy>();
-        var enemy = Instantiate(enemyHpPar);
+        var hpBar = Instantiate(enemyHpPar);
 
-        enemy.transform.parent = this.enemyUIPoint.transform;
+        hpBar.transform.parent = this.enemyUIPoint.transform;
 
-        monster.hp = enemy;
+        monster.hp = hpBar;
         monster.gc = this;
-        enemy.GetComponent<EnemyHpSlider>().enemy = monster;
-        enemy.GetComponent<EnemyHpSlider>().uic = this.uic;
+        hpBar.GetComponent<EnemyHpSlider>().enemy = monster;
+        hpBar.GetComponent<EnemyHpSlider>().uic = this.uic;
 
         monster.route = turningset;
 
@@ -1901,20 +1901,20 @@ public class GemstoneController : MonoBehaviour
 
             var monster = monsterModel.GetComponent<Enemy>();
             //引擎核心向怪物UI生成
-            var enemy = Instantiate(enemyHpPar);
+            var hpBar = Instantiate(enemyHpPar);
 
-            enemy.transform.SetParent(this.enemyUIPoint.transform, false);
+            hpBar.transform.SetParent(this.enemyUIPoint.transform, false);
 
-            monster.hp = enemy;
+            monster.hp = hpBar;
             monster.gc = this;
 
             monster.sign = Instantiate(sign);
             signs.Add(monster.sign);
 
-            enemy.GetComponent<EnemyHpSlider>().enemy = monster;
-            enemy.GetComponent<EnemyHpSlider>().uic = this.uic;
+            hpBar.GetComponent<EnemyHpSlider>().enemy = monster;
+            hpBar.GetComponent<EnemyHpSlider>().uic = this.uic;
             // The HP bar starts hidden.
-            enemy.gameObject.SetActive(false);
+            hpBar.gameObject.SetActive(false);
             
 
             // Ground monsters follow the computed maze route. Flying ones follow the fixed flight
