@@ -695,7 +695,7 @@ public class GemstoneController : MonoBehaviour
     {
         // Roll from 1 to 100, compared with the lifted-probability chance in
         // increaseProbability.z.
-        var imp = UnityEngine.Random.Range(1, 101);
+        var liftRoll = UnityEngine.Random.Range(1, 101);
 
 
 
@@ -733,7 +733,7 @@ public class GemstoneController : MonoBehaviour
 
             this.gemGrade = random;
         }
-        else if (increaseProbability.x > 0 && increaseProbability.z >= imp && userData.gemNumber.Count <= ReadGemstoneProgressID)
+        else if (increaseProbability.x > 0 && increaseProbability.z >= liftRoll && userData.gemNumber.Count <= ReadGemstoneProgressID)
         {
             this.uic.DisplayTips(GameData.getText("144"), 0f);
             this.gemType = (int)increaseProbability.x;
@@ -747,8 +747,8 @@ public class GemstoneController : MonoBehaviour
             {
                 // The MaterialIsland value is a fraction turned into percent. For example, 0.2
                 // gives a hit on rolls 1 to 20.
-                int rv = UnityEngine.Random.Range(1, 100 + 1);
-                if (rv <= userData.talentsAdd[(int)GeniusType.MaterialIsland] * 100)
+                int talentRoll = UnityEngine.Random.Range(1, 100 + 1);
+                if (talentRoll <= userData.talentsAdd[(int)GeniusType.MaterialIsland] * 100)
                 {
                     this.gemType = (int)GemType.Random;
                     //随机状态下用概率提品质判断
@@ -928,12 +928,12 @@ public class GemstoneController : MonoBehaviour
 
         int diffNum = 3;
         // Normal wave size is 18, 16, 14 or 12, because Range(0, 4) returns 0 to 3.
-        int var = 15 + diffNum - 2 * UnityEngine.Random.Range(0, diffNum + 1);
+        int waveSize = 15 + diffNum - 2 * UnityEngine.Random.Range(0, diffNum + 1);
 
         if (!enmBoss)
         {
-            enmNumber = var;
-            enmNumberRecord = var;
+            enmNumber = waveSize;
+            enmNumberRecord = waveSize;
         }
         else
         {
