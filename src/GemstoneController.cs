@@ -2619,7 +2619,7 @@ public class GemstoneController : MonoBehaviour
             var gem = floor.gem.GetComponent<Gemstone>();
             if (gem != null)
             {
-                bool vs = false;
+                bool updated = false;
                 foreach (var g in data.progress.gemLocations)
                 {
                     if (g.f == floor.ID)
@@ -2631,12 +2631,12 @@ public class GemstoneController : MonoBehaviour
                             g.k = gem.TotalKill;
                             g.a = gem.upperLimitGoldCoin;
                             g.m = (int)gem.gemAttackMode;
-                            vs = true;
+                            updated = true;
                         }
                     }
                 }
 
-                if (!vs)
+                if (!updated)
                 {
                     GemLocation gemLocation = new GemLocation();
                     gemLocation.f = gem.floor.ID;
@@ -2869,7 +2869,7 @@ public class GemstoneController : MonoBehaviour
     /// <summary>
     /// 实现对怪物属性的修正代替
     /// </summary>
-    void ObtainMonster(bool isY)
+    void ObtainMonster(bool overwriteSaved)
     {
         UserData userData = GlobalManager.getUserData();
 
@@ -2887,7 +2887,7 @@ public class GemstoneController : MonoBehaviour
         }
 
 
-        if (isY)
+        if (overwriteSaved)
         {
             userData.monsterAttributes[0] = enmNumber;
             userData.monsterAttributes[1] = enmHp;
@@ -3066,11 +3066,11 @@ public class GemstoneController : MonoBehaviour
     public Floor FindGround(int ID)
     {
 
-        foreach (var gst in this.gst)
+        foreach (var floor in this.gst)
         {
-            if (gst.ID == ID)
+            if (floor.ID == ID)
             {
-                return gst;
+                return floor;
             }
         }
 
@@ -3170,7 +3170,7 @@ public class GemstoneController : MonoBehaviour
 
 
 
-    public string JudgingSyntheticInformation(Gemstone gs)
+    public string JudgingSyntheticInformation(Gemstone gem)
     {
         List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
 
@@ -3179,10 +3179,10 @@ public class GemstoneController : MonoBehaviour
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Basic)
             {
                 //查询相同
-                if (towerRec.partsMainID.Contains(gs.ID))
+                if (towerRec.partsMainID.Contains(gem.ID))
                 {
                     gemsID.Clear();
-                    gemsID.Add(gs.ID);
+                    gemsID.Add(gem.ID);
                     foreach (var gemCombine in listID)
                     {
                         if (towerRec.partsMainID.Contains(gemCombine) && !gemsID.Contains(gemCombine))
@@ -3195,7 +3195,7 @@ public class GemstoneController : MonoBehaviour
                     // The distinct IDs found must fill the recipe.
                     if (this.gemsID.Count == towerRec.partsMainID.Length)
                     {
-                        return GameData.getText("102") + gs.Code + GameData.getText("232") + towerRec.Title + "  ";
+                        return GameData.getText("102") + gem.Code + GameData.getText("232") + towerRec.Title + "  ";
                     }
                 }
             }
