@@ -1708,32 +1708,32 @@ public class GemstoneController : MonoBehaviour
     {
         // Pairs each gem with the first other gem of the same ID. Gems of shape class 3 cannot be
         // that partner. Exactly one pair gives a super-combine target.
-        List<Gemstone> spss = new List<Gemstone>();
-        foreach (var all in this.totalSumgemstone)
+        List<Gemstone> pair = new List<Gemstone>();
+        foreach (var gem in this.totalSumgemstone)
         {
-            spss.Clear();
-            spss.Add(all);
+            pair.Clear();
+            pair.Add(gem);
 
-            foreach (var alls in this.totalSumgemstone)
+            foreach (var other in this.totalSumgemstone)
             {
-                if (spss.Count >= 2)
+                if (pair.Count >= 2)
                 {
                     break;
                 }
 
                 //自身ID值的宝石，星形为3级的除外
-                if(all.ID == alls.ID && alls.starClassID != 3)
+                if(gem.ID == other.ID && other.starClassID != 3)
                 {
-                    if(!spss.Contains(alls))
+                    if(!pair.Contains(other))
                     {
-                    spss.Add(alls);
+                    pair.Add(other);
                     }
                 }
             }
        
-            if (spss.Count == 2)
+            if (pair.Count == 2)
             {
-                SupersynthesisAssignment(all, spss);
+                SupersynthesisAssignment(gem, pair);
             }
         }
     }
@@ -3079,7 +3079,7 @@ public class GemstoneController : MonoBehaviour
     }
 
 
-    private List<GameObject> guidans = new List<GameObject>();
+    private List<GameObject> guideArrows = new List<GameObject>();
 
     /// <summary>
     /// 箭头引导
@@ -3087,16 +3087,16 @@ public class GemstoneController : MonoBehaviour
     public void GuidancePreset(List<Floor> targets)
     {
         //UI清空
-        if (guidans.Count > 0)
+        if (guideArrows.Count > 0)
         {
-            foreach (var preset in guidans)
+            foreach (var preset in guideArrows)
             {
                 if (preset != null)
                 {
                     Destroy(preset.gameObject);
                 }
             }
-            guidans.Clear();
+            guideArrows.Clear();
         }
 
         var user = GlobalManager.getUserData();
@@ -3106,28 +3106,28 @@ public class GemstoneController : MonoBehaviour
             // the next floor is hidden. The last arrow faces a fixed 90°.
             for (var i = 0; i < targets.Count; i++)
             {
-                var base_gd = Instantiate(guidePreset, targets[i].transform.position, Quaternion.identity);
-                base_gd.transform.SetParent(targets[i].transform);
-                base_gd.transform.localPosition = new Vector3(0f, 0.03f, 0f);
-                guidans.Add(base_gd);
-                base_gd.gameObject.SetActive(true);
+                var arrow = Instantiate(guidePreset, targets[i].transform.position, Quaternion.identity);
+                arrow.transform.SetParent(targets[i].transform);
+                arrow.transform.localPosition = new Vector3(0f, 0.03f, 0f);
+                guideArrows.Add(arrow);
+                arrow.gameObject.SetActive(true);
 
                 if (i + 1 < targets.Count)
                 {
 
-                    if (targets[i + 1].transform.position == base_gd.transform.position)
+                    if (targets[i + 1].transform.position == arrow.transform.position)
                     {
-                        base_gd.gameObject.SetActive(false);
+                        arrow.gameObject.SetActive(false);
                     }
                     else
                     {
-                        base_gd.transform.LookAt(targets[i + 1].transform);
+                        arrow.transform.LookAt(targets[i + 1].transform);
                     }
 
                 }
                 else if (i + 1 == targets.Count)
                 {
-                    base_gd.transform.rotation = Quaternion.Euler(new Vector3(0, 90f, 0));
+                    arrow.transform.rotation = Quaternion.Euler(new Vector3(0, 90f, 0));
                 }
             }
 
