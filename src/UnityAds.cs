@@ -74,7 +74,7 @@ public class UnityAds : MonoBehaviour, IUnityAdsListener
         // Without isCache set the request is silently ignored.
         if (isCache)
         {
-            Advertisement.Show("rewardedVideo");
+            Advertisement.Show(Consts.MY_PLACEMENT_ID);
         }
     }
     #region 可忽略
@@ -83,7 +83,7 @@ public class UnityAds : MonoBehaviour, IUnityAdsListener
     /// </summary>
     public void OnUnityAdsReady(string placementId)
     {
-        if (placementId == "rewardedVideo")
+        if (placementId == Consts.MY_PLACEMENT_ID)
         {
         }
     }
