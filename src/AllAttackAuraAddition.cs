@@ -32,11 +32,11 @@ public class AllAttackAuraAddition : Ability
     public override void Executive(Unit unit)
     {
         Gemstone gemstone = unit as Gemstone;
-        Gemstone a = GemstoneController.gc.totalSumgemstone.FirstOrDefault(p => p.ID == gemstone.ID && p.floor.ID == gemstone.floor.ID);
+        Gemstone teamGem = GemstoneController.gc.totalSumgemstone.FirstOrDefault(p => p.ID == gemstone.ID && p.floor.ID == gemstone.floor.ID);
         double wartime = 0;
         wartime = (DateTime.Now - GemstoneController.gc.allAttackFaceTime).TotalSeconds;
         float bounsTime = Convert.ToSingle(Params[1]);
-        if (a && (bounsTime - wartime > 0) && HeadlinesAds.headlinesAds.isAttackAds)//负数时停止增幅
+        if (teamGem && (bounsTime - wartime > 0) && HeadlinesAds.headlinesAds.isAttackAds)//负数时停止增幅
         {
             float attack = Convert.ToSingle(Params[0]);
             // The bonus is based on base attack. For example, base 200 with 0.1 adds 20, and

@@ -12,9 +12,9 @@ public class AttackModePanel : MonoBehaviour
     public void OPenPanel(bool isOpen)
     {
         UserData userData = GlobalManager.getUserData();
-        foreach (var help in attackModeConfirmText)
+        foreach (var modeText in attackModeConfirmText)
         {
-            help.text = GameData.getText("460");
+            modeText.text = GameData.getText("460");
         }
         attackModeConfirmText[userData.AllAttackMode].text = GameData.getText("461");
         gameObject.SetActive(isOpen);

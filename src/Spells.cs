@@ -10,8 +10,8 @@ public class Spells : Ability
         float HarmProportion= Convert.ToSingle(Params[1]);
         // Random.Range with ints excludes the maximum, so this rolls 1 to 100. Prob 0.25 succeeds
         // on 25 of 100 values.
-        int tempNumber = UnityEngine.Random.Range(1, 101);
-        if (tempNumber <= Prob * 100)
+        int roll = UnityEngine.Random.Range(1, 101);
+        if (roll <= Prob * 100)
         {
             target.magicAttack((int)(HarmProportion * gemModel.AttackForce), gemModel);
         }

@@ -9,8 +9,8 @@ public class Stun : Ability {
         float Prob = Convert.ToSingle(Params[0]);
         // Params[1] is the stun duration in whole seconds.
         int SwoonTime = Convert.ToInt16(Params[1]);
-        int tempNumber = UnityEngine.Random.Range(1, 101);
-        if (tempNumber <= Prob * 100)
+        int roll = UnityEngine.Random.Range(1, 101);
+        if (roll <= Prob * 100)
         {
             SwoonBuff swoonBuff = new SwoonBuff();
             swoonBuff.buffCategory = BuffCategory.眩晕;
