@@ -19,16 +19,16 @@ public class ModifyMaze : MonoBehaviour
     private string mapDescribe;
     private int shelf;
     public SelfBuiltLabyrinthPanel selfBuiltLabyrinthPanel;
-    public void OpenPanel(int id,string tit,string des,int she)
+    public void OpenPanel(int id,string titleText,string describeText,int shelfState)
     {
         baskMask.gameObject.SetActive(true);
         gameObject.SetActive(true);
-        title.text = tit;
-        describe.text = des;
+        title.text = titleText;
+        describe.text = describeText;
         mapID = id;
-        mapTitle = tit;
-        mapDescribe = des;
-        shelf = she;
+        mapTitle = titleText;
+        mapDescribe = describeText;
+        shelf = shelfState;
         // Only the private and public values set the toggles; any other value leaves them as they
         // were.
         switch (shelf)

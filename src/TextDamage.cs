@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class TextDamage : MonoBehaviour {
     public GameObject root;//对象管理
-    float f;
+    float elapsed;
 
 	// Update is called once per frame
 	void Update () {
-        f += Time.deltaTime;
+        elapsed += Time.deltaTime;
         if (gameObject.GetComponent<TextMesh>() != null)//判断组件是否存在
         {
             root.transform.LookAt(Camera.main.transform.position);//让他看向摄像机
@@ -22,7 +22,7 @@ public class TextDamage : MonoBehaviour {
             }
         }
         // Hard one-second lifetime, even if the fade has not finished.
-        if (f>1)
+        if (elapsed>1)
         {
             Destroy(root.gameObject);//销毁组件摧毁
         }
