@@ -438,7 +438,7 @@ public class GemstoneController : MonoBehaviour
     {
         // Floating combine text appears only when the text-prompt setting is on (1).
         // ProjectileDisplayGold below ignores the setting.
-        if (GlobalManager.gemTextPrompt == 1)
+        if (GlobalManager.gemTextPrompt == (int)StatusType.On)
         {
             var gemDisplay = Instantiate(gc.gemGoldPar);
             gemDisplay.content = content;
