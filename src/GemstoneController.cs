@@ -60,9 +60,9 @@ public class GemstoneController : MonoBehaviour
 
     public List<GameObject> groundS = new List<GameObject>(); 
     [System.NonSerialized]
-    public int goldCoin = 400;
+    public int goldCoin = Consts.START_COIN_COUNT;
     [System.NonSerialized]
-    public int baseBloodVolume = 30;
+    public int baseBloodVolume = Consts.BASAL_BLOOD_VOLUME;
     [System.NonSerialized]
     public Vector3 increaseProbability = new Vector3(0, 0, 0);
 
@@ -165,10 +165,10 @@ public class GemstoneController : MonoBehaviour
     [System.NonSerialized]
     public List<TalentGemAdd> talentGem = new List<TalentGemAdd>(); //这一轮对塔的加成
     private List<int> towerIds;
-    private List<int> ass = new List<int>();
-    private int isAss;
-    private float i;
-    private float t;
+    private List<int> auxiliaryIds = new List<int>();
+    private int auxiliaryCount;
+    private float spawnTimer;
+    private float spawnDelay;
     [System.NonSerialized]
     public int leng;
     private int ston;
@@ -438,7 +438,7 @@ public class GemstoneController : MonoBehaviour
     {
         // Floating combine text appears only when the text-prompt setting is on (1).
         // ProjectileDisplayGold below ignores the setting.
-        if (GlobalManager.gemTextPrompt == 1)
+        if (GlobalManager.gemTextPrompt == (int)StatusType.On)
         {
             var gemDisplay = Instantiate(gc.gemGoldPar);
             gemDisplay.content = content;
@@ -493,9 +493,9 @@ public class GemstoneController : MonoBehaviour
         var user = GlobalManager.getUserData();
         // Starting gold is 400 plus the Gold talent bonus. RefreshTalentBonus must run first so
         // that bonus is current.
-        goldCoin = (int)user.talentsAdd[(int)GeniusType.Gold] + 400;
+        goldCoin = (int)user.talentsAdd[(int)GeniusType.Gold] + Consts.START_COIN_COUNT;
         this.uic.goldNumber.text = goldCoin.ToString();
-        baseBloodVolume = 30;
+        baseBloodVolume = Consts.BASAL_BLOOD_VOLUME;
         this.uic.baseHp.text = baseBloodVolume.ToString();
         this.placeGround = false;
         this.ReadGemstoneProgressID = 0;
@@ -695,7 +695,7 @@ public class GemstoneController : MonoBehaviour
     {
         // Roll from 1 to 100, compared with the lifted-probability chance in
         // increaseProbability.z.
-        var imp = UnityEngine.Random.Range(1, 101);
+        var liftRoll = UnityEngine.Random.Range(1, 101);
 
 
 
@@ -733,7 +733,7 @@ public class GemstoneController : MonoBehaviour
 
             this.gemGrade = random;
         }
-        else if (increaseProbability.x > 0 && increaseProbability.z >= imp && userData.gemNumber.Count <= ReadGemstoneProgressID)
+        else if (increaseProbability.x > 0 && increaseProbability.z >= liftRoll && userData.gemNumber.Count <= ReadGemstoneProgressID)
         {
             this.uic.DisplayTips(GameData.getText("144"), 0f);
             this.gemType = (int)increaseProbability.x;
@@ -747,8 +747,8 @@ public class GemstoneController : MonoBehaviour
             {
                 // The MaterialIsland value is a fraction turned into percent. For example, 0.2
                 // gives a hit on rolls 1 to 20.
-                int rv = UnityEngine.Random.Range(1, 100 + 1);
-                if (rv <= userData.talentsAdd[(int)GeniusType.MaterialIsland] * 100)
+                int talentRoll = UnityEngine.Random.Range(1, 100 + 1);
+                if (talentRoll <= userData.talentsAdd[(int)GeniusType.MaterialIsland] * 100)
                 {
                     this.gemType = (int)GemType.Random;
                     //随机状态下用概率提品质判断
@@ -928,12 +928,12 @@ public class GemstoneController : MonoBehaviour
 
         int diffNum = 3;
         // Normal wave size is 18, 16, 14 or 12, because Range(0, 4) returns 0 to 3.
-        int var = 15 + diffNum - 2 * UnityEngine.Random.Range(0, diffNum + 1);
+        int waveSize = 15 + diffNum - 2 * UnityEngine.Random.Range(0, diffNum + 1);
 
         if (!enmBoss)
         {
-            enmNumber = var;
-            enmNumberRecord = var;
+            enmNumber = waveSize;
+            enmNumberRecord = waveSize;
         }
         else
         {
@@ -989,7 +989,7 @@ public class GemstoneController : MonoBehaviour
         var oldHp = getMonsterLifeSingleValue() * 0.9f;
         // Total HP is 15 x 90% of the single value, scaled by 100/speed. Example: wave 10 (500),
         // speed 100, 16 monsters gives 6750 total and 421 each.
-        var baseHp = 15 * (float)oldHp * ((float)diffratio / (float)moveSpeed);
+        var baseHp = 15 * oldHp * ((float)diffratio / (float)moveSpeed);
         if (monsterMoveCategory == (int)MoveCategory.Land)
         {
             enmHp = (long)baseHp / monsterCount;
@@ -1153,27 +1153,27 @@ public class GemstoneController : MonoBehaviour
     /// <summary>
     /// 测试用具  按ID刷出怪
     /// </summary>
-    public void TestCreateEnms(int ID, Text ttt)
+    public void TestCreateEnms(int ID, Text hpText)
     {
-        var hpCount = int.Parse(ttt.text);
+        var hpCount = int.Parse(hpText.text);
 
 
         var monster = Instantiate(enmG[ID], turningPointSet[0].transform.position, Quaternion.identity).GetComponent<Enemy>();
-        var enemy = Instantiate(enemyHpPar);
+        var hpBar = Instantiate(enemyHpPar);
 
-        enemy.transform.parent = this.enemyUIPoint.transform;
+        hpBar.transform.parent = this.enemyUIPoint.transform;
 
-        monster.hp = enemy;
+        monster.hp = hpBar;
         monster.gc = this;
-        enemy.GetComponent<EnemyHpSlider>().enemy = monster;
-        enemy.GetComponent<EnemyHpSlider>().uic = this.uic;
+        hpBar.GetComponent<EnemyHpSlider>().enemy = monster;
+        hpBar.GetComponent<EnemyHpSlider>().uic = this.uic;
 
         monster.route = turningset;
 
         monster.CampCategory = CampCategory.Enemy;
         monster.UnitIsBoss = this.enmBoss;
         // Alternates fly and ground by the spawn timer field, which is reset to 0 below.
-        if (i % (2) == 0)
+        if (spawnTimer % (2) == 0)
         {
             monster.MoveCategory = MoveCategory.Fly;
         }
@@ -1191,8 +1191,8 @@ public class GemstoneController : MonoBehaviour
         monster.DefenseBase = 10;
         enmNumber--;
         this.enemySet.Add(monster);
-        i = 0f;
-        t = 0f;
+        spawnTimer = 0f;
+        spawnDelay = 0f;
         this.gs = GemstoneController.GameState.出怪中;
     }
 
@@ -1497,10 +1497,10 @@ public class GemstoneController : MonoBehaviour
         // For each basic recipe, a match needs one gem of every distinct main ID, counting only
         // basic-shape gems. Each ingredient gem then gets a combination made of itself plus the
         // first gem of each other required ID.
-        List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
+        List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
         towerIds = new List<int>();
 
-        foreach (var towerRec in gemData)
+        foreach (var towerRec in towerRecipes)
         {
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Basic)
             {
@@ -1554,7 +1554,7 @@ public class GemstoneController : MonoBehaviour
     /// </summary>
     public void SyntheticSlate(List<Gemstone> combines)
     {
-        List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
+        List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
         // Assisted recipes. The main parts must all be present, as in RetainGem. When
         // assistedSynthesis is nonzero, at least one auxiliary ID must also be present.
         List<int> IDs = new List<int>();
@@ -1562,7 +1562,7 @@ public class GemstoneController : MonoBehaviour
         {
             IDs.Add(gem.ID);
         }
-        foreach (var towerRec in gemData)
+        foreach (var towerRec in towerRecipes)
         {
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Assisted)
             {
@@ -1607,16 +1607,16 @@ public class GemstoneController : MonoBehaviour
                     }
                     else
                     {
-                        ass.Clear();
-                        foreach (var assid in towerRec.partsAuxiliaryID)
+                        auxiliaryIds.Clear();
+                        foreach (var auxiliaryId in towerRec.partsAuxiliaryID)
                         {
-                            if (IDs.Contains(assid) && !(ass.Contains(assid)))
+                            if (IDs.Contains(auxiliaryId) && !(auxiliaryIds.Contains(auxiliaryId)))
                             {
-                                ass.Add(assid);
+                                auxiliaryIds.Add(auxiliaryId);
                             }
                         }
 
-                        if (ass.Count != 0)
+                        if (auxiliaryIds.Count != 0)
                         {
                             foreach (var gem in combines)
                             {
@@ -1628,7 +1628,7 @@ public class GemstoneController : MonoBehaviour
                                     towerIds.Clear();
                                     getCombine.Add(gem);
                                     towerIds.Add(gem.ID);
-                                    isAss = (int)StatusType.Off;
+                                    auxiliaryCount = (int)StatusType.Off;
                                     foreach (var gemCombine in combines)
                                     {
 
@@ -1640,11 +1640,11 @@ public class GemstoneController : MonoBehaviour
                                         }
 
                                         // Adds at most one auxiliary gem to each combination.
-                                        if (!(towerIds.Contains(gemCombine.ID)) && towerRec.partsAuxiliaryID.Contains(gemCombine.ID) && isAss == (int)StatusType.Off)
+                                        if (!(towerIds.Contains(gemCombine.ID)) && towerRec.partsAuxiliaryID.Contains(gemCombine.ID) && auxiliaryCount == (int)StatusType.Off)
                                         {
                                             getCombine.Add(gemCombine);
                                             towerIds.Add(gemCombine.ID);
-                                            isAss++;
+                                            auxiliaryCount++;
                                         }
 
                                     }
@@ -1663,7 +1663,7 @@ public class GemstoneController : MonoBehaviour
                                     towerIds.Clear();
                                     getCombine.Add(gem);
                                     towerIds.Add(gem.ID);
-                                    isAss = (int)StatusType.Off;
+                                    auxiliaryCount = (int)StatusType.Off;
                                     foreach (var gemCombine in combines)
                                     {
 
@@ -1673,11 +1673,11 @@ public class GemstoneController : MonoBehaviour
                                             towerIds.Add(gemCombine.ID);
                                         }
 
-                                        if (!(towerIds.Contains(gemCombine.ID)) && towerRec.partsMainID.Contains(gemCombine.ID) && isAss == (int)StatusType.Off && gemCombine.ID == gem.ID)
+                                        if (!(towerIds.Contains(gemCombine.ID)) && towerRec.partsMainID.Contains(gemCombine.ID) && auxiliaryCount == (int)StatusType.Off && gemCombine.ID == gem.ID)
                                         {
                                             getCombine.Add(gemCombine);
                                             towerIds.Add(gemCombine.ID);
-                                            isAss++;
+                                            auxiliaryCount++;
                                         }
 
                                     }
@@ -1708,32 +1708,32 @@ public class GemstoneController : MonoBehaviour
     {
         // Pairs each gem with the first other gem of the same ID. Gems of shape class 3 cannot be
         // that partner. Exactly one pair gives a super-combine target.
-        List<Gemstone> spss = new List<Gemstone>();
-        foreach (var all in this.totalSumgemstone)
+        List<Gemstone> pair = new List<Gemstone>();
+        foreach (var gem in this.totalSumgemstone)
         {
-            spss.Clear();
-            spss.Add(all);
+            pair.Clear();
+            pair.Add(gem);
 
-            foreach (var alls in this.totalSumgemstone)
+            foreach (var other in this.totalSumgemstone)
             {
-                if (spss.Count >= 2)
+                if (pair.Count >= 2)
                 {
                     break;
                 }
 
                 //自身ID值的宝石，星形为3级的除外
-                if(all.ID == alls.ID && alls.starClassID != 3)
+                if(gem.ID == other.ID && other.starClassID != 3)
                 {
-                    if(!spss.Contains(alls))
+                    if(!pair.Contains(other))
                     {
-                    spss.Add(alls);
+                    pair.Add(other);
                     }
                 }
             }
        
-            if (spss.Count == 2)
+            if (pair.Count == 2)
             {
-                SupersynthesisAssignment(all, spss);
+                SupersynthesisAssignment(gem, pair);
             }
         }
     }
@@ -1877,9 +1877,9 @@ public class GemstoneController : MonoBehaviour
     {
         // Spawn timer. A fresh threshold from 0.5 to 1.5 s is rolled every frame, and a monster
         // spawns once the time accumulated since the last spawn reaches it.
-        i += Time.deltaTime;
-        t = UnityEngine.Random.Range(0.5f, 1.5f);
-        if (enmNumber > 0 && i >= t)
+        spawnTimer += Time.deltaTime;
+        spawnDelay = UnityEngine.Random.Range(0.5f, 1.5f);
+        if (enmNumber > 0 && spawnTimer >= spawnDelay)
         {
 
             GameObject monsterModel = null;
@@ -1901,20 +1901,20 @@ public class GemstoneController : MonoBehaviour
 
             var monster = monsterModel.GetComponent<Enemy>();
             //引擎核心向怪物UI生成
-            var enemy = Instantiate(enemyHpPar);
+            var hpBar = Instantiate(enemyHpPar);
 
-            enemy.transform.SetParent(this.enemyUIPoint.transform, false);
+            hpBar.transform.SetParent(this.enemyUIPoint.transform, false);
 
-            monster.hp = enemy;
+            monster.hp = hpBar;
             monster.gc = this;
 
             monster.sign = Instantiate(sign);
             signs.Add(monster.sign);
 
-            enemy.GetComponent<EnemyHpSlider>().enemy = monster;
-            enemy.GetComponent<EnemyHpSlider>().uic = this.uic;
+            hpBar.GetComponent<EnemyHpSlider>().enemy = monster;
+            hpBar.GetComponent<EnemyHpSlider>().uic = this.uic;
             // The HP bar starts hidden.
-            enemy.gameObject.SetActive(false);
+            hpBar.gameObject.SetActive(false);
             
 
             // Ground monsters follow the computed maze route. Flying ones follow the fixed flight
@@ -1945,8 +1945,8 @@ public class GemstoneController : MonoBehaviour
 
             this.enmNumber--;
             this.enemySet.Add(monster);
-            i = 0f;
-            t = 0f;
+            spawnTimer = 0f;
+            spawnDelay = 0f;
         }
     }
 
@@ -2071,11 +2071,11 @@ public class GemstoneController : MonoBehaviour
         gemstone.Clear();
         stoneAggregate.Clear();
 
-        baseBloodVolume = 30;
+        baseBloodVolume = Consts.BASAL_BLOOD_VOLUME;
         uic.baseLiftingTimes = 0;
-        goldCoin = (int)userData.talentsAdd[(int)GeniusType.Gold] + 400;
+        goldCoin = (int)userData.talentsAdd[(int)GeniusType.Gold] + Consts.START_COIN_COUNT;
         // Each round gives 5 stones plus the Mobilization talent.
-        numberStones = 5 + (int)userData.talentsAdd[(int)GeniusType.Mobilization];
+        numberStones = Consts.BASE_PLACEMENT_NUMBER + (int)userData.talentsAdd[(int)GeniusType.Mobilization];
         numberStonesBase = numberStones;
 
         uic.goldNumber.text = goldCoin.ToString();
@@ -2619,7 +2619,7 @@ public class GemstoneController : MonoBehaviour
             var gem = floor.gem.GetComponent<Gemstone>();
             if (gem != null)
             {
-                bool vs = false;
+                bool updated = false;
                 foreach (var g in data.progress.gemLocations)
                 {
                     if (g.f == floor.ID)
@@ -2631,12 +2631,12 @@ public class GemstoneController : MonoBehaviour
                             g.k = gem.TotalKill;
                             g.a = gem.upperLimitGoldCoin;
                             g.m = (int)gem.gemAttackMode;
-                            vs = true;
+                            updated = true;
                         }
                     }
                 }
 
-                if (!vs)
+                if (!updated)
                 {
                     GemLocation gemLocation = new GemLocation();
                     gemLocation.f = gem.floor.ID;
@@ -2846,7 +2846,7 @@ public class GemstoneController : MonoBehaviour
                 if (userData.monsterAttributes[6] == this.wave)
                 {
                     enmNumber = (int)userData.monsterAttributes[0];
-                    enmHp = (long)userData.monsterAttributes[1];
+                    enmHp = userData.monsterAttributes[1];
                     enmSpeed = (int)userData.monsterAttributes[2];
                     enmAttack = (int)userData.monsterAttributes[3];
                     enmGold = (int)userData.monsterAttributes[4];
@@ -2869,7 +2869,7 @@ public class GemstoneController : MonoBehaviour
     /// <summary>
     /// 实现对怪物属性的修正代替
     /// </summary>
-    void ObtainMonster(bool isY)
+    void ObtainMonster(bool overwriteSaved)
     {
         UserData userData = GlobalManager.getUserData();
 
@@ -2887,7 +2887,7 @@ public class GemstoneController : MonoBehaviour
         }
 
 
-        if (isY)
+        if (overwriteSaved)
         {
             userData.monsterAttributes[0] = enmNumber;
             userData.monsterAttributes[1] = enmHp;
@@ -3066,11 +3066,11 @@ public class GemstoneController : MonoBehaviour
     public Floor FindGround(int ID)
     {
 
-        foreach (var gst in this.gst)
+        foreach (var floor in this.gst)
         {
-            if (gst.ID == ID)
+            if (floor.ID == ID)
             {
-                return gst;
+                return floor;
             }
         }
 
@@ -3079,7 +3079,7 @@ public class GemstoneController : MonoBehaviour
     }
 
 
-    private List<GameObject> guidans = new List<GameObject>();
+    private List<GameObject> guideArrows = new List<GameObject>();
 
     /// <summary>
     /// 箭头引导
@@ -3087,16 +3087,16 @@ public class GemstoneController : MonoBehaviour
     public void GuidancePreset(List<Floor> targets)
     {
         //UI清空
-        if (guidans.Count > 0)
+        if (guideArrows.Count > 0)
         {
-            foreach (var preset in guidans)
+            foreach (var preset in guideArrows)
             {
                 if (preset != null)
                 {
                     Destroy(preset.gameObject);
                 }
             }
-            guidans.Clear();
+            guideArrows.Clear();
         }
 
         var user = GlobalManager.getUserData();
@@ -3106,28 +3106,28 @@ public class GemstoneController : MonoBehaviour
             // the next floor is hidden. The last arrow faces a fixed 90°.
             for (var i = 0; i < targets.Count; i++)
             {
-                var base_gd = Instantiate(guidePreset, targets[i].transform.position, Quaternion.identity);
-                base_gd.transform.SetParent(targets[i].transform);
-                base_gd.transform.localPosition = new Vector3(0f, 0.03f, 0f);
-                guidans.Add(base_gd);
-                base_gd.gameObject.SetActive(true);
+                var arrow = Instantiate(guidePreset, targets[i].transform.position, Quaternion.identity);
+                arrow.transform.SetParent(targets[i].transform);
+                arrow.transform.localPosition = new Vector3(0f, 0.03f, 0f);
+                guideArrows.Add(arrow);
+                arrow.gameObject.SetActive(true);
 
                 if (i + 1 < targets.Count)
                 {
 
-                    if (targets[i + 1].transform.position == base_gd.transform.position)
+                    if (targets[i + 1].transform.position == arrow.transform.position)
                     {
-                        base_gd.gameObject.SetActive(false);
+                        arrow.gameObject.SetActive(false);
                     }
                     else
                     {
-                        base_gd.transform.LookAt(targets[i + 1].transform);
+                        arrow.transform.LookAt(targets[i + 1].transform);
                     }
 
                 }
                 else if (i + 1 == targets.Count)
                 {
-                    base_gd.transform.rotation = Quaternion.Euler(new Vector3(0, 90f, 0));
+                    arrow.transform.rotation = Quaternion.Euler(new Vector3(0, 90f, 0));
                 }
             }
 
@@ -3170,19 +3170,19 @@ public class GemstoneController : MonoBehaviour
 
 
 
-    public string JudgingSyntheticInformation(Gemstone gs)
+    public string JudgingSyntheticInformation(Gemstone gem)
     {
-        List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
+        List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
 
-        foreach (var towerRec in gemData)
+        foreach (var towerRec in towerRecipes)
         {
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Basic)
             {
                 //查询相同
-                if (towerRec.partsMainID.Contains(gs.ID))
+                if (towerRec.partsMainID.Contains(gem.ID))
                 {
                     gemsID.Clear();
-                    gemsID.Add(gs.ID);
+                    gemsID.Add(gem.ID);
                     foreach (var gemCombine in listID)
                     {
                         if (towerRec.partsMainID.Contains(gemCombine) && !gemsID.Contains(gemCombine))
@@ -3195,7 +3195,7 @@ public class GemstoneController : MonoBehaviour
                     // The distinct IDs found must fill the recipe.
                     if (this.gemsID.Count == towerRec.partsMainID.Length)
                     {
-                        return GameData.getText("102") + gs.Code + GameData.getText("232") + towerRec.Title + "  ";
+                        return GameData.getText("102") + gem.Code + GameData.getText("232") + towerRec.Title + "  ";
                     }
                 }
             }
@@ -3213,11 +3213,11 @@ public class GemstoneController : MonoBehaviour
     /// <param name="listID">宝石ID</param>
     public string SimpleSyntheticJudgement(string gem, List<int> listID)
     {
-        List<TowerRecipeData> gemData = GameData.getAllData<TowerRecipeData>();
+        List<TowerRecipeData> towerRecipes = GameData.getAllData<TowerRecipeData>();
         int sum = 0;
         List<int> ids = new List<int>();
 
-        foreach (var towerRec in gemData)
+        foreach (var towerRec in towerRecipes)
         {
             if (towerRec.syntheticConditions == (int)TowerSynthesisType.Basic)
             {
