@@ -65,10 +65,10 @@ public class Ability
         AbilityData ad = GameData.getSingleData<AbilityData>(ID);
         AbilityCategoryData acd = GameData.getSingleData<AbilityCategoryData>(ad.AbilityCategoryID);
         //通过反射调用对应技能类
-        Type a = Type.GetType(acd.Library);
-        object obj = Activator.CreateInstance(a);
+        Type abilityType = Type.GetType(acd.Library);
+        object obj = Activator.CreateInstance(abilityType);
         // loadData must run before RefreshAbility because it fills ParamsBase.
-        a.GetMethod(nameof(Ability.loadData)).Invoke(obj, new object[] { ID });
+        abilityType.GetMethod(nameof(Ability.loadData)).Invoke(obj, new object[] { ID });
         ((Ability)obj).RefreshAbility(acd);
         ((Ability)obj).AbilityDescription(acd);
 
@@ -162,7 +162,7 @@ public class Ability
         if (Params.Length != 0)
         {
             // ParameterType needs at least as many entries as Params.
-            object[] paramss = new object[acd.ParameterType.Length];
+            object[] descriptionArgs = new object[acd.ParameterType.Length];
             for (int i = 0; i < Params.Length; i++)
             {
                 // Type 0 marks a fraction shown as a whole percent. For example, 0.15 becomes
@@ -171,21 +171,21 @@ public class Ability
                 {
                     if (Convert.ToSingle(Params[i]) * 1000 % 10 != 0)
                     {
-                        paramss[i] = (Convert.ToSingle(Params[i]) * 100).ToString("f0");
+                        descriptionArgs[i] = (Convert.ToSingle(Params[i]) * 100).ToString("f0");
                     }
                     else
                     {
-                        paramss[i] = (Convert.ToSingle(Params[i]) * 100).ToString("f0");
+                        descriptionArgs[i] = (Convert.ToSingle(Params[i]) * 100).ToString("f0");
                     }
                 }
                 else
                 {
-                    paramss[i] = Convert.ToSingle(Params[i]);
+                    descriptionArgs[i] = Convert.ToSingle(Params[i]);
                 }
             }
             // acd.Description is a format string whose {0}, {1}, ... placeholders are filled in
-            // order from paramss.
-            Description = string.Format(acd.Description, paramss);
+            // order from descriptionArgs.
+            Description = string.Format(acd.Description, descriptionArgs);
         }
         else
         {
