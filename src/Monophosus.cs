@@ -12,13 +12,13 @@ public class Monophosus : Ability
         // Params[1] is the buff duration in seconds. Params[0] is passed through as the buff
         // value.
         float time = Convert.ToSingle(Params[1]);
-        PossessedBuff candlelightBuff = new PossessedBuff();
-        candlelightBuff.buffCategory = BuffCategory.嗜魔;
-        candlelightBuff.value = (float)(attack);
-        candlelightBuff.EndTime = Time.time + time;
-        candlelightBuff.ParentUnit = model;
-        candlelightBuff.HurtUnit = target;
-        candlelightBuff.Ability = this;
-        (target).GetComponent<Enemy>().addBuff(candlelightBuff);
+        PossessedBuff possessedBuff = new PossessedBuff();
+        possessedBuff.buffCategory = BuffCategory.嗜魔;
+        possessedBuff.value = attack;
+        possessedBuff.EndTime = Time.time + time;
+        possessedBuff.ParentUnit = model;
+        possessedBuff.HurtUnit = target;
+        possessedBuff.Ability = this;
+        (target).GetComponent<Enemy>().addBuff(possessedBuff);
     }
 }
