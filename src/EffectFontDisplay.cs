@@ -38,8 +38,8 @@ public class EffectFontDisplay : MonoBehaviour
             {
                 if (disappearTime >= 0.75f)
                     transform.localScale = Vector3.one * (1 - disappearTime) * 0.5f;
-                disappearTime -= Time.deltaTime * (float)GlobalManager.velocitySlowdown * speedRate;
-                gameObject.transform.position = gs.transform.position + new Vector3(0, 2, 0) + new Vector3(0, f * (float)GlobalManager.velocitySlowdown * speedRate * 2, 0);
+                disappearTime -= Time.deltaTime * GlobalManager.velocitySlowdown * speedRate;
+                gameObject.transform.position = gs.transform.position + new Vector3(0, 2, 0) + new Vector3(0, f * GlobalManager.velocitySlowdown * speedRate * 2, 0);
                 // Faces the same way as the click-camera object so the text reads like a
                 // billboard.
                 gameObject.transform.rotation = ClickMethod.onlyClickMethod.transform.rotation;
@@ -48,8 +48,8 @@ public class EffectFontDisplay : MonoBehaviour
             {
                 if (disappearTime >= 0.75f)
                     transform.localScale = Vector3.one * (1 - disappearTime) * 0.5f;
-                disappearTime -= Time.deltaTime * (float)GlobalManager.velocitySlowdown * speedRate;
-                gameObject.transform.position = vs + new Vector3(0, 2, 0) + new Vector3(0, f * (float)GlobalManager.velocitySlowdown * speedRate * 2, 0);
+                disappearTime -= Time.deltaTime * GlobalManager.velocitySlowdown * speedRate;
+                gameObject.transform.position = vs + new Vector3(0, 2, 0) + new Vector3(0, f * GlobalManager.velocitySlowdown * speedRate * 2, 0);
                 gameObject.transform.rotation = ClickMethod.onlyClickMethod.transform.rotation;
             }
         }

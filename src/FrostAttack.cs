@@ -37,7 +37,7 @@ public class FrostAttack : Ability
                             /*加入减速buff*/
                             DecelerateBuff decelerateBuff = new DecelerateBuff();//减速buff
                             decelerateBuff.buffCategory = BuffCategory.减速;
-                            decelerateBuff.value = (float)deceleration;
+                            decelerateBuff.value = deceleration;
                             decelerateBuff.EndTime = Time.time + time;
                             decelerateBuff.ParentUnit = model;
                             decelerateBuff.HurtUnit = item;
