@@ -8,7 +8,7 @@ public class EffectFontDisplay : MonoBehaviour
     public string content;
     [NonSerialized]
     public Color color;
-    private float f;
+    private float elapsedTime;
     private float disappearTime = 1.00f;
     private float speedRate = 2.0f;
     [NonSerialized]
@@ -29,7 +29,7 @@ public class EffectFontDisplay : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-        f += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
         if (disappearTime >= 0f)
         {
             // If gs is set, the text follows that object; otherwise it rises from the fixed point
@@ -39,7 +39,7 @@ public class EffectFontDisplay : MonoBehaviour
                 if (disappearTime >= 0.75f)
                     transform.localScale = Vector3.one * (1 - disappearTime) * 0.5f;
                 disappearTime -= Time.deltaTime * GlobalManager.velocitySlowdown * speedRate;
-                gameObject.transform.position = gs.transform.position + new Vector3(0, 2, 0) + new Vector3(0, f * GlobalManager.velocitySlowdown * speedRate * 2, 0);
+                gameObject.transform.position = gs.transform.position + new Vector3(0, 2, 0) + new Vector3(0, elapsedTime * GlobalManager.velocitySlowdown * speedRate * 2, 0);
                 // Faces the same way as the click-camera object so the text reads like a
                 // billboard.
                 gameObject.transform.rotation = ClickMethod.onlyClickMethod.transform.rotation;
@@ -49,7 +49,7 @@ public class EffectFontDisplay : MonoBehaviour
                 if (disappearTime >= 0.75f)
                     transform.localScale = Vector3.one * (1 - disappearTime) * 0.5f;
                 disappearTime -= Time.deltaTime * GlobalManager.velocitySlowdown * speedRate;
-                gameObject.transform.position = vs + new Vector3(0, 2, 0) + new Vector3(0, f * GlobalManager.velocitySlowdown * speedRate * 2, 0);
+                gameObject.transform.position = vs + new Vector3(0, 2, 0) + new Vector3(0, elapsedTime * GlobalManager.velocitySlowdown * speedRate * 2, 0);
                 gameObject.transform.rotation = ClickMethod.onlyClickMethod.transform.rotation;
             }
         }
