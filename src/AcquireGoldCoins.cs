@@ -23,7 +23,7 @@ public class AcquireGoldCoins : Ability
             {
                 model.gc.uic.GoldCoinDisPlay(acquireGold);
                 model.upperLimitGoldCoin += acquireGold;
-                model.gc.ProjectileDisplay(("+" + acquireGold + GameData.getText("28")).ToString(), new Color(1, 1, 0), model.gameObject, Vector3.zero);
+                model.gc.ProjectileDisplay("+" + acquireGold + GameData.getText("28"), new Color(1, 1, 0), model.gameObject, Vector3.zero);
             }
             else if (model.upperLimitGoldCoin < upperLimitGoldCoin)
             {
@@ -31,7 +31,7 @@ public class AcquireGoldCoins : Ability
                 acquireGold = (int)(upperLimitGoldCoin - model.upperLimitGoldCoin);
                 model.gc.uic.GoldCoinDisPlay(acquireGold);
                 model.upperLimitGoldCoin += acquireGold;
-                model.gc.ProjectileDisplay(("+" + acquireGold + GameData.getText("28")).ToString(), new Color(1, 1, 0), model.gameObject, Vector3.zero);
+                model.gc.ProjectileDisplay("+" + acquireGold + GameData.getText("28"), new Color(1, 1, 0), model.gameObject, Vector3.zero);
             }
         }
     }
