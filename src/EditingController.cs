@@ -131,18 +131,18 @@ public class EditingController : MonoBehaviour {
         // Recomputed first so the saved leng matches the current layout; a blocked layout saves 0.
         Pathfinding();
         UserData userData = GlobalManager.getUserData();
-        List<int> ints = new List<int>();
+        List<int> mazeIDs = new List<int>();
         foreach (Floor i in cg.floors)
         {
             if (i.elementCategory == Floor.FloorCategory.Stone)
             {
                 // Only stone tile IDs are stored; CreatingLabyrinth rebuilds the maze from these.
-                ints.Add(i.ID);
+                mazeIDs.Add(i.ID);
             }
         }
         userData.LabyrinthDataS[GlobalManager.modifLabyrinthID].name = name;
         userData.LabyrinthDataS[GlobalManager.modifLabyrinthID].leng = floorRoutes.Count;
-        userData.LabyrinthDataS[GlobalManager.modifLabyrinthID].mazeIDs = ints;
+        userData.LabyrinthDataS[GlobalManager.modifLabyrinthID].mazeIDs = mazeIDs;
         GlobalManager.saveUserData(userData);
         cui.DisplayTips(GameData.getText("237"));
     }
@@ -242,8 +242,7 @@ public class EditingController : MonoBehaviour {
         {
             // Eight placeholders so floors can be written by turningPointID (1..8) in any scan
             // order; an id outside 1..8 throws.
-            Element emt0 = new Element();
-            turningPoints.Add(emt0);
+            turningPoints.Add(new Element());
         }
         for (int i = 0; i < 33; i++)
         {
@@ -263,10 +262,10 @@ public class EditingController : MonoBehaviour {
     public void CreatingLabyrinth()
     {
         UserData userData = GlobalManager.getUserData();
-        List<int> ints = userData.LabyrinthDataS[GlobalManager.modifLabyrinthID].mazeIDs;
+        List<int> mazeIDs = userData.LabyrinthDataS[GlobalManager.modifLabyrinthID].mazeIDs;
         foreach (Floor i in cg.floors)
         {
-            if (ints.Contains(i.ID))
+            if (mazeIDs.Contains(i.ID))
             {
                 GameObject stone = Instantiate(stoneModels[userData.ChooseStone - 1], i.transform.position, Quaternion.identity);
                 stoneAggregates.Add(stone);
