@@ -147,18 +147,18 @@ public class InformationPanel : MonoBehaviour
     public void RefreshData()
     {
         UserData userData = GlobalManager.getUserData();
-        foreach (var help in evolutionaryDatas)
+        foreach (var evolutionaryData in evolutionaryDatas)
         {
             // The talent value is a fraction of the gold. Example: a cost of 100 with 0.03 gives
             // 100 - 3 = 97.
             if (userData.talentsAdd[(int)TALENTS.Gem_Evolution_Cost_Save_3_percent] != 0)
             {
-                int goldNumber = help.gold - (int)(help.gold * userData.talentsAdd[(int)TALENTS.Gem_Evolution_Cost_Save_3_percent]);
-                help.goldText.text = goldNumber.ToString();
+                int goldNumber = evolutionaryData.gold - (int)(evolutionaryData.gold * userData.talentsAdd[(int)TALENTS.Gem_Evolution_Cost_Save_3_percent]);
+                evolutionaryData.goldText.text = goldNumber.ToString();
             }
             else
             {
-                help.goldText.text = help.gold.ToString();
+                evolutionaryData.goldText.text = evolutionaryData.gold.ToString();
             }
         }
     }
@@ -231,9 +231,9 @@ public class InformationPanel : MonoBehaviour
         gemEvoluNumber = 0;
         if (gc.formulas.Count > 0)
         {
-            foreach (var help in gc.formulas)
+            foreach (var recipe in gc.formulas)
             {
-                help.RenewalSyntheticFormula(gc.totalSumgemstone);
+                recipe.RenewalSyntheticFormula(gc.totalSumgemstone);
             }
         }
         // Series progress is only refreshed after the series guide has been bought.
@@ -252,9 +252,9 @@ public class InformationPanel : MonoBehaviour
         UserData userData = GlobalManager.getUserData();
         if (sps.Count > 0)
         {
-            foreach (var help in sps)
+            foreach (var seriesPreset in sps)
             {
-                help.gameObject.SetActive(false);
+                seriesPreset.gameObject.SetActive(false);
             }
         }
         switch (pargeId)
@@ -263,15 +263,15 @@ public class InformationPanel : MonoBehaviour
                 DisplayRecipeContent(false, false);
                 if (gc.formulas.Count > 0)
                 {
-                    foreach (var help in gc.formulas)
+                    foreach (var recipe in gc.formulas)
                     {
-                        if (help.formualCategory == 0)
+                        if (recipe.formualCategory == 0)
                         {
-                            help.gameObject.SetActive(true);
+                            recipe.gameObject.SetActive(true);
                         }
                         else
                         {
-                            help.gameObject.SetActive(false);
+                            recipe.gameObject.SetActive(false);
                         }
                     }
                 }
@@ -290,15 +290,15 @@ public class InformationPanel : MonoBehaviour
                 }
                 if (gc.formulas.Count > 0)
                 {
-                    foreach (var help in gc.formulas)
+                    foreach (var recipe in gc.formulas)
                     {
-                        if (help.formualCategory == 1)
+                        if (recipe.formualCategory == 1)
                         {
-                            help.gameObject.SetActive(true);
+                            recipe.gameObject.SetActive(true);
                         }
                         else
                         {
-                            help.gameObject.SetActive(false);
+                            recipe.gameObject.SetActive(false);
                         }
                     }
                 }
@@ -315,9 +315,9 @@ public class InformationPanel : MonoBehaviour
                 }
                 if (gc.formulas.Count > 0)
                 {
-                    foreach (var help in gc.formulas)
+                    foreach (var recipe in gc.formulas)
                     {
-                        help.gameObject.SetActive(false);
+                        recipe.gameObject.SetActive(false);
                     }
                 }
                 if (sps.Count > 0)
@@ -357,13 +357,13 @@ public class InformationPanel : MonoBehaviour
     /// <param name="parID"></param>
     public void ButtonColorDisplay(int parID)
     {
-        foreach (var help in buttons)
+        foreach (var button in buttons)
         {
-            help.sprite = formatCancel;
+            button.sprite = formatCancel;
         }
-        foreach (var help in buttonTexts)
+        foreach (var buttonText in buttonTexts)
         {
-            help.color = new Color(0.772549f, 0.7490196f, 0.6705883f);
+            buttonText.color = new Color(0.772549f, 0.7490196f, 0.6705883f);
         }
         // parID must be a valid index into both buttons and buttonTexts.
         buttons[parID].sprite = formatSprite;
