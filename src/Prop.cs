@@ -103,13 +103,13 @@ public class Prop
         // Library must name a type Type.GetType can resolve, with a public parameterless
         // constructor, one public SetData method and Prop as a base. Otherwise GetType gives null
         // and CreateInstance throws, or the final cast throws.
-        PropData ap_data = GameData.getSingleData<PropData>(ID);
-        Type classType = Type.GetType(ap_data.Library);
-        object parent = Activator.CreateInstance(classType);
+        PropData propData = GameData.getSingleData<PropData>(ID);
+        Type classType = Type.GetType(propData.Library);
+        object instance = Activator.CreateInstance(classType);
         MethodInfo minfo = classType.GetMethod("SetData");
         // Invoke dispatches virtually, so a subclass override of SetData is the one that runs.
-        minfo.Invoke(parent, new object[] { ap_data });
-        return (Prop)parent;
+        minfo.Invoke(instance, new object[] { propData });
+        return (Prop)instance;
     }
 
     /// <summary>
