@@ -103,12 +103,12 @@ public class Participation : MonoBehaviour
                 }
                 foreach (var item in clr.List)
                 {
-                    ChallengePreset presetA = Instantiate(challengePreset);
-                    presetA.transform.SetParent(content.transform, false);
-                    presetA.clm = item;
-                    presetA.challengePanel = challengePanel;
-                    presetA.OpenPanel();
-                    cps.Add(presetA);
+                    ChallengePreset preset = Instantiate(challengePreset);
+                    preset.transform.SetParent(content.transform, false);
+                    preset.clm = item;
+                    preset.challengePanel = challengePanel;
+                    preset.OpenPanel();
+                    cps.Add(preset);
                 }
 
                 content.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, cps.Count * 310);
