@@ -67,7 +67,7 @@ public class Participation : MonoBehaviour
         }
         try
         {
-            clr = ApiManager.ChallengeList(userData.UserId, userData.WaveMax, ChallengeID, 10, PageNumber);
+            clr = ApiManager.ChallengeList(userData.UserId, userData.WaveMax, ChallengeID, Consts.PAGE_SIZE, PageNumber);
             print(clr != null && clr.Result);
             isDoneLoadData = true;
         }
