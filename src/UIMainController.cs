@@ -208,9 +208,7 @@ public class UIMainController : MonoBehaviour
         // and then kept as the player's choice.
         if (User.IsLua == 0)
         {
-            LanguageCategory lc = LanguageUtils.GetSystemLanguage();
-            int lcID = (int)lc;
-            User.Language = lcID;
+            User.Language = (int)LanguageUtils.GetSystemLanguage();
             User.IsLua = 1;
             GlobalManager.saveUserData(User);
         }
