@@ -223,10 +223,10 @@ public class UIMainController : MonoBehaviour
     /// <summary>
     /// 切换 中文 英语 图标
     /// </summary>
-    /// <param name="isc"></param>
-    public void SwitchIcon(int isc)
+    /// <param name="language"></param>
+    public void SwitchIcon(int language)
     {
-        switch (isc)
+        switch (language)
         {
             case (int)LanguageCategory.Chinese:
                 chineseIcon.gameObject.SetActive(false);
@@ -241,14 +241,14 @@ public class UIMainController : MonoBehaviour
 
 
     /// <summary>
-    /// isSG-->开始&继续
+    /// isContinue-->开始&继续
     /// </summary>
-    /// <param name="issg"></param>
-    public void StartGamegScene(bool issg)
+    /// <param name="isContinue"></param>
+    public void StartGamegScene(bool isContinue)
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         UserData userdata = GlobalManager.getUserData();
-        if (!issg)
+        if (!isContinue)
         {
             // A fresh start counts toward the refresh limit; when the limit is hit, a countdown
             // tip is shown and the run does not start.
@@ -284,7 +284,7 @@ public class UIMainController : MonoBehaviour
         cm.isStartUI = false;
         // True only when resuming, so the game scene loads the saved progress instead of a new
         // run.
-        GlobalManager.isLoadProgress = issg;
+        GlobalManager.isLoadProgress = isContinue;
         // A multiple of 0 means no speed was recorded, and the current game speed is left as it
         // is.
         if (GlobalManager.gameTimeMultiple != 0)
@@ -316,11 +316,11 @@ public class UIMainController : MonoBehaviour
             // The remaining wait is split into whole minutes and seconds; for example, after 130
             // seconds there are 170 left, which shows as 2 and 50.
             string minutes = Math.Truncate(((300 - (float)secondDifference) / 60)).ToString("f0");
-            int agomess = 0;
+            int secondsLeft = 0;
             string seconds;
-            agomess = (int)(300 - secondDifference);
-            agomess = agomess % 60;
-            seconds = agomess.ToString("f0");
+            secondsLeft = (int)(300 - secondDifference);
+            secondsLeft = secondsLeft % 60;
+            seconds = secondsLeft.ToString("f0");
             // isStart picks which controller shows the tip: this menu, or the in-game UI when
             // called from a running game.
             if (isStart)
