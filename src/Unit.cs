@@ -346,9 +346,9 @@ public class Unit : MonoBehaviour{
         int prise = gemData.levelGold;
         // Talent slot 24 is a fractional discount on the level-up chest price. Example: 0.2 on 500
         // gives 500 - 100 = 400.
-        if (userData.talentsAdd[24] != 0)//提升烧矿速度
+        if (userData.talentsAdd[(int)TALENTS.Gem_Evolution_Cost_Save_3_percent] != 0)//提升烧矿速度
         {
-            prise -= (int)(prise * userData.talentsAdd[24]);
+            prise -= (int)(prise * userData.talentsAdd[(int)TALENTS.Gem_Evolution_Cost_Save_3_percent]);
         }
         this.levelGold = prise;
         this.desc = gemData.desc;
