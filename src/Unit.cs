@@ -130,7 +130,7 @@ public class Unit : MonoBehaviour{
             Buff buff = Buffs[n];
             // Uses wall-clock time, so these buffs expire after 1200 seconds (20 minutes) even
             // while the game is paused.
-            if ((System.DateTime.Now - buff.SystemStartTime).TotalSeconds >= 1200)
+            if ((System.DateTime.Now - buff.SystemStartTime).TotalSeconds >= Consts.ADVERTISEMENT_BUFF_TIME)
             {
                 buff.removeFrom(this);
                 Buffs.Remove(buff);
@@ -175,7 +175,7 @@ public class Unit : MonoBehaviour{
                     if (item.buffCategory == BuffCategory.全体攻击)
                     {
                         // All-attack buffs are refreshed to 20 minutes instead of being replaced.
-                        item.EndTime = Time.time + 20 * 60;
+                        item.EndTime = Time.time + Consts.ADVERTISEMENT_BUFF_TIME;
                     }
                     else
                     {
