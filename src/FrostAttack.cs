@@ -21,7 +21,7 @@ public class FrostAttack : Ability
                 // target does not start the cooldown.
                 ReleaseTime = Time.time;
                 float harm = Convert.ToSingle(Params[2]);
-                // The area is centred on the target, so line 685 measures distance from the target
+                // The area is centred on the target, so the loop below measures distance from the target
                 // rather than from the gem.
                 model.gc.ImplementEffects(target.transform, range);
                 for (int j = 0; j < model.gc.enemySet.Count; j++)
