@@ -21,7 +21,7 @@ public class FrostAttack : Ability
                 // target does not start the cooldown.
                 ReleaseTime = Time.time;
                 float harm = Convert.ToSingle(Params[2]);
-                // The area is centred on the target, so line 685 measures distance from the target
+                // The area is centred on the target, so the loop below measures distance from the target
                 // rather than from the gem.
                 model.gc.ImplementEffects(target.transform, range);
                 for (int j = 0; j < model.gc.enemySet.Count; j++)
@@ -37,7 +37,7 @@ public class FrostAttack : Ability
                             /*加入减速buff*/
                             DecelerateBuff decelerateBuff = new DecelerateBuff();//减速buff
                             decelerateBuff.buffCategory = BuffCategory.减速;
-                            decelerateBuff.value = (float)deceleration;
+                            decelerateBuff.value = deceleration;
                             decelerateBuff.EndTime = Time.time + time;
                             decelerateBuff.ParentUnit = model;
                             decelerateBuff.HurtUnit = item;

@@ -130,7 +130,7 @@ public class Unit : MonoBehaviour{
             Buff buff = Buffs[n];
             // Uses wall-clock time, so these buffs expire after 1200 seconds (20 minutes) even
             // while the game is paused.
-            if ((System.DateTime.Now - buff.SystemStartTime).TotalSeconds >= 1200)
+            if ((System.DateTime.Now - buff.SystemStartTime).TotalSeconds >= Consts.ADVERTISEMENT_BUFF_TIME)
             {
                 buff.removeFrom(this);
                 Buffs.Remove(buff);
@@ -175,7 +175,7 @@ public class Unit : MonoBehaviour{
                     if (item.buffCategory == BuffCategory.全体攻击)
                     {
                         // All-attack buffs are refreshed to 20 minutes instead of being replaced.
-                        item.EndTime = Time.time + 20 * 60;
+                        item.EndTime = Time.time + Consts.ADVERTISEMENT_BUFF_TIME;
                     }
                     else
                     {
@@ -346,9 +346,9 @@ public class Unit : MonoBehaviour{
         int prise = gemData.levelGold;
         // Talent slot 24 is a fractional discount on the level-up chest price. Example: 0.2 on 500
         // gives 500 - 100 = 400.
-        if (userData.talentsAdd[24] != 0)//提升烧矿速度
+        if (userData.talentsAdd[(int)TALENTS.Gem_Evolution_Cost_Save_3_percent] != 0)//提升烧矿速度
         {
-            prise -= (int)(prise * userData.talentsAdd[24]);
+            prise -= (int)(prise * userData.talentsAdd[(int)TALENTS.Gem_Evolution_Cost_Save_3_percent]);
         }
         this.levelGold = prise;
         this.desc = gemData.desc;
