@@ -13,7 +13,7 @@ public class Bullet : Unit {
     [System.NonSerialized]
     public int hurt;
     [System.NonSerialized]public GemstoneController gc;
-    private bool isprobab;
+    private bool isCritical;
     public GameObject effects;
     //子弹颜色
     [System.NonSerialized]
@@ -22,14 +22,14 @@ public class Bullet : Unit {
     // Use this for initialization
     void Start()
     {
-        isprobab = false;
+        isCritical = false;
         ColorConversion();
-        // Crit roll: ck is 1..100, so Probability 0.25 crits when ck is 1..25, 25 of 100 rolls;
+        // Crit roll: critRoll is 1..100, so Probability 0.25 crits when critRoll is 1..25, 25 of 100 rolls;
         // the rolled damage is fixed before the flight starts.
-        int ck = UnityEngine.Random.Range(1, 101);
-        if (injure.Probability * 100 >= ck)
+        int critRoll = UnityEngine.Random.Range(1, 101);
+        if (injure.Probability * 100 >= critRoll)
         {
-            isprobab = true;
+            isCritical = true;
             // Truncating cast: hurt 37 with Magnification 1.5 gives 55, not 55.5.
             hurt = (int)(hurt * injure.Magnification);
         }
@@ -60,21 +60,21 @@ public class Bullet : Unit {
             {
                 // The crit number is only shown while the target is still alive, so overkill shots
                 // on a dying monster show nothing.
-                if (isprobab &&target.Life>0L)
+                if (isCritical &&target.Life>0L)
                 {
-                    injure.gc.ProjectileDisplay(((int)hurt).ToString(), new Color(1f, 0, 0), injure.gameObject, Vector3.zero);
+                    injure.gc.ProjectileDisplay(hurt.ToString(), new Color(1f, 0, 0), injure.gameObject, Vector3.zero);
                 }
                 // isDes routes damage through the target's own attack handling; otherwise life is
                 // subtracted here and the kill bookkeeping is done inline.
                 if (injure.isDes)
                 {
                     if(target.Life>0)
-                        target.physicsAttack((int)hurt, injure);
+                        target.physicsAttack(hurt, injure);
                 }
                 else
                 {
-                    injure.GetComponent<Unit>().TotalHurt += (int)hurt;
-                    target.Life -= (int)hurt;
+                    injure.GetComponent<Unit>().TotalHurt += hurt;
+                    target.Life -= hurt;
                     if (target.Life <= 0L)
                     {
                         injure.TotalKill++;
