@@ -40,9 +40,9 @@ public class ChallengeSettlementPanel : MonoBehaviour
             SettleResponse resultData = ApiManager.Settle(userData.UserId, mjdr.Id);
             if (resultData != null && resultData.Result)
             {
-                int num = resultData.SingleStake + resultData.SettleCount;
+                int leafCount = resultData.SingleStake + resultData.SettleCount;
                 //显示绿叶
-                GemDataUser.gemDataUser.GreenLeafCoinDisPlay(num);
+                GemDataUser.gemDataUser.GreenLeafCoinDisPlay(leafCount);
                 gameObject.SetActive(false);
                 challengePanel.challenge.SwichList(0);
             }
