@@ -116,13 +116,13 @@ public class Equipment : MonoBehaviour
             case 2://携带绑定天赋后
                 var playerData = GlobalManager.getUserData();
                 // TalentData IDs start at 1, while equipmentTalentID starts at 0.
-                var talent = GameData.getSingleData<TalentData>((equipmentTalentID + 1));
-                equipmentIcon.sprite = (Sprite)Resources.Load(talent.ComAddress, typeof(Sprite));
+                var talentData = GameData.getSingleData<TalentData>(equipmentTalentID + 1);
+                equipmentIcon.sprite = (Sprite)Resources.Load(talentData.ComAddress, typeof(Sprite));
                 equipmentIcon.gameObject.SetActive(true);
                 closeEquiBtn.gameObject.SetActive(true);
                 notUnlock.gameObject.SetActive(false);//未解锁
                 if(playerData != null)
-                    equipmentName.text = playerData.talents[equipmentTalentID] + GameData.getText("315")  + talent.Title;
+                    equipmentName.text = playerData.talents[equipmentTalentID] + GameData.getText("315")  + talentData.Title;
                 break;
         }
     }
