@@ -40,35 +40,35 @@ public class Formula : MonoBehaviour
     public Text gemDesc;
     public Text gemEvolution;
     public GameObject node;
-    private static TowerRecipeData tow;
+    private static TowerRecipeData recipe;
     [System.NonSerialized]
     public List<GemData> compoundFormulaS = new List<GemData>();
     [System.NonSerialized]
     public List<GemData> comAssisteds = new List<GemData>();
-    private GemData gemi;
-    private GemData gems;
+    private GemData stepGem;
+    private GemData previousGem;
     private static Sprite spr;
-    private bool slateS;
+    private bool isPlaced;
 
     /// <summary>
     /// 刷新合成公式
     /// </summary>
     public void InformationDisplay()
     {
-        tow = GameData.getSingleData<TowerRecipeData>(gemID);
-        for (int i = 0; i < tow.evolutionIDS.Length; i++)
+        recipe = GameData.getSingleData<TowerRecipeData>(gemID);
+        for (int i = 0; i < recipe.evolutionIDS.Length; i++)
         {
-            gemi = GameData.getSingleData<GemData>(tow.evolutionIDS[i]);      
+            stepGem = GameData.getSingleData<GemData>(recipe.evolutionIDS[i]);      
             if (i == 0)
             {
                 // Each evolution step shows the previous step's levelGold as its cost. The first
                 // step uses this row's own levelGold.
-                EvlutionGem(gemi.Title, gemi.desc, gemi.Address, levelGold);
+                EvlutionGem(stepGem.Title, stepGem.desc, stepGem.Address, levelGold);
             }
             else
             {
-                gems = GameData.getSingleData<GemData>(tow.evolutionIDS[i-1]);
-                EvlutionGem(gemi.Title, gemi.desc, gemi.Address, gems.levelGold);
+                previousGem = GameData.getSingleData<GemData>(recipe.evolutionIDS[i-1]);
+                EvlutionGem(stepGem.Title, stepGem.desc, stepGem.Address, previousGem.levelGold);
             }
             evolutionNumber++;
         }
@@ -175,7 +175,7 @@ public class Formula : MonoBehaviour
     public void SlateInter(GemData gd,bool isend)
     {
         StoneSlate(gd);
-        if (slateS)
+        if (isPlaced)
         {
             sb.Append("<color=#FF5A39>");
         }
@@ -188,19 +188,19 @@ public class Formula : MonoBehaviour
             sb.Append(gd.Code);
             sb.Append(") ");
         }
-        if (slateS)
+        if (isPlaced)
         {
             sb.Append("</color>");
         }
     }
     private void StoneSlate(GemData gd) 
     {
-        slateS = false;
+        isPlaced = false;
         foreach (var item in gc.gemstone)
         {
             if (item.ID == gd.ID)
             {
-                slateS = true;
+                isPlaced = true;
                 break;
             }
         }
