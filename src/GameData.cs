@@ -121,8 +121,7 @@ public class GameData
         {
             DecryptData = EncryptUtils.symmetry_Decode(data, ENCRYPTKEY);
         }
-        T reData = JsonMapper.ToObject<T>(DecryptData);
-        return reData;
+        return JsonMapper.ToObject<T>(DecryptData);
     }
 
     /// <summary>
@@ -183,19 +182,19 @@ public class GameData
     {
         try
         {
-            string data0 = JsonMapper.ToJson(data);
+            string json = JsonMapper.ToJson(data);
             //在System文件获取目录
             string filePath = getSystemPath() + (!string.IsNullOrEmpty(WINDOWS_TYPE) ? WINDOWS_TYPE : "UserData") + ".json";
-            string data1 = "";
+            string fileText = "";
             if (IS_DUG)
             {
-                data1 = data0;
+                fileText = json;
             }
             else
             {
-                data1 = EncryptUtils.symmetry_Encode(data0, ENCRYPTKEY);
+                fileText = EncryptUtils.symmetry_Encode(json, ENCRYPTKEY);
             }
-            FileUtils.writeFile(filePath, data1);
+            FileUtils.writeFile(filePath, fileText);
         }
         catch (Exception e)
         {
@@ -212,9 +211,7 @@ public class GameData
     {
         try
         {
-            UserData reData = JsonMapper.ToObject<UserData>(EncryptUtils.symmetry_Decode(data, ENCRYPTKEY));
-
-            return reData;
+            return JsonMapper.ToObject<UserData>(EncryptUtils.symmetry_Decode(data, ENCRYPTKEY));
         }
         catch (Exception e)
         {
@@ -234,8 +231,7 @@ public class GameData
     {
         try
         {
-            string data0 = JsonMapper.ToJson(data);
-            return data0;
+            return JsonMapper.ToJson(data);
         }
         catch (Exception e)
         {
@@ -271,8 +267,7 @@ public class GameData
     {
         try
         {
-            T reData = JsonMapper.ToObject<T>(data);
-            return reData;
+            return JsonMapper.ToObject<T>(data);
         }
         catch (Exception e)
         {
