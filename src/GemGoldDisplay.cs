@@ -18,7 +18,7 @@ public class GemGoldDisplay : MonoBehaviour
     public string tips;
     [System.NonSerialized]
     public Gemstone gs;
-    private float f;
+    private float elapsed;
     private Vector3 worldVect;
     public Vector3 EnemySceenPosition;
 
@@ -55,13 +55,13 @@ public class GemGoldDisplay : MonoBehaviour
         }
         if (isTransparent)
         {
-            float b = text.color.a;
-            b -= 0.02f;
-            text.color = new Color(0.19607843f, 0.19607843f, 0.19607843f, b);
+            float alpha = text.color.a;
+            alpha -= 0.02f;
+            text.color = new Color(0.19607843f, 0.19607843f, 0.19607843f, alpha);
         }
-        f += Time.deltaTime;
+        elapsed += Time.deltaTime;
         // Removal is based on time alone, whether or not the fade has finished.
-        if (f > 2f)
+        if (elapsed > 2f)
         {
             Destroy(gameObject);
         }
