@@ -128,12 +128,12 @@ public class GeneratePanel : MonoBehaviour
     /// <summary>
     /// 显示
     /// </summary>
-    /// <param name="mm"></param>
-    private void Displayer(string mm)
+    /// <param name="encodedCode"></param>
+    private void Displayer(string encodedCode)
     {
         // The server returns the code in encoded form. The decoded value is what gets shown and
         // copied.
-        Code =EncryptUtils.symmetry_Decode (mm,"PROMO_DECODE_KEY");
+        Code =EncryptUtils.symmetry_Decode (encodedCode,"PROMO_DECODE_KEY");
         generate.gameObject.SetActive(false);
         receive.gameObject.SetActive(true);
         display.text = string.Format(GameData.getText("473"), Code);
