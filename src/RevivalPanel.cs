@@ -46,7 +46,7 @@ public class RevivalPanel : MonoBehaviour
         {
             GemDataUser.gemDataUser.DiamondsCoinDisPlay(-priceNumber);
             // This tops health back up to 30. For example, with 12 left the change is +18.
-            int resurrectionValue = (30 - gc.baseBloodVolume);
+            int resurrectionValue = (Consts.BASAL_BLOOD_VOLUME - gc.baseBloodVolume);
             gc.uic.BloodVolumeModification(resurrectionValue);       //修改宝石生命值
             UserData userData = GlobalManager.getUserData();
             userData.ResurrectionsNumber++;     //复活次数加1
