@@ -33,8 +33,8 @@ public class Spatter :Ability{
 
                     for (int i = 0; i < gemstone.gc.enemySet.Count; i++)
                     {
-                        Enemy m_enemy = gemstone.gc.enemySet[i];
-                        if (m_enemy != null && Vector3.Distance(m_enemy.transform.position, gemstone.transform.position) <= Range && m_enemy.Life > 0)
+                        Enemy enemy = gemstone.gc.enemySet[i];
+                        if (enemy != null && Vector3.Distance(enemy.transform.position, gemstone.transform.position) <= Range && enemy.Life > 0)
                         {
 
                             // The area effect plays once per cast, and only if at least one enemy
@@ -45,9 +45,9 @@ public class Spatter :Ability{
                                 release = true;
                             }
 
-                                m_enemy.physicsAttack((int)(HarmProportion * gemstone.AttackForce), gemstone);
+                                enemy.physicsAttack((int)(HarmProportion * gemstone.AttackForce), gemstone);
 
-                                if (m_enemy != null && m_enemy.Life > 0)
+                                if (enemy != null && enemy.Life > 0)
                                 {
                                     // Only survivors of the hit get the slow: half speed for 5
                                     // seconds.
@@ -56,17 +56,17 @@ public class Spatter :Ability{
                                     decelerateBuff.value = 0.5f;
                                     decelerateBuff.EndTime = Time.time + 5;
                                     decelerateBuff.ParentUnit = gemstone;
-                                    decelerateBuff.HurtUnit = m_enemy;
+                                    decelerateBuff.HurtUnit = enemy;
                                     decelerateBuff.Ability = this;
-                                    m_enemy.addBuff(decelerateBuff);
+                                    enemy.addBuff(decelerateBuff);
                                 }
 
-                                if (m_enemy != null)
+                                if (enemy != null)
                                 {
                                     // The index steps back when the hit leaves the enemy dead or
                                     // destroyed. This relies on that enemy leaving enemySet, so
                                     // the next one, now in slot i, is not skipped.
-                                    if (m_enemy.Life <= 0)
+                                    if (enemy.Life <= 0)
                                     {
                                         i--;
                                     }
@@ -94,11 +94,11 @@ public class Spatter :Ability{
     /// </summary>
     public bool ExecutionAttack(Gemstone gemModel, float range)
     {
-        foreach (Enemy m_enemy in gemModel.gc.enemySet)
+        foreach (Enemy enemy in gemModel.gc.enemySet)
         {
-            if (!m_enemy.isFree)
+            if (!enemy.isFree)
             {
-                if (m_enemy != null && Vector3.Distance(m_enemy.transform.position, gemModel.transform.position) <= range)
+                if (enemy != null && Vector3.Distance(enemy.transform.position, gemModel.transform.position) <= range)
                 {
                     return true;
                 }

@@ -13,21 +13,21 @@ public class SpeedAttackHalo : Ability
         // Params[0] is the range, scaled by 0.02. Params[1] is the fraction of base attack speed
         // added.
         float Range = Convert.ToSingle(Params[0]) * 0.02f;
-        float HarmProportion = Convert.ToSingle(Params[1]);
+        float speedProportion = Convert.ToSingle(Params[1]);
 
-        foreach (Gemstone m_gemstone in gemModel.gc.totalSumgemstone)
+        foreach (Gemstone gemstone in gemModel.gc.totalSumgemstone)
         {
             
-            if (Vector3.Distance(m_gemstone.transform.position, gemModel.transform.position) <= Range)
+            if (Vector3.Distance(gemstone.transform.position, gemModel.transform.position) <= Range)
             {
                 IncreaseAttackSpeedBuff increaseAttackSpeedBuff = new IncreaseAttackSpeedBuff();
                 increaseAttackSpeedBuff.buffCategory = BuffCategory.攻速;
-                increaseAttackSpeedBuff.value = HarmProportion;
+                increaseAttackSpeedBuff.value = speedProportion;
                 increaseAttackSpeedBuff.EndTime = Time.time + 0.5f;
                 increaseAttackSpeedBuff.ParentUnit = gemModel;
-                increaseAttackSpeedBuff.HurtUnit = m_gemstone;
+                increaseAttackSpeedBuff.HurtUnit = gemstone;
                 increaseAttackSpeedBuff.Ability = this;
-                m_gemstone.GetComponent<Gemstone>().addBuff(increaseAttackSpeedBuff);
+                gemstone.GetComponent<Gemstone>().addBuff(increaseAttackSpeedBuff);
             }
 
 
