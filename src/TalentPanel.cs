@@ -180,7 +180,7 @@ public class TalentPanel : MonoBehaviour
     /// </summary>
     public void EquipTalent(int id, Talent talent)
     {
-        int cont = 0;
+        int filledCount = 0;
         var ud = GlobalManager.getUserData();
         foreach(var equi in equipmentCollection)
         {
@@ -188,9 +188,9 @@ public class TalentPanel : MonoBehaviour
             {
                 for (int i = 0; i < ud.EquiTalents.Length; i++)
                 {
-                    // cont becomes nonzero after the first match, so at most one free slot (state
+                    // filledCount becomes nonzero after the first match, so at most one free slot (state
                     // 1) is filled per call and later matches are skipped.
-                    if (ud.EquiTalentsState[i] == 1 && cont == 0)
+                    if (ud.EquiTalentsState[i] == 1 && filledCount == 0)
                     {
                         // State 2 marks both the slot and the talent as occupied.
                         ud.EquiTalentsState[i] = 2;
@@ -198,7 +198,7 @@ public class TalentPanel : MonoBehaviour
                         ud.EquiTalents[i] = id;
                         equi.talent = talent;
                         GlobalManager.saveUserData(ud);
-                        cont++;
+                        filledCount++;
                     }
                 }
             }
@@ -230,10 +230,10 @@ public class TalentPanel : MonoBehaviour
     {
         if (leve > -1 && leve < td.LevelCount)
         {
-            string newme = "";
+            string description = "";
             object[] objs = new object[td.attributeCategory.Length];
             int i = 0;
-            if ((int)td.geniusCategory == 0)
+            if (td.geniusCategory == GeniusCategory.Basics)
             {
                 for (int j = 0; j < td.attributeCategory.Length; j++)
                 {
@@ -242,7 +242,7 @@ public class TalentPanel : MonoBehaviour
                         case TalentAttributeCategory.N:
                             break;
                         case TalentAttributeCategory.I:
-                            objs[i] = (float)td.GradeAddition[leve];
+                            objs[i] = td.GradeAddition[leve];
                             i++;
                             break;
                         case TalentAttributeCategory.F:
@@ -251,11 +251,11 @@ public class TalentPanel : MonoBehaviour
                             if(td.GradeAdditionIncidental != null && td.GradeAdditionIncidental.Length != 0)
                             {
                                 // Scaled to a percentage, e.g. 0.15 shows as 15.
-                                objs[i] = (float)td.GradeAdditionIncidental[leve] * 100f;
+                                objs[i] = td.GradeAdditionIncidental[leve] * 100f;
                             }
                             else
                             {
-                                objs[i] = (float)(td.GradeAddition[leve] * 100f);
+                                objs[i] = td.GradeAddition[leve] * 100f;
                             }
                             i++;
                             break;
@@ -263,7 +263,7 @@ public class TalentPanel : MonoBehaviour
                             break;
                     }
                 }
-                newme = string.Format(td.Description, objs);
+                description = string.Format(td.Description, objs);
             }
             else
             {
@@ -277,20 +277,20 @@ public class TalentPanel : MonoBehaviour
                             // The bonus grows linearly with level. AbilityAdd is indexed by
                             // category position j, not by i. Example: 0.05 at level index 2 gives
                             // 0.05 * 3 * 100 = 15 for F.
-                            objs[i] = (float)(td.AbilityAdd[j] * (leve + 1));
+                            objs[i] = td.AbilityAdd[j] * (leve + 1);
                             i++;
                             break;
                         case TalentAttributeCategory.F:
-                            objs[i] = (float)(td.AbilityAdd[j] * (leve + 1) * 100f);
+                            objs[i] = td.AbilityAdd[j] * (leve + 1) * 100f;
                             i++;
                             break;
                         default:
                             break;
                     }
                 }
-                newme = string.Format(td.Description, objs);
+                description = string.Format(td.Description, objs);
             }
-            return newme;
+            return description;
         }
         return GameData.getText("99");
     }
