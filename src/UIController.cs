@@ -529,7 +529,7 @@ public class UIController : MonoBehaviour
     {
         UserData userData = GlobalManager.getUserData();
         // Each purchase adds 10 health plus talent slot 2, truncated to an int.
-        BaseVolumeDisplay((int)(10 + userData.talentsAdd[2]));
+        BaseVolumeDisplay((int)(Consts.BASE_BUYING_BLOOD_VOLUME + userData.talentsAdd[2]));
         gc.modifyGrounds.Clear();
         gc.GoldCoinPatch();
     }
@@ -1187,12 +1187,12 @@ public class UIController : MonoBehaviour
             // states the price is always 200.
             if (userData.talentsAdd[22] != 0)
             {
-                GlobalManager.changePositionGold = 200 - (int)(200 * userData.talentsAdd[22]);
+                GlobalManager.changePositionGold = Consts.EXCHANGE_POSITION_GOLD_COINS - (int)(Consts.EXCHANGE_POSITION_GOLD_COINS * userData.talentsAdd[22]);
             }
         }
         else
         {
-            GlobalManager.changePositionGold = 200;
+            GlobalManager.changePositionGold = Consts.EXCHANGE_POSITION_GOLD_COINS;
         }
 
         exchangeHints.text = string.Format(GameData.getText("126"), GlobalManager.changePositionGold);
@@ -1348,7 +1348,7 @@ public class UIController : MonoBehaviour
     {
         UserData userData = GlobalManager.getUserData();
         // The stone count for the next round is 5 plus talent slot 6.
-        gc.numberStones = 5 + (int)userData.talentsAdd[6];
+        gc.numberStones = Consts.BASE_PLACEMENT_NUMBER + (int)userData.talentsAdd[6];
         gc.numberStonesBase = gc.numberStones;
         gc.gs = GemstoneController.GameState.放置;
     }
@@ -1806,7 +1806,7 @@ public class UIController : MonoBehaviour
             gc.groundDisplays.Clear();
             gc.gemstone.Clear();
             gc.ReadGemstoneProgressID = 0;
-            gc.numberStones = 5 + (int)userData.talentsAdd[6];
+            gc.numberStones = Consts.BASE_PLACEMENT_NUMBER + (int)userData.talentsAdd[6];
             gc.numberStonesBase = gc.numberStones;
             resetButton.gameObject.SetActive(false);
             // The progress text restarts at 0 out of the new stone count.
