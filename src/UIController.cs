@@ -76,11 +76,11 @@ public class UIController : MonoBehaviour
     public Image SharingDownloadPanel;                              //分享面板
     public Button resetButton;                                      //磁盘重置按钮
     int i = 48;                                                     //游戏战斗
-    int a;                                                          //合成
+    int aggregatePanelState;                                        //合成
     public GameObject aggregatePanel;                              //合成容器
     [NonSerialized]
     public Vector3 perspective;                                     //视角
-    int B;            
+    int testEnemyIndex;            
     [NonSerialized]
     public int baseVolumeGroud;                                     //提升血量消耗
     public int baseLiftingTimes;                                    //提升血量次数
@@ -135,26 +135,26 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void OpenClosAggregatePanel()
     {
-        // The switch below keys off the panel's actual active state, not the stored value of a, so
+        // The switch below keys off the panel's actual active state, not the stored aggregatePanelState, so
         // the toggle stays correct even if the panel was shown or hidden elsewhere.
         if (aggregatePanel.activeInHierarchy)
         {
-            a = 1;
+            aggregatePanelState = 1;
         }
         else
         {
-            a = 0;
+            aggregatePanelState = 0;
         }
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
-        switch (a)
+        switch (aggregatePanelState)
         {
             case 0:
                 aggregatePanel.SetActive(true);
-                a = 1;
+                aggregatePanelState = 1;
                 break;
             case 1:
                 aggregatePanel.SetActive(false);
-                a = 0;
+                aggregatePanelState = 0;
                 break;
         }
     }
@@ -403,8 +403,8 @@ public class UIController : MonoBehaviour
     /// <param name="t"></param>
     public void ChangeEnemStatus(Text t)
     {
-        B++;
-        gc.TestCreateEnms(B, t);
+        testEnemyIndex++;
+        gc.TestCreateEnms(testEnemyIndex, t);
     }
 
     /// <summary>
@@ -743,7 +743,7 @@ public class UIController : MonoBehaviour
     /// True only in the keep or place states. Otherwise it cleans up according to the caller code:
     /// 1 closes the button group, 2 hides the reset button.
     /// </summary>
-    bool JudgementState(int gem)
+    bool JudgementState(int cleanup)
     {
         if (gc.gs == GemstoneController.GameState.保留 || gc.gs == GemstoneController.GameState.放置)
         {
@@ -751,7 +751,7 @@ public class UIController : MonoBehaviour
         }
         else
         {
-            switch (gem)
+            switch (cleanup)
             {
                 case 1:
                     CloseButtonGroup();
