@@ -866,8 +866,7 @@ public class UIController : MonoBehaviour
                     gc.RemoveGemName(item);
                     if (floor == GemstoneController.groundCurrent)
                     {
-                        Gemstone gems = gc.LocationGeneratesGemstones(item.upgradeID, floor);
-                        gc.totalSumgemstone.Add(gems);
+                        gc.totalSumgemstone.Add(gc.LocationGeneratesGemstones(item.upgradeID, floor));
                         gc.lastChoice = floor;
                     }
                     else
@@ -906,8 +905,7 @@ public class UIController : MonoBehaviour
                     gc.RemoveGemName(item);
                     if (floor == GemstoneController.groundCurrent)
                     {
-                        Gemstone gems = gc.LocationGeneratesGemstones(item.superUpgradeID, floor);
-                        gc.totalSumgemstone.Add(gems);
+                        gc.totalSumgemstone.Add(gc.LocationGeneratesGemstones(item.superUpgradeID, floor));
                         gc.lastChoice = floor;
                     }
                     else
@@ -946,11 +944,9 @@ public class UIController : MonoBehaviour
                 foreach (var item in gc.gemstone)
                 {
                     gc.RemoveGemName(item);
-                    Floor floor = item.floor;
                     if (f == item.floor)
                     {
-                        Gemstone gemstone = null;
-                        gemstone = gc.LocationGeneratesGemstones(cg.CombineGemID, item.floor);
+                        Gemstone gemstone = gc.LocationGeneratesGemstones(cg.CombineGemID, item.floor);
                         gc.totalSumgemstone.Add(gemstone);
                     }
                     else
@@ -983,7 +979,6 @@ public class UIController : MonoBehaviour
                 foreach (var item in gemstones)
                 {
                     gc.RemoveGemName(item);
-                    Floor floor = item.floor;
                     if (f == item.floor)
                     {
                         Gemstone gemstone = gc.LocationGeneratesGemstones(cg.CombineGemID, item.floor);
@@ -1040,7 +1035,6 @@ public class UIController : MonoBehaviour
                 foreach (var item in gemstones)
                 {
                     gc.RemoveGemName(item);
-                    Floor floor = item.floor;
                     if (f == item.floor)
                     {
                         Gemstone gemstone = gc.LocationGeneratesGemstones(supersynthesisGemstone.supersynthesis.CombineGemID, item.floor);
@@ -1073,21 +1067,21 @@ public class UIController : MonoBehaviour
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         Floor f = GemstoneController.groundCurrent;
-        Gemstone gems = f.gem.GetComponent<Gemstone>();
+        Gemstone oldGem = f.gem.GetComponent<Gemstone>();
         // Evolution costs levelGold. Without enough gold, a tip is shown and nothing changes.
-        if (gc.goldCoin >= gems.levelGold)
+        if (gc.goldCoin >= oldGem.levelGold)
         {
-            gc.RemoveGemName(gems);
-            GoldCoinDisPlay(-gems.levelGold);
-            Gemstone gemstone = gc.LocationGeneratesGemstones(gems.EvolutionID, f);
+            gc.RemoveGemName(oldGem);
+            GoldCoinDisPlay(-oldGem.levelGold);
+            Gemstone gemstone = gc.LocationGeneratesGemstones(oldGem.EvolutionID, f);
             // Kills, gold cap and attack mode carry over, so evolving does not reset a gem's
             // progress or setting.
-            gemstone.TotalKill = gems.TotalKill;//新晶体继承原晶体击杀数
+            gemstone.TotalKill = oldGem.TotalKill;//新晶体继承原晶体击杀数
             gemstone.KillingIncreasesAttack();
-            gemstone.upperLimitGoldCoin = gems.upperLimitGoldCoin;//提升晶体的金币上线
-            gemstone.gemAttackMode = gems.gemAttackMode;
-            gc.totalSumgemstone.Remove(gems);
-            Destroy(gems.gameObject);
+            gemstone.upperLimitGoldCoin = oldGem.upperLimitGoldCoin;//提升晶体的金币上线
+            gemstone.gemAttackMode = oldGem.gemAttackMode;
+            gc.totalSumgemstone.Remove(oldGem);
+            Destroy(oldGem.gameObject);
             gc.totalSumgemstone.Add(gemstone);
             gc.GemRefreshInformation();
             gc.modifyGrounds.Clear();
@@ -1109,16 +1103,16 @@ public class UIController : MonoBehaviour
         // Downgrade acts on lastChoice, not the tile selected now, and lastChoice is cleared
         // afterwards either way.
         Floor f = gc.lastChoice;
-        Gemstone gems = f.gem.GetComponent<Gemstone>();
-        gc.RemoveGemName(gems);
+        Gemstone oldGem = f.gem.GetComponent<Gemstone>();
+        gc.RemoveGemName(oldGem);
         // Only gems above level 1 with starClassID 0 can be downgraded. The replacement is the gem
         // one level lower in the same category.
-        if (gems.level > 1 && gems.starClassID == 0)
+        if (oldGem.level > 1 && oldGem.starClassID == 0)
         {
             gc.totalSumgemstone.Remove(f.gem.GetComponent<Gemstone>());
             Destroy(f.gem.gameObject);
-            int gi = GameData.getAllData<GemData>().FirstOrDefault(a => a.level == gems.level - 1 && a.GemCategoryDataID == gems.GemCategoryDataID).ID;
-            Gemstone gemstone = gc.LocationGeneratesGemstones(gi, f);
+            int lowerGemID = GameData.getAllData<GemData>().FirstOrDefault(a => a.level == oldGem.level - 1 && a.GemCategoryDataID == oldGem.GemCategoryDataID).ID;
+            Gemstone gemstone = gc.LocationGeneratesGemstones(lowerGemID, f);
             gc.totalSumgemstone.Add(gemstone);
         }
         else
@@ -1149,18 +1143,18 @@ public class UIController : MonoBehaviour
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         Floor f = GemstoneController.groundCurrent;
-        Gemstone gems = f.gem.GetComponent<Gemstone>();
+        Gemstone gem = f.gem.GetComponent<Gemstone>();
         // Turns this one gem's attack on or off and swaps the icon and text to match.
-        if (gems.isAttackStopped)
+        if (gem.isAttackStopped)
         {
-            gems.isAttackStopped = false;
+            gem.isAttackStopped = false;
             mesAttack.text = GameData.getText("141");//开启
             stopAttack.gameObject.SetActive(false);
             openAttack.gameObject.SetActive(true);
         }
         else
         {
-            gems.isAttackStopped = true;
+            gem.isAttackStopped = true;
             mesAttack.text = GameData.getText("109");//停止
             stopAttack.gameObject.SetActive(true);
             openAttack.gameObject.SetActive(false);
@@ -1361,9 +1355,9 @@ public class UIController : MonoBehaviour
         fi.gameObject.SetActive(true);
         // Life is set to 0 before the objects are destroyed, so nothing still holding a reference
         // treats the enemy as alive in the meantime.
-        foreach (var item2 in gc.enemySet)
+        foreach (var enemy in gc.enemySet)
         {
-            item2.Life = 0;
+            enemy.Life = 0;
         }
         // The failure screen shows the last finished wave (wave - 1) and the length of the first
         // path.
@@ -1726,8 +1720,8 @@ public class UIController : MonoBehaviour
                 {
                     for (int a = 0; a < gs.AbilitysID.Count(); a++)
                     {
-                        AbilityCategoryData gems = GameData.getSingleData<AbilityCategoryData>(GameData.getSingleData<AbilityData>(gs.AbilitysID[a]).AbilityCategoryID);
-                        abbreviation += "[" + gems.Title + "]";
+                        AbilityCategoryData abilityCategory = GameData.getSingleData<AbilityCategoryData>(GameData.getSingleData<AbilityData>(gs.AbilitysID[a]).AbilityCategoryID);
+                        abbreviation += "[" + abilityCategory.Title + "]";
                     }
                     sidp.gemSkill.text = GameData.getText("96") + abbreviation;
                 }
@@ -1749,15 +1743,15 @@ public class UIController : MonoBehaviour
         // already on the field are shown in red.
         synthes = new List<string>();
         synthesisBrief = "( ";
-        foreach (Gemstone gems in gc.totalSumgemstone)
+        foreach (Gemstone gem in gc.totalSumgemstone)
         {
-            if (gems.Code != null)
+            if (gem.Code != null)
             {
-                synthes.Add(gems.Code);
+                synthes.Add(gem.Code);
             }
             else
             {
-                synthes.Add(gems.NameAbbreviation);
+                synthes.Add(gem.NameAbbreviation);
             }
         }
         foreach (var item in trd.partMain)
