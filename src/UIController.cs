@@ -1608,40 +1608,37 @@ public class UIController : MonoBehaviour
                     abbreviation += "【" + gs.Code + "】 ";
                 }
                 sidp.gemName.text = abbreviation + gs.Title;
-                string s = GameData.getText("41");
                 // The base attack is followed by coloured bonuses, each shown only if non-zero:
                 // red = addition, cyan = kills, yellow = series, magenta = all-gem bonus.
-                string ss = s + gs.AttackForce + "(" + gs.AttackForceBase;
+                string attackText = GameData.getText("41") + gs.AttackForce + "(" + gs.AttackForceBase;
                 if (gs.AttackForeAddition != 0)
                 {
-                    ss += "<color=#FF6250FF>+" + gs.AttackForeAddition + "</color>";
+                    attackText += "<color=#FF6250FF>+" + gs.AttackForeAddition + "</color>";
                 }
                 if (gs.AttackForeAddKill != 0)
                 {
-                    ss += "<color=#00EEFF>+" + gs.AttackForeAddKill + "</color>";
+                    attackText += "<color=#00EEFF>+" + gs.AttackForeAddKill + "</color>";
                 }
                 if (gs.AttackForeAddSeries != 0)
                 {
-                    ss += "<color=#FFFF00>+" + gs.AttackForeAddSeries + "</color>";
+                    attackText += "<color=#FFFF00>+" + gs.AttackForeAddSeries + "</color>";
                 }
                 if (gs.AllAttackForeAddition != 0)
                 {
-                    ss += "<color=#FF00FF>+" + gs.AllAttackForeAddition + "</color>";
+                    attackText += "<color=#FF00FF>+" + gs.AllAttackForeAddition + "</color>";
                 }
-                sidp.gemAttack.text = ss + ")";
-                double upgradePrice = gs.AttackSpeed;
-                string frame1 = upgradePrice.ToString("f2");
-                upgradePrice = gs.AttackSpeedBase;
-                string frame2 = upgradePrice.ToString("f2");
+                sidp.gemAttack.text = attackText + ")";
+                string speedText = gs.AttackSpeed.ToString("f2");
+                string baseSpeedText = gs.AttackSpeedBase.ToString("f2");
                 if (gs.AttackSpeedAddition != 0)
                 {
-                    sidp.gemattSp.text = GameData.getText("42") + frame1
-                        + "(" + frame2
+                    sidp.gemattSp.text = GameData.getText("42") + speedText
+                        + "(" + baseSpeedText
                         + "<color=#FF6250FF>+" + gs.AttackSpeedAddition.ToString("f2") + "</color>" + ")";
                 }
                 else
                 {
-                    sidp.gemattSp.text = GameData.getText("42") + frame1;
+                    sidp.gemattSp.text = GameData.getText("42") + speedText;
                 }
                 // AttackCategory 0, 1 and 2 map to texts 91, 92 and 93; other values leave the
                 // previous text.
@@ -1653,12 +1650,12 @@ public class UIController : MonoBehaviour
 
                 if (gs.AttackCategory == 2)
                     sidp.gemType.text = GameData.getText("93");
-                List<TowerRecipeData> lt = GameData.getAllData<TowerRecipeData>();
+                List<TowerRecipeData> recipes = GameData.getAllData<TowerRecipeData>();
                 // synthesisBrief works as a found flag: CompositeInformation fills it only when a
                 // recipe matches, so an empty value means "none" (text 99). It is reset before
                 // each of the three lookups.
                 synthesisBrief = "";
-                foreach (var item in lt)
+                foreach (var item in recipes)
                 {
                     // Only recipes with syntheticConditions 0 are considered, and the first one
                     // listing this gem as a main part is shown.
@@ -1679,7 +1676,7 @@ public class UIController : MonoBehaviour
                 {
                     List<GemData> gemDatas = GameData.getAllData<GemData>();
                     gemsID = gemDatas.FirstOrDefault(a => a.level == gs.level - 1 && a.GemCategoryDataID == gs.GemCategoryDataID).ID;
-                    foreach (var item in lt)
+                    foreach (var item in recipes)
                     {
                         if (item.syntheticConditions == 0 && item.partsMainID.Contains(gemsID))
                         {
@@ -1699,7 +1696,7 @@ public class UIController : MonoBehaviour
                 {
                     List<GemData> gemDatas = GameData.getAllData<GemData>();
                     gemsID = gemDatas.FirstOrDefault(a => a.level == gs.level + 1 && a.GemCategoryDataID == gs.GemCategoryDataID).ID;
-                    foreach (var item in lt)
+                    foreach (var item in recipes)
                     {
                         if (item.syntheticConditions == 0 && item.partsMainID.Contains(gemsID))
                         {
