@@ -1415,16 +1415,16 @@ public class UIController : MonoBehaviour
     {
         // Stores the floor IDs of this round's gems as a single preset, replacing any saved
         // earlier.
-        List<int> li = new List<int>();
+        List<int> floorIDs = new List<int>();
         foreach (Gemstone gem in gc.gemstone)
         {
-            li.Add(gem.floor.ID);
+            floorIDs.Add(gem.floor.ID);
         }
         UserData userData = GlobalManager.getUserData();
         userData.baseMapPreset.Clear();
         if (userData != null)
         {
-            userData.baseMapPreset.Add(li);
+            userData.baseMapPreset.Add(floorIDs);
             GlobalManager.saveUserData(userData);
         }
     }
@@ -1435,8 +1435,8 @@ public class UIController : MonoBehaviour
     public void XS(int id)
     {
         // This always reads preset 1; the id argument is not used.
-        List<int> li = GameData.getSingleData<MazePresetData>(1).prwsetData;
-        foreach (var item in li)
+        List<int> floorIDs = GameData.getSingleData<MazePresetData>(1).prwsetData;
+        foreach (var item in floorIDs)
         {
             foreach (var floor in gc.gst)
             {
@@ -1448,7 +1448,7 @@ public class UIController : MonoBehaviour
                 }
             }
         }
-        previewDisplay = li;
+        previewDisplay = floorIDs;
     }
 
     /// <summary>
@@ -1504,8 +1504,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void CreatingMazePurchase(int id)
     {
-        List<int> li = GameData.getSingleData<MazePresetData>(id).prwsetData;
-        foreach (var item in li)
+        List<int> floorIDs = GameData.getSingleData<MazePresetData>(id).prwsetData;
+        foreach (var item in floorIDs)
         {
             foreach (var floor in gc.gst)
             {
@@ -1529,8 +1529,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void CreatingMazeBuild(int id)
     {
-        List<int> li = GlobalManager.getUserData().LabyrinthDataS[id].mazeIDs;
-        foreach (var item in li)
+        List<int> floorIDs = GlobalManager.getUserData().LabyrinthDataS[id].mazeIDs;
+        foreach (var item in floorIDs)
         {
             foreach (var floor in gc.gst)
             {
@@ -1551,8 +1551,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void CreatingMazeNetwork()
     {
-        List<int> li = GlobalManager.getUserData().NetworkMap;
-        foreach (var item in li)
+        List<int> floorIDs = GlobalManager.getUserData().NetworkMap;
+        foreach (var item in floorIDs)
         {
             foreach (var floor in gc.gst)
             {
