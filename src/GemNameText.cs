@@ -10,7 +10,7 @@ public class GemNameText : MonoBehaviour
     public Gemstone gem;
     public Text gemName;
 
-    private Vector3 EnemySceenPosition;
+    private Vector3 screenPosition;
     private void LateUpdate()
     {
         if (gem != null)
@@ -37,7 +37,7 @@ public class GemNameText : MonoBehaviour
 	{
 		// Result is in screen pixels, so it only lines up with overlay canvases; Camera.main must
 		// exist.
-		EnemySceenPosition = Camera.main.WorldToScreenPoint(point);
-		return EnemySceenPosition;
+		screenPosition = Camera.main.WorldToScreenPoint(point);
+		return screenPosition;
 	}
 }
