@@ -76,11 +76,11 @@ public class UIController : MonoBehaviour
     public Image SharingDownloadPanel;                              //分享面板
     public Button resetButton;                                      //磁盘重置按钮
     int i = 48;                                                     //游戏战斗
-    int a;                                                          //合成
+    int aggregatePanelState;                                        //合成
     public GameObject aggregatePanel;                              //合成容器
     [NonSerialized]
     public Vector3 perspective;                                     //视角
-    int B;            
+    int testEnemyIndex;            
     [NonSerialized]
     public int baseVolumeGroud;                                     //提升血量消耗
     public int baseLiftingTimes;                                    //提升血量次数
@@ -135,26 +135,26 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void OpenClosAggregatePanel()
     {
-        // The switch below keys off the panel's actual active state, not the stored value of a, so
+        // The switch below keys off the panel's actual active state, not the stored aggregatePanelState, so
         // the toggle stays correct even if the panel was shown or hidden elsewhere.
         if (aggregatePanel.activeInHierarchy)
         {
-            a = 1;
+            aggregatePanelState = 1;
         }
         else
         {
-            a = 0;
+            aggregatePanelState = 0;
         }
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
-        switch (a)
+        switch (aggregatePanelState)
         {
             case 0:
                 aggregatePanel.SetActive(true);
-                a = 1;
+                aggregatePanelState = 1;
                 break;
             case 1:
                 aggregatePanel.SetActive(false);
-                a = 0;
+                aggregatePanelState = 0;
                 break;
         }
     }
@@ -403,8 +403,8 @@ public class UIController : MonoBehaviour
     /// <param name="t"></param>
     public void ChangeEnemStatus(Text t)
     {
-        B++;
-        gc.TestCreateEnms(B, t);
+        testEnemyIndex++;
+        gc.TestCreateEnms(testEnemyIndex, t);
     }
 
     /// <summary>
@@ -529,7 +529,7 @@ public class UIController : MonoBehaviour
     {
         UserData userData = GlobalManager.getUserData();
         // Each purchase adds 10 health plus talent slot 2, truncated to an int.
-        BaseVolumeDisplay((int)(10 + userData.talentsAdd[2]));
+        BaseVolumeDisplay((int)(Consts.BASE_BUYING_BLOOD_VOLUME + userData.talentsAdd[2]));
         gc.modifyGrounds.Clear();
         gc.GoldCoinPatch();
     }
@@ -743,7 +743,7 @@ public class UIController : MonoBehaviour
     /// True only in the keep or place states. Otherwise it cleans up according to the caller code:
     /// 1 closes the button group, 2 hides the reset button.
     /// </summary>
-    bool JudgementState(int gem)
+    bool JudgementState(int cleanup)
     {
         if (gc.gs == GemstoneController.GameState.保留 || gc.gs == GemstoneController.GameState.放置)
         {
@@ -751,7 +751,7 @@ public class UIController : MonoBehaviour
         }
         else
         {
-            switch (gem)
+            switch (cleanup)
             {
                 case 1:
                     CloseButtonGroup();
@@ -866,8 +866,7 @@ public class UIController : MonoBehaviour
                     gc.RemoveGemName(item);
                     if (floor == GemstoneController.groundCurrent)
                     {
-                        Gemstone gems = gc.LocationGeneratesGemstones(item.upgradeID, floor);
-                        gc.totalSumgemstone.Add(gems);
+                        gc.totalSumgemstone.Add(gc.LocationGeneratesGemstones(item.upgradeID, floor));
                         gc.lastChoice = floor;
                     }
                     else
@@ -906,8 +905,7 @@ public class UIController : MonoBehaviour
                     gc.RemoveGemName(item);
                     if (floor == GemstoneController.groundCurrent)
                     {
-                        Gemstone gems = gc.LocationGeneratesGemstones(item.superUpgradeID, floor);
-                        gc.totalSumgemstone.Add(gems);
+                        gc.totalSumgemstone.Add(gc.LocationGeneratesGemstones(item.superUpgradeID, floor));
                         gc.lastChoice = floor;
                     }
                     else
@@ -946,11 +944,9 @@ public class UIController : MonoBehaviour
                 foreach (var item in gc.gemstone)
                 {
                     gc.RemoveGemName(item);
-                    Floor floor = item.floor;
                     if (f == item.floor)
                     {
-                        Gemstone gemstone = null;
-                        gemstone = gc.LocationGeneratesGemstones(cg.CombineGemID, item.floor);
+                        Gemstone gemstone = gc.LocationGeneratesGemstones(cg.CombineGemID, item.floor);
                         gc.totalSumgemstone.Add(gemstone);
                     }
                     else
@@ -983,7 +979,6 @@ public class UIController : MonoBehaviour
                 foreach (var item in gemstones)
                 {
                     gc.RemoveGemName(item);
-                    Floor floor = item.floor;
                     if (f == item.floor)
                     {
                         Gemstone gemstone = gc.LocationGeneratesGemstones(cg.CombineGemID, item.floor);
@@ -1040,7 +1035,6 @@ public class UIController : MonoBehaviour
                 foreach (var item in gemstones)
                 {
                     gc.RemoveGemName(item);
-                    Floor floor = item.floor;
                     if (f == item.floor)
                     {
                         Gemstone gemstone = gc.LocationGeneratesGemstones(supersynthesisGemstone.supersynthesis.CombineGemID, item.floor);
@@ -1073,21 +1067,21 @@ public class UIController : MonoBehaviour
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         Floor f = GemstoneController.groundCurrent;
-        Gemstone gems = f.gem.GetComponent<Gemstone>();
+        Gemstone oldGem = f.gem.GetComponent<Gemstone>();
         // Evolution costs levelGold. Without enough gold, a tip is shown and nothing changes.
-        if (gc.goldCoin >= gems.levelGold)
+        if (gc.goldCoin >= oldGem.levelGold)
         {
-            gc.RemoveGemName(gems);
-            GoldCoinDisPlay(-gems.levelGold);
-            Gemstone gemstone = gc.LocationGeneratesGemstones(gems.EvolutionID, f);
+            gc.RemoveGemName(oldGem);
+            GoldCoinDisPlay(-oldGem.levelGold);
+            Gemstone gemstone = gc.LocationGeneratesGemstones(oldGem.EvolutionID, f);
             // Kills, gold cap and attack mode carry over, so evolving does not reset a gem's
             // progress or setting.
-            gemstone.TotalKill = gems.TotalKill;//新晶体继承原晶体击杀数
+            gemstone.TotalKill = oldGem.TotalKill;//新晶体继承原晶体击杀数
             gemstone.KillingIncreasesAttack();
-            gemstone.upperLimitGoldCoin = gems.upperLimitGoldCoin;//提升晶体的金币上线
-            gemstone.gemAttackMode = gems.gemAttackMode;
-            gc.totalSumgemstone.Remove(gems);
-            Destroy(gems.gameObject);
+            gemstone.upperLimitGoldCoin = oldGem.upperLimitGoldCoin;//提升晶体的金币上线
+            gemstone.gemAttackMode = oldGem.gemAttackMode;
+            gc.totalSumgemstone.Remove(oldGem);
+            Destroy(oldGem.gameObject);
             gc.totalSumgemstone.Add(gemstone);
             gc.GemRefreshInformation();
             gc.modifyGrounds.Clear();
@@ -1109,16 +1103,16 @@ public class UIController : MonoBehaviour
         // Downgrade acts on lastChoice, not the tile selected now, and lastChoice is cleared
         // afterwards either way.
         Floor f = gc.lastChoice;
-        Gemstone gems = f.gem.GetComponent<Gemstone>();
-        gc.RemoveGemName(gems);
+        Gemstone oldGem = f.gem.GetComponent<Gemstone>();
+        gc.RemoveGemName(oldGem);
         // Only gems above level 1 with starClassID 0 can be downgraded. The replacement is the gem
         // one level lower in the same category.
-        if (gems.level > 1 && gems.starClassID == 0)
+        if (oldGem.level > 1 && oldGem.starClassID == 0)
         {
             gc.totalSumgemstone.Remove(f.gem.GetComponent<Gemstone>());
             Destroy(f.gem.gameObject);
-            int gi = GameData.getAllData<GemData>().FirstOrDefault(a => a.level == gems.level - 1 && a.GemCategoryDataID == gems.GemCategoryDataID).ID;
-            Gemstone gemstone = gc.LocationGeneratesGemstones(gi, f);
+            int lowerGemID = GameData.getAllData<GemData>().FirstOrDefault(a => a.level == oldGem.level - 1 && a.GemCategoryDataID == oldGem.GemCategoryDataID).ID;
+            Gemstone gemstone = gc.LocationGeneratesGemstones(lowerGemID, f);
             gc.totalSumgemstone.Add(gemstone);
         }
         else
@@ -1149,18 +1143,18 @@ public class UIController : MonoBehaviour
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         Floor f = GemstoneController.groundCurrent;
-        Gemstone gems = f.gem.GetComponent<Gemstone>();
+        Gemstone gem = f.gem.GetComponent<Gemstone>();
         // Turns this one gem's attack on or off and swaps the icon and text to match.
-        if (gems.isAttackStopped)
+        if (gem.isAttackStopped)
         {
-            gems.isAttackStopped = false;
+            gem.isAttackStopped = false;
             mesAttack.text = GameData.getText("141");//开启
             stopAttack.gameObject.SetActive(false);
             openAttack.gameObject.SetActive(true);
         }
         else
         {
-            gems.isAttackStopped = true;
+            gem.isAttackStopped = true;
             mesAttack.text = GameData.getText("109");//停止
             stopAttack.gameObject.SetActive(true);
             openAttack.gameObject.SetActive(false);
@@ -1187,12 +1181,12 @@ public class UIController : MonoBehaviour
             // states the price is always 200.
             if (userData.talentsAdd[22] != 0)
             {
-                GlobalManager.changePositionGold = 200 - (int)(200 * userData.talentsAdd[22]);
+                GlobalManager.changePositionGold = Consts.EXCHANGE_POSITION_GOLD_COINS - (int)(Consts.EXCHANGE_POSITION_GOLD_COINS * userData.talentsAdd[22]);
             }
         }
         else
         {
-            GlobalManager.changePositionGold = 200;
+            GlobalManager.changePositionGold = Consts.EXCHANGE_POSITION_GOLD_COINS;
         }
 
         exchangeHints.text = string.Format(GameData.getText("126"), GlobalManager.changePositionGold);
@@ -1348,7 +1342,7 @@ public class UIController : MonoBehaviour
     {
         UserData userData = GlobalManager.getUserData();
         // The stone count for the next round is 5 plus talent slot 6.
-        gc.numberStones = 5 + (int)userData.talentsAdd[6];
+        gc.numberStones = Consts.BASE_PLACEMENT_NUMBER + (int)userData.talentsAdd[6];
         gc.numberStonesBase = gc.numberStones;
         gc.gs = GemstoneController.GameState.放置;
     }
@@ -1361,9 +1355,9 @@ public class UIController : MonoBehaviour
         fi.gameObject.SetActive(true);
         // Life is set to 0 before the objects are destroyed, so nothing still holding a reference
         // treats the enemy as alive in the meantime.
-        foreach (var item2 in gc.enemySet)
+        foreach (var enemy in gc.enemySet)
         {
-            item2.Life = 0;
+            enemy.Life = 0;
         }
         // The failure screen shows the last finished wave (wave - 1) and the length of the first
         // path.
@@ -1421,16 +1415,16 @@ public class UIController : MonoBehaviour
     {
         // Stores the floor IDs of this round's gems as a single preset, replacing any saved
         // earlier.
-        List<int> li = new List<int>();
+        List<int> floorIDs = new List<int>();
         foreach (Gemstone gem in gc.gemstone)
         {
-            li.Add(gem.floor.ID);
+            floorIDs.Add(gem.floor.ID);
         }
         UserData userData = GlobalManager.getUserData();
         userData.baseMapPreset.Clear();
         if (userData != null)
         {
-            userData.baseMapPreset.Add(li);
+            userData.baseMapPreset.Add(floorIDs);
             GlobalManager.saveUserData(userData);
         }
     }
@@ -1441,8 +1435,8 @@ public class UIController : MonoBehaviour
     public void XS(int id)
     {
         // This always reads preset 1; the id argument is not used.
-        List<int> li = GameData.getSingleData<MazePresetData>(1).prwsetData;
-        foreach (var item in li)
+        List<int> floorIDs = GameData.getSingleData<MazePresetData>(1).prwsetData;
+        foreach (var item in floorIDs)
         {
             foreach (var floor in gc.gst)
             {
@@ -1454,7 +1448,7 @@ public class UIController : MonoBehaviour
                 }
             }
         }
-        previewDisplay = li;
+        previewDisplay = floorIDs;
     }
 
     /// <summary>
@@ -1510,8 +1504,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void CreatingMazePurchase(int id)
     {
-        List<int> li = GameData.getSingleData<MazePresetData>(id).prwsetData;
-        foreach (var item in li)
+        List<int> floorIDs = GameData.getSingleData<MazePresetData>(id).prwsetData;
+        foreach (var item in floorIDs)
         {
             foreach (var floor in gc.gst)
             {
@@ -1535,8 +1529,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void CreatingMazeBuild(int id)
     {
-        List<int> li = GlobalManager.getUserData().LabyrinthDataS[id].mazeIDs;
-        foreach (var item in li)
+        List<int> floorIDs = GlobalManager.getUserData().LabyrinthDataS[id].mazeIDs;
+        foreach (var item in floorIDs)
         {
             foreach (var floor in gc.gst)
             {
@@ -1557,8 +1551,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void CreatingMazeNetwork()
     {
-        List<int> li = GlobalManager.getUserData().NetworkMap;
-        foreach (var item in li)
+        List<int> floorIDs = GlobalManager.getUserData().NetworkMap;
+        foreach (var item in floorIDs)
         {
             foreach (var floor in gc.gst)
             {
@@ -1614,40 +1608,37 @@ public class UIController : MonoBehaviour
                     abbreviation += "【" + gs.Code + "】 ";
                 }
                 sidp.gemName.text = abbreviation + gs.Title;
-                string s = GameData.getText("41");
                 // The base attack is followed by coloured bonuses, each shown only if non-zero:
                 // red = addition, cyan = kills, yellow = series, magenta = all-gem bonus.
-                string ss = s + gs.AttackForce + "(" + gs.AttackForceBase;
+                string attackText = GameData.getText("41") + gs.AttackForce + "(" + gs.AttackForceBase;
                 if (gs.AttackForeAddition != 0)
                 {
-                    ss += "<color=#FF6250FF>+" + gs.AttackForeAddition + "</color>";
+                    attackText += "<color=#FF6250FF>+" + gs.AttackForeAddition + "</color>";
                 }
                 if (gs.AttackForeAddKill != 0)
                 {
-                    ss += "<color=#00EEFF>+" + gs.AttackForeAddKill + "</color>";
+                    attackText += "<color=#00EEFF>+" + gs.AttackForeAddKill + "</color>";
                 }
                 if (gs.AttackForeAddSeries != 0)
                 {
-                    ss += "<color=#FFFF00>+" + gs.AttackForeAddSeries + "</color>";
+                    attackText += "<color=#FFFF00>+" + gs.AttackForeAddSeries + "</color>";
                 }
                 if (gs.AllAttackForeAddition != 0)
                 {
-                    ss += "<color=#FF00FF>+" + gs.AllAttackForeAddition + "</color>";
+                    attackText += "<color=#FF00FF>+" + gs.AllAttackForeAddition + "</color>";
                 }
-                sidp.gemAttack.text = ss + ")";
-                double upgradePrice = gs.AttackSpeed;
-                string frame1 = upgradePrice.ToString("f2");
-                upgradePrice = gs.AttackSpeedBase;
-                string frame2 = upgradePrice.ToString("f2");
+                sidp.gemAttack.text = attackText + ")";
+                string speedText = gs.AttackSpeed.ToString("f2");
+                string baseSpeedText = gs.AttackSpeedBase.ToString("f2");
                 if (gs.AttackSpeedAddition != 0)
                 {
-                    sidp.gemattSp.text = GameData.getText("42") + frame1
-                        + "(" + frame2
+                    sidp.gemattSp.text = GameData.getText("42") + speedText
+                        + "(" + baseSpeedText
                         + "<color=#FF6250FF>+" + gs.AttackSpeedAddition.ToString("f2") + "</color>" + ")";
                 }
                 else
                 {
-                    sidp.gemattSp.text = GameData.getText("42") + frame1;
+                    sidp.gemattSp.text = GameData.getText("42") + speedText;
                 }
                 // AttackCategory 0, 1 and 2 map to texts 91, 92 and 93; other values leave the
                 // previous text.
@@ -1659,12 +1650,12 @@ public class UIController : MonoBehaviour
 
                 if (gs.AttackCategory == 2)
                     sidp.gemType.text = GameData.getText("93");
-                List<TowerRecipeData> lt = GameData.getAllData<TowerRecipeData>();
+                List<TowerRecipeData> recipes = GameData.getAllData<TowerRecipeData>();
                 // synthesisBrief works as a found flag: CompositeInformation fills it only when a
                 // recipe matches, so an empty value means "none" (text 99). It is reset before
                 // each of the three lookups.
                 synthesisBrief = "";
-                foreach (var item in lt)
+                foreach (var item in recipes)
                 {
                     // Only recipes with syntheticConditions 0 are considered, and the first one
                     // listing this gem as a main part is shown.
@@ -1685,7 +1676,7 @@ public class UIController : MonoBehaviour
                 {
                     List<GemData> gemDatas = GameData.getAllData<GemData>();
                     gemsID = gemDatas.FirstOrDefault(a => a.level == gs.level - 1 && a.GemCategoryDataID == gs.GemCategoryDataID).ID;
-                    foreach (var item in lt)
+                    foreach (var item in recipes)
                     {
                         if (item.syntheticConditions == 0 && item.partsMainID.Contains(gemsID))
                         {
@@ -1705,7 +1696,7 @@ public class UIController : MonoBehaviour
                 {
                     List<GemData> gemDatas = GameData.getAllData<GemData>();
                     gemsID = gemDatas.FirstOrDefault(a => a.level == gs.level + 1 && a.GemCategoryDataID == gs.GemCategoryDataID).ID;
-                    foreach (var item in lt)
+                    foreach (var item in recipes)
                     {
                         if (item.syntheticConditions == 0 && item.partsMainID.Contains(gemsID))
                         {
@@ -1726,8 +1717,8 @@ public class UIController : MonoBehaviour
                 {
                     for (int a = 0; a < gs.AbilitysID.Count(); a++)
                     {
-                        AbilityCategoryData gems = GameData.getSingleData<AbilityCategoryData>(GameData.getSingleData<AbilityData>(gs.AbilitysID[a]).AbilityCategoryID);
-                        abbreviation += "[" + gems.Title + "]";
+                        AbilityCategoryData abilityCategory = GameData.getSingleData<AbilityCategoryData>(GameData.getSingleData<AbilityData>(gs.AbilitysID[a]).AbilityCategoryID);
+                        abbreviation += "[" + abilityCategory.Title + "]";
                     }
                     sidp.gemSkill.text = GameData.getText("96") + abbreviation;
                 }
@@ -1749,15 +1740,15 @@ public class UIController : MonoBehaviour
         // already on the field are shown in red.
         synthes = new List<string>();
         synthesisBrief = "( ";
-        foreach (Gemstone gems in gc.totalSumgemstone)
+        foreach (Gemstone gem in gc.totalSumgemstone)
         {
-            if (gems.Code != null)
+            if (gem.Code != null)
             {
-                synthes.Add(gems.Code);
+                synthes.Add(gem.Code);
             }
             else
             {
-                synthes.Add(gems.NameAbbreviation);
+                synthes.Add(gem.NameAbbreviation);
             }
         }
         foreach (var item in trd.partMain)
@@ -1806,7 +1797,7 @@ public class UIController : MonoBehaviour
             gc.groundDisplays.Clear();
             gc.gemstone.Clear();
             gc.ReadGemstoneProgressID = 0;
-            gc.numberStones = 5 + (int)userData.talentsAdd[6];
+            gc.numberStones = Consts.BASE_PLACEMENT_NUMBER + (int)userData.talentsAdd[6];
             gc.numberStonesBase = gc.numberStones;
             resetButton.gameObject.SetActive(false);
             // The progress text restarts at 0 out of the new stone count.
