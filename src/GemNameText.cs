@@ -32,7 +32,7 @@ public class GemNameText : MonoBehaviour
         return fSize;
     }
 
-    //3DËΩ¨2D
+    //3D转2D
 	public Vector3 WorldToUI(Vector3 point)
 	{
 		// Result is in screen pixels, so it only lines up with overlay canvases; Camera.main must
