@@ -39,8 +39,8 @@ public class GroupDizziness : Ability
                         if (item != null && item.Life > 0)
                         {
                             /*加入眩晕buff*/
-                            SwoonBuff candlelightBuff = new SwoonBuff();//眩晕buff
-                            candlelightBuff.buffCategory = BuffCategory.眩晕;
+                            SwoonBuff swoonBuff = new SwoonBuff();//眩晕buff
+                            swoonBuff.buffCategory = BuffCategory.眩晕;
                             float swoonTime = time;
                             if (item.UnitIsBoss)
                             {
@@ -48,11 +48,11 @@ public class GroupDizziness : Ability
                                 // s.
                                 swoonTime *= 0.5f;
                             }
-                            candlelightBuff.EndTime = Time.time + swoonTime;
-                            candlelightBuff.ParentUnit = model;
-                            candlelightBuff.HurtUnit = item;
-                            candlelightBuff.Ability = this;
-                            item.GetComponent<Enemy>().addBuff(candlelightBuff);
+                            swoonBuff.EndTime = Time.time + swoonTime;
+                            swoonBuff.ParentUnit = model;
+                            swoonBuff.HurtUnit = item;
+                            swoonBuff.Ability = this;
+                            item.GetComponent<Enemy>().addBuff(swoonBuff);
                         }
                         if (item != null)
                         {
