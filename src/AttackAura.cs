@@ -10,22 +10,22 @@ public class AttackAura : Ability
         Gemstone model = ReleaseUnit as Gemstone;
         // The range is Params[0] × 0.02 world units. The gem itself is also within range, so it
         // buffs itself too.
-        float attack = Convert.ToSingle(Params[0]) * 0.02f;
+        float range = Convert.ToSingle(Params[0]) * 0.02f;
         float bonusParam = Convert.ToSingle(Params[1]);
         foreach (var item in model.gc.totalSumgemstone)
         {
-            if (Vector3.Distance(item.transform.position, model.transform.position) <= attack)
+            if (Vector3.Distance(item.transform.position, model.transform.position) <= range)
             {
                 Gemstone GemStone = item.GetComponent<Gemstone>();
-                IncreaseAttackForceBuff candlelightBuff = new IncreaseAttackForceBuff();//攻击buff
-                candlelightBuff.buffCategory = BuffCategory.攻击;
-                candlelightBuff.value = (float)bonusParam;//0.1表示加宝石攻击对应10%
+                IncreaseAttackForceBuff attackBuff = new IncreaseAttackForceBuff();//攻击buff
+                attackBuff.buffCategory = BuffCategory.攻击;
+                attackBuff.value = bonusParam;//0.1表示加宝石攻击对应10%
                 // The short lifetime means the buff lasts only while the aura keeps renewing it.
-                candlelightBuff.EndTime = Time.time + 0.5f;
-                candlelightBuff.ParentUnit = model;
-                candlelightBuff.HurtUnit = GemStone;
-                candlelightBuff.Ability = this;
-                GemStone.addBuff(candlelightBuff);
+                attackBuff.EndTime = Time.time + 0.5f;
+                attackBuff.ParentUnit = model;
+                attackBuff.HurtUnit = GemStone;
+                attackBuff.Ability = this;
+                GemStone.addBuff(attackBuff);
 
             }
         }
