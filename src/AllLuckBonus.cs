@@ -15,13 +15,13 @@ public class AllLuckBonus : Ability
         float luck = Convert.ToSingle(Params[0]);
         float bounsRange = Convert.ToSingle(Params[1]);
 
-        AllLuckBonusBuff LA = new AllLuckBonusBuff();//全体加运气光环
-        LA.buffCategory = BuffCategory.全体运气;
-        LA.value = luck;//0.1表示加宝石运气对应10%
-        LA.SystemStartTime = DateTime.Now;
-        LA.ParentUnit = model;
-        LA.HurtUnit = model;
-        LA.Ability = this;
-        GemstoneController.gc.globleUnit.addBuff(LA);
+        AllLuckBonusBuff luckBuff = new AllLuckBonusBuff();//全体加运气光环
+        luckBuff.buffCategory = BuffCategory.全体运气;
+        luckBuff.value = luck;//0.1表示加宝石运气对应10%
+        luckBuff.SystemStartTime = DateTime.Now;
+        luckBuff.ParentUnit = model;
+        luckBuff.HurtUnit = model;
+        luckBuff.Ability = this;
+        GemstoneController.gc.globleUnit.addBuff(luckBuff);
     }
 }
