@@ -42,11 +42,11 @@ public class CameraMobility : MonoBehaviour {
     //摄像机在限定范围内移动
     public void CamMaximumRangeMotionLens(float x,float z)
     {
-        // Input axes are swapped: horizontal input moves along world x, vertical along z, each
+        // Horizontal input moves along world x, vertical along z, each
         // scaled by 1% of camSize, so at FOV 54 a unit of input pans 0.54.
-        float wz = x*0.01f* camSize; //输入
-        float wx = z*0.01f* camSize;
-        Vector3 camMove = transform.position + new Vector3(-wz, 0, -wx);
+        float moveX = x*0.01f* camSize; //输入
+        float moveZ = z*0.01f* camSize;
+        Vector3 camMove = transform.position + new Vector3(-moveX, 0, -moveZ);
         // Bounds are offsets from the current viewpoint's base position, so each viewpoint in
         // visualTrans gets its own pan box.
         if (camMove.x< minMovingRange.x + camVisualCurrent.x)
