@@ -46,10 +46,10 @@ public class Establish : MonoBehaviour
     /// <summary>
     /// 修改人数
     /// </summary>
-    public void NumberModification(bool isIOD)  
+    public void NumberModification(bool increase)  
     {
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
-        if (isIOD)
+        if (increase)
         {
             peopleN += 1;
         }
@@ -118,8 +118,8 @@ public class Establish : MonoBehaviour
         UserData userData = GlobalManager.getUserData();
         if (userData != null)
         {
-            long num = (long)ticketN * peopleN;
-            if (userData.CurrencyBone < num)
+            long totalStake = (long)ticketN * peopleN;
+            if (userData.CurrencyBone < totalStake)
             {
                 challengePanel.umc.DisplayTips("绿叶不足！", 0);
                 return;
@@ -137,7 +137,7 @@ public class Establish : MonoBehaviour
             if (resultData != null && resultData.Result)
             {
                 // 显示绿叶
-                GemDataUser.gemDataUser.GreenLeafCoinDisPlay((int)-num);
+                GemDataUser.gemDataUser.GreenLeafCoinDisPlay((int)-totalStake);
                 // 记录挑战ID
                 userData.ChallengeID = resultData.Id;
                 userData.ChallengeType = 1;
