@@ -18,7 +18,7 @@ public class GemDataUser : MonoBehaviour
     }
 
     //绿宝石数量显示
-    public void DiamondsCoinDisPlay(int num)
+    public void DiamondsCoinDisPlay(int amount)
     {
         UserData userData = GlobalManager.getUserData();
         //绿宝石
@@ -26,7 +26,7 @@ public class GemDataUser : MonoBehaviour
         {
             gc.diamondsCoin = userData.CurrencyGem;
         }
-        gc.diamondsCoin += num;
+        gc.diamondsCoin += amount;
         umc.diamondsNumber = gc.diamondsCoin; // 永久提升面板按它扣钻石
 
         if (uic.dianNumber != null)
@@ -41,20 +41,20 @@ public class GemDataUser : MonoBehaviour
         if (userData == null) return;
         userData.DiamondsConsumption(gc.diamondsCoin);
         GlobalManager.saveUserData(userData);
-        // Only a real change (num not 0) triggers a cloud upload of the whole user data.
-        if (num != 0)
+        // Only a real change (amount not 0) triggers a cloud upload of the whole user data.
+        if (amount != 0)
         {
             StartCoroutine("Upload");
         }
     }
     //金箔显示
-    public void GreenLeafCoinDisPlay(int num)
+    public void GreenLeafCoinDisPlay(int amount)
     {
         UserData userData = GlobalManager.getUserData();
         if (userData == null) return;
-        userData.CurrencyBone = userData.CurrencyBone + num;
+        userData.CurrencyBone = userData.CurrencyBone + amount;
         GlobalManager.saveUserData(userData);
-        if (num != 0)
+        if (amount != 0)
         {
             StartCoroutine("Upload");
         }
@@ -62,10 +62,10 @@ public class GemDataUser : MonoBehaviour
     IEnumerator Upload()
     {
         UserData userData = GlobalManager.getUserData();
-        string temp = GameData.transformationData<UserData>(userData);
-        if (temp != "")
+        string userJson = GameData.transformationData<UserData>(userData);
+        if (userJson != "")
         {
-            ApiManager.UploadUserData(userData.UserId, temp);
+            ApiManager.UploadUserData(userData.UserId, userJson);
         }
         yield return null;
     }
