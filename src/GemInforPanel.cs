@@ -94,16 +94,16 @@ public class GemInforPanel : MonoBehaviour
         }
         attackType.text = str;//攻击类型
         str = GameData.getText("94") + gem.TotalKill.ToString();
-        int num;
+        int killTier;
         // Every 10 kills adds 10%, capped at 90%, so 37 kills shows +30% and 150 kills shows +90%.
         if (gem.TotalKill != 0)//总击杀数
         {
-            int num1 = gem.TotalKill / 10;
-            if (num1 > 9)
+            int killBonusTier = gem.TotalKill / 10;
+            if (killBonusTier > 9)
             {
-                num1 = 9;
+                killBonusTier = 9;
             }
-            str = str + "(" + GameData.getText("95") + "+" + num1 * 10 + "%)";
+            str = str + "(" + GameData.getText("95") + "+" + killBonusTier * 10 + "%)";
         }
         lillUnit.text = str;
         //技能描述
@@ -146,12 +146,12 @@ public class GemInforPanel : MonoBehaviour
         // Star tier is kills/10 capped at 9. Each star fills in thirds (0.3, 0.6, 1) before the
         // next one starts, so tier 4 is one full star and a third of the second. star1 needs at
         // least three images.
-        num = gem.TotalKill / 10;//詳細資訊顯示等級
-        if (num > 9)
+        killTier = gem.TotalKill / 10;//詳細資訊顯示等級
+        if (killTier > 9)
         {
-            num = 9;
+            killTier = 9;
         }
-        switch (num)
+        switch (killTier)
         {
             case 0:
                 {
