@@ -74,7 +74,7 @@ public class GlobalManager
     /// <summary>
     /// 调整位置需要的钻石数
     /// </summary>
-    public static int changePositionGold = 200;
+    public static int changePositionGold = Consts.EXCHANGE_POSITION_GOLD_COINS;
 
     /// <summary>
     /// 福利时间
@@ -178,7 +178,7 @@ public class GlobalManager
     {
         try
         {
-            ApiManager.Update(userID, rankColumn, rankValue, 6);
+            ApiManager.Update(userID, rankColumn, rankValue, Consts.RANK_VERSION);
         }
         catch (Exception e)
         {
