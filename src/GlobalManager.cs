@@ -310,9 +310,9 @@ public class GlobalManager
         I18NText[] texts = UnityEngine.Object.FindObjectsOfType<I18NText>();
         if (texts != null && texts.Length > 0)
         {
-            foreach (I18NText temp in texts)
+            foreach (I18NText text in texts)
             {
-                temp.Reset();
+                text.Reset();
             }
         }
 
