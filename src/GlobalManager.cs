@@ -351,16 +351,16 @@ public class GlobalManager
                 case 2:
                     if (gemID <= 188)
                     {
-                        modelID = gemID - 103;
+                        modelID = gemID - Consts.ONE_STAR_DIFFERENCE_A;
                     }
                     else
                     {
-                        modelID = gemID - 98;
+                        modelID = gemID - Consts.ONE_STAR_DIFFERENCE_B;
                     }
 
                     break;
                 case 3:
-                    modelID = 0.6f;
+                    modelID = Consts.ONE_STAR_ATTACK;
                     break;
             }
         }
@@ -374,16 +374,16 @@ public class GlobalManager
                 case 2:
                     if (gemID <= 286)
                     {
-                        modelID = gemID - 201;
+                        modelID = gemID - Consts.TWO_STAR_DIFFERENCE_A;
                     }
                     else
                     {
-                        modelID = gemID - 196;
+                        modelID = gemID - Consts.TWO_STAR_DIFFERENCE_B;
                     }
 
                     break;//宝石套2模型编号
                 case 3:
-                    modelID = 0.36f;
+                    modelID = Consts.TWO_STAR_ATTACK;
                     break;//符号结晶模型编号
             }
         }
@@ -397,16 +397,16 @@ public class GlobalManager
                 case 2:
                     if (gemID <= 384)
                     {
-                        modelID = gemID - 299;
+                        modelID = gemID - Consts.THREE_STAR_DIFFERENCE_A;
                     }
                     else
                     {
-                        modelID = gemID - 294;
+                        modelID = gemID - Consts.THREE_STAR_DIFFERENCE_B;
                     }
 
                     break;//宝石套2模型编号
                 case 3:
-                    modelID = 0.216f;
+                    modelID = Consts.THREE_STAR_ATTACK;
                     break;//符号结晶模型编号
             }
         }
