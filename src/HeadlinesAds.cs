@@ -104,11 +104,11 @@ public class HeadlinesAds : MonoBehaviour
             attackRecordTime = (DateTime.Now- GemstoneController.gc.allAttackFaceTime).TotalSeconds;
             // 1200 seconds is the boost length. For example, 75 s elapsed leaves 1125 s, shown as
             // "18:45".
-            timeDisplay = 1200 - attackRecordTime;
+            timeDisplay = Consts.ADVERTISEMENT_BUFF_TIME - attackRecordTime;
             attackAdsTime.text = Math.Truncate((timeDisplay) / 60).ToString("f0").PadLeft(2, '0') + ":" + Math.Truncate((timeDisplay) % 60).ToString("f0").PadLeft(2, '0');
             // The text is written before the expiry check, so the last frame can show zero or a
             // negative value before the icon hides.
-            if ((1200 - attackRecordTime) <= 0)
+            if ((Consts.ADVERTISEMENT_BUFF_TIME - attackRecordTime) <= 0)
             {
                 attackAdsTimeIcon.gameObject.SetActive(false);
                 isAttackAds = false;
@@ -118,9 +118,9 @@ public class HeadlinesAds : MonoBehaviour
         if (isLuckAds)
         {
             luckRecordTime = (DateTime.Now - GemstoneController.gc.allLuckTime).TotalSeconds;
-            timeDisplay = 1200 - luckRecordTime;
+            timeDisplay = Consts.ADVERTISEMENT_BUFF_TIME - luckRecordTime;
             luckAdsTime.text = Math.Truncate((timeDisplay) / 60).ToString("f0").PadLeft(2, '0') + ":" + Math.Truncate((timeDisplay) % 60).ToString("f0").PadLeft(2, '0');
-            if ((1200 - luckRecordTime) <= 0)
+            if ((Consts.ADVERTISEMENT_BUFF_TIME - luckRecordTime) <= 0)
             {
                 luckAdsTimeIcon.gameObject.SetActive(false);
                 isLuckAds = false;
@@ -184,14 +184,14 @@ public class HeadlinesAds : MonoBehaviour
                     GemstoneController.gc.allAttackFaceTime = DateTime.Now;
                     isAttackAds = true;
                     // Resetting to the full length makes a repeated boost start again from 20:00.
-                    attackRecordTime = 1200;
+                    attackRecordTime = Consts.ADVERTISEMENT_BUFF_TIME;
                     attackAdsTimeIcon.gameObject.SetActive(true);
                     GemstoneController.gc.uic.DisplayTips(GameData.getText("466"));
                     break;
                 case AdvertisingBonusCategory.提升运气:
                     GemstoneController.gc.allLuckTime = DateTime.Now;
                     isLuckAds = true;
-                    luckRecordTime = 1200;
+                    luckRecordTime = Consts.ADVERTISEMENT_BUFF_TIME;
                     luckAdsTimeIcon.gameObject.SetActive(true);
                     GemstoneController.gc.uic.DisplayTips(GameData.getText("466"));
                     break;
