@@ -172,10 +172,10 @@ public class HeadlinesAds : MonoBehaviour
         // Looks up the global unit's ability whose ID equals the enum value, so
         // AdvertisingBonusCategory values must match ability IDs. If there is no match, nothing is
         // granted.
-        Ability abilitys=GemstoneController.gc.globleUnit.Abilitys.Find(a=>a.ID== (int)advertisingBonusCategory);
-        if (abilitys!=null)
+        Ability ability=GemstoneController.gc.globleUnit.Abilitys.Find(a=>a.ID== (int)advertisingBonusCategory);
+        if (ability!=null)
         {
-            abilitys.Executive();
+            ability.Executive();
             switch (advertisingBonusCategory)
             {
                 case AdvertisingBonusCategory.提升攻击:
