@@ -19,10 +19,9 @@ public class SlateFormulaPanel : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		GemData gemd = null;
+		GemData gemData = null;
 
-		// This local sprite hides the sfp preset field, so this.sfp is needed to reach the preset.
-		Sprite sfp = null;
+		Sprite icon = null;
 		for (int i = 0; i < gc.uic.towers.Count; i++)//合成表预设
 		{
 			//当为合成板是显示
@@ -31,19 +30,19 @@ public class SlateFormulaPanel : MonoBehaviour
 				//配方预设
 				SlateFormulaPreset sfpp = Instantiate(this.sfp);
 				//通过数据ID获取数据表ID宝石配方ID
-				gemd = GameData.getSingleData<GemData>(gc.uic.towers[i].GemDataID);
+				gemData = GameData.getSingleData<GemData>(gc.uic.towers[i].GemDataID);
 				//通过合成表ID获取显示名称并赋值
 				//板子制作信息
-				sfpp.slateFormulaName.text = gemd.Title;
+				sfpp.slateFormulaName.text = gemData.Title;
 				//通过合成表ID获取显示详细信息并赋值
 				//板子制作信息
-				sfpp.slateFormulaInifor.text = gemd.desc;
+				sfpp.slateFormulaInifor.text = gemData.desc;
 				//匹配宝石制作的图片至配方预设
-				sfp = gc.uic.gemIcons.FirstOrDefault(a => a.name == gemd.Address);
-				// If no icon's name matches gemd.Address, the preset keeps its default sprite.
-				if (sfp != null)
+				icon = gc.uic.gemIcons.FirstOrDefault(a => a.name == gemData.Address);
+				// If no icon's name matches gemData.Address, the preset keeps its default sprite.
+				if (icon != null)
 				{
-					sfpp.slateFormulaIcon.sprite = sfp;
+					sfpp.slateFormulaIcon.sprite = icon;
 				}
 
 				sfpp.gc = gc;
