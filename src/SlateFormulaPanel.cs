@@ -28,42 +28,42 @@ public class SlateFormulaPanel : MonoBehaviour
 			if (gc.uic.towers[i].syntheticType == 1)
 			{
 				//配方预设
-				SlateFormulaPreset sfpp = Instantiate(this.sfp);
+				SlateFormulaPreset preset = Instantiate(this.sfp);
 				//通过数据ID获取数据表ID宝石配方ID
 				gemData = GameData.getSingleData<GemData>(gc.uic.towers[i].GemDataID);
 				//通过合成表ID获取显示名称并赋值
 				//板子制作信息
-				sfpp.slateFormulaName.text = gemData.Title;
+				preset.slateFormulaName.text = gemData.Title;
 				//通过合成表ID获取显示详细信息并赋值
 				//板子制作信息
-				sfpp.slateFormulaInifor.text = gemData.desc;
+				preset.slateFormulaInifor.text = gemData.desc;
 				//匹配宝石制作的图片至配方预设
 				icon = gc.uic.gemIcons.FirstOrDefault(a => a.name == gemData.Address);
 				// If no icon's name matches gemData.Address, the preset keeps its default sprite.
 				if (icon != null)
 				{
-					sfpp.slateFormulaIcon.sprite = icon;
+					preset.slateFormulaIcon.sprite = icon;
 				}
 
-				sfpp.gc = gc;
+				preset.gc = gc;
 				//缩放御用
-				sfpp.transform.localScale = Vector3.one;
+				preset.transform.localScale = Vector3.one;
 				//显示为边框
-				sfpp.transform.SetParent(content.transform, false);
+				preset.transform.SetParent(content.transform, false);
 				//宝石合成表ID
-				sfpp.SlateID = gc.uic.towers[i].ID;
+				preset.SlateID = gc.uic.towers[i].ID;
 				//合成配方ID赋值
 				//提取宝石数据
-				foreach (var tower in gc.uic.towers[i].partsMainID)
+				foreach (var partID in gc.uic.towers[i].partsMainID)
 				{
-					//tower实际ID
-					GemData x = GameData.getSingleData<GemData>(tower);
+					//partID实际ID
+					GemData part = GameData.getSingleData<GemData>(partID);
 					// Ingredients are added in the order of partsMainID, and
 					// RenewalSyntheticFormula is then checked against the current gem totals.
-					sfpp.compoundFormulaS.Add(x);
+					preset.compoundFormulaS.Add(part);
 				}
 				//显示可以制作
-				sfpp.RenewalSyntheticFormula(gc.totalSumgemstone);
+				preset.RenewalSyntheticFormula(gc.totalSumgemstone);
 				//打开碎片宽度
 				gemEvoluNumber += 260f;
 			}
