@@ -11,11 +11,11 @@ public class GemstoneFlashing : MonoBehaviour
     [NonSerialized]
     public bool gemTwinkle;
     [NonSerialized]
-    List<GameObject> abs=new List<GameObject>();
+    List<GameObject> blinkTargets=new List<GameObject>();
     bool stopTwinkle;
-    private GameObject ab;
+    private GameObject root;
     bool openTwinkle = true;
-    float itemTwinkle = 0.7f;
+    float twinkleTimer = 0.7f;
     private void Update()
     {
         GemTwinkle();
@@ -24,51 +24,51 @@ public class GemstoneFlashing : MonoBehaviour
     {
         // Targets are collected lazily on the first Update, so children added later are not
         // included.
-        if (abs.Count==0)
+        if (blinkTargets.Count==0)
         {
-            ab = gameObject;
-            int count = ab.transform.childCount;
+            root = gameObject;
+            int count = root.transform.childCount;
             if (count > 0)
             {
                 for (var v = 0; v < count; v++)
                 {
-                    abs.Add(ab.transform.GetChild(v).gameObject);
+                    blinkTargets.Add(root.transform.GetChild(v).gameObject);
                 }
             }
             else
             {
-                abs.Add(ab.transform.gameObject);
+                blinkTargets.Add(root.transform.gameObject);
             }
         }
         if (gemTwinkle) {
             stopTwinkle = true;
-            itemTwinkle += Time.deltaTime;
-            if (itemTwinkle > 0.7f && openTwinkle)
+            twinkleTimer += Time.deltaTime;
+            if (twinkleTimer > 0.7f && openTwinkle)
             {
-                foreach (var ag in abs)
-                    Display(ag, false);
-                itemTwinkle = 0;
+                foreach (var target in blinkTargets)
+                    Display(target, false);
+                twinkleTimer = 0;
                 openTwinkle = false;
             }
-            if (itemTwinkle > 0.7f && !openTwinkle)
+            if (twinkleTimer > 0.7f && !openTwinkle)
             {
-                foreach (var ag in abs)
-                    Display(ag, true);
-                itemTwinkle = 0;
+                foreach (var target in blinkTargets)
+                    Display(target, true);
+                twinkleTimer = 0;
                 openTwinkle = true;
             }
-        }else if(stopTwinkle&& abs.Count>0){
-            foreach (var ag in abs)
-                Display(ag, true);
+        }else if(stopTwinkle&& blinkTargets.Count>0){
+            foreach (var target in blinkTargets)
+                Display(target, true);
             stopTwinkle = false;
         }
     }
     // The object itself blinks through its renderer: deactivating it would stop this Update.
-    void Display(GameObject ag, bool b)
+    void Display(GameObject target, bool b)
     {
-        Renderer r = ag.GetComponent<Renderer>();
-        if (ag != gameObject)
-            ag.SetActive(b);
+        Renderer r = target.GetComponent<Renderer>();
+        if (target != gameObject)
+            target.SetActive(b);
         else if (r != null)
             r.enabled = b;
     }
