@@ -263,7 +263,7 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
         AudioUtils.playSoundEffect(ClickMethod.onlyClickMethod.cuttingAudios[5]);
         if (user.LabyrinthDataS.Count > 0)
         {
-            void a()
+            void onConfirm()
             {
                 // The cost is checked before the deduction, so the balance never goes below zero
                 // from this call.
@@ -279,11 +279,11 @@ public class SelfBuiltLabyrinthPanel : MonoBehaviour
                 }
             }
 
-            void b()
+            void onCancel()
             {
             }
 
-            TipsUtils.ShowConifrmPanel(GameData.getText("263"), a, b);
+            TipsUtils.ShowConifrmPanel(GameData.getText("263"), onConfirm, onCancel);
         }
         else
         {
