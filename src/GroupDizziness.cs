@@ -84,8 +84,8 @@ public class GroupDizziness : Ability
         {
             if (!gemModel.gc.enemySet[i].isFree)
             {
-                Enemy model = gemModel.gc.enemySet[i];
-                if (model != null && Vector3.Distance(model.transform.position, gemModel.transform.position) <= range)
+                Enemy enemy = gemModel.gc.enemySet[i];
+                if (enemy != null && Vector3.Distance(enemy.transform.position, gemModel.transform.position) <= range)
                 {
                     return true;
                 }
