@@ -12,11 +12,11 @@ public class SwoonBuff :Buff
     public override void removeFrom(Unit unit)
     {
         unit.IsWalk = true;
-        Enemy m_enemy = unit.GetComponent<Enemy>();
+        Enemy enemy = unit.GetComponent<Enemy>();
         // The tint is cleared only if it is still green.
-        if (m_enemy.enemymodel.GetComponent<Renderer>().material.GetColor("_MainColor") == Color.green)
+        if (enemy.enemymodel.GetComponent<Renderer>().material.GetColor("_MainColor") == Color.green)
         {
-            m_enemy.enemymodel.GetComponent<Renderer>().material.SetColor("_MainColor", Color.white);
+            enemy.enemymodel.GetComponent<Renderer>().material.SetColor("_MainColor", Color.white);
         }
     }
 }
