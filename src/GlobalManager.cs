@@ -74,7 +74,7 @@ public class GlobalManager
     /// <summary>
     /// 调整位置需要的钻石数
     /// </summary>
-    public static int changePositionGold = 200;
+    public static int changePositionGold = Consts.EXCHANGE_POSITION_GOLD_COINS;
 
     /// <summary>
     /// 福利时间
@@ -178,7 +178,7 @@ public class GlobalManager
     {
         try
         {
-            ApiManager.Update(userID, rankColumn, rankValue, 6);
+            ApiManager.Update(userID, rankColumn, rankValue, Consts.RANK_VERSION);
         }
         catch (Exception e)
         {
@@ -310,9 +310,9 @@ public class GlobalManager
         I18NText[] texts = UnityEngine.Object.FindObjectsOfType<I18NText>();
         if (texts != null && texts.Length > 0)
         {
-            foreach (I18NText temp in texts)
+            foreach (I18NText text in texts)
             {
-                temp.Reset();
+                text.Reset();
             }
         }
 
@@ -351,16 +351,16 @@ public class GlobalManager
                 case 2:
                     if (gemID <= 188)
                     {
-                        modelID = gemID - 103;
+                        modelID = gemID - Consts.ONE_STAR_DIFFERENCE_A;
                     }
                     else
                     {
-                        modelID = gemID - 98;
+                        modelID = gemID - Consts.ONE_STAR_DIFFERENCE_B;
                     }
 
                     break;
                 case 3:
-                    modelID = 0.6f;
+                    modelID = Consts.ONE_STAR_ATTACK;
                     break;
             }
         }
@@ -374,16 +374,16 @@ public class GlobalManager
                 case 2:
                     if (gemID <= 286)
                     {
-                        modelID = gemID - 201;
+                        modelID = gemID - Consts.TWO_STAR_DIFFERENCE_A;
                     }
                     else
                     {
-                        modelID = gemID - 196;
+                        modelID = gemID - Consts.TWO_STAR_DIFFERENCE_B;
                     }
 
                     break;//宝石套2模型编号
                 case 3:
-                    modelID = 0.36f;
+                    modelID = Consts.TWO_STAR_ATTACK;
                     break;//符号结晶模型编号
             }
         }
@@ -397,16 +397,16 @@ public class GlobalManager
                 case 2:
                     if (gemID <= 384)
                     {
-                        modelID = gemID - 299;
+                        modelID = gemID - Consts.THREE_STAR_DIFFERENCE_A;
                     }
                     else
                     {
-                        modelID = gemID - 294;
+                        modelID = gemID - Consts.THREE_STAR_DIFFERENCE_B;
                     }
 
                     break;//宝石套2模型编号
                 case 3:
-                    modelID = 0.216f;
+                    modelID = Consts.THREE_STAR_ATTACK;
                     break;//符号结晶模型编号
             }
         }
