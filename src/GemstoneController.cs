@@ -1752,7 +1752,7 @@ public class GemstoneController : MonoBehaviour
                 {
                     gemstone.isSupersynthesis = true;
                     CombineGem cg = new CombineGem();
-                    cg.CombineGemID = gemstone.ID +103;
+                    cg.CombineGemID = gemstone.ID + Consts.ONE_STAR_DIFFERENCE_A;
                     gemstones.ForEach(i => {
                         cg.CombineNeedGems.Add(i);
                     });
@@ -1762,7 +1762,7 @@ public class GemstoneController : MonoBehaviour
                 {
                     gemstone.isSupersynthesis = true;
                     CombineGem cg = new CombineGem();
-                    cg.CombineGemID = gemstone.ID + 98;
+                    cg.CombineGemID = gemstone.ID + Consts.ONE_STAR_DIFFERENCE_B;
                     gemstones.ForEach(i => {
                         cg.CombineNeedGems.Add(i);
                     });
@@ -1774,7 +1774,7 @@ public class GemstoneController : MonoBehaviour
                 {
                     gemstone.isSupersynthesis = true;
                     CombineGem cg = new CombineGem();
-                    cg.CombineGemID = (int)GlobalManager.GetGemModelID(gemstone.ID, 2) + 201;
+                    cg.CombineGemID = (int)GlobalManager.GetGemModelID(gemstone.ID, 2) + Consts.TWO_STAR_DIFFERENCE_A;
                     gemstones.ForEach(i => {
                         cg.CombineNeedGems.Add(i);
                     });
@@ -1784,7 +1784,7 @@ public class GemstoneController : MonoBehaviour
                 {
                     gemstone.isSupersynthesis = true;
                     CombineGem cg = new CombineGem();
-                    cg.CombineGemID = (int)GlobalManager.GetGemModelID(gemstone.ID, 2) + 196;
+                    cg.CombineGemID = (int)GlobalManager.GetGemModelID(gemstone.ID, 2) + Consts.TWO_STAR_DIFFERENCE_B;
                     gemstones.ForEach(i => {
                         cg.CombineNeedGems.Add(i);
                     });
@@ -1796,7 +1796,7 @@ public class GemstoneController : MonoBehaviour
                 {
                     gemstone.isSupersynthesis = true;
                     CombineGem cg = new CombineGem();
-                    cg.CombineGemID = (int)GlobalManager.GetGemModelID(gemstone.ID, 2) + 299;
+                    cg.CombineGemID = (int)GlobalManager.GetGemModelID(gemstone.ID, 2) + Consts.THREE_STAR_DIFFERENCE_A;
                     gemstones.ForEach(i => {
                         cg.CombineNeedGems.Add(i);
                     });
@@ -1806,7 +1806,7 @@ public class GemstoneController : MonoBehaviour
                 {
                     gemstone.isSupersynthesis = true;
                     CombineGem cg = new CombineGem();
-                    cg.CombineGemID = (int)GlobalManager.GetGemModelID(gemstone.ID, 2) + 294;
+                    cg.CombineGemID = (int)GlobalManager.GetGemModelID(gemstone.ID, 2) + Consts.THREE_STAR_DIFFERENCE_B;
                     gemstones.ForEach(i => {
                         cg.CombineNeedGems.Add(i);
                     });
