@@ -579,7 +579,7 @@ public class ApiManager
         try
         {
             string url = HOST + "Challenge/MyCreateData";
-            string param = "UserId=" + UserId+ "&ChallengeId=" + ChallengeId; ;
+            string param = "UserId=" + UserId+ "&ChallengeId=" + ChallengeId;
             string str = HttpUtils.HttpGet(url, param, ""); // no token
 
             return LitJson.JsonMapper.ToObject<MyCreateDataResponse>(str);

@@ -142,7 +142,7 @@ public class RGSdkManager : MonoBehaviour
     protected T CallSdkApiReturn<T>(string apiName, params object[] args)
     {
         using (AndroidJavaObject jo = GetCurrentAndroidJavaObject())
-            return jo.Call<T>(apiName, args); ;
+            return jo.Call<T>(apiName, args);
     }
 
 
